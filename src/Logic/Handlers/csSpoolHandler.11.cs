@@ -1,0 +1,6 @@
+namespace GarvaVan.Logic.Handlers
+{
+    internal partial class csSpoolHandler
+    {
+    }
+}

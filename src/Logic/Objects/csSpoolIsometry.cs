@@ -1,0 +1,7 @@
+namespace GarvaVan.Logic.Objects
+{
+    internal class csSpoolIsometry
+    {
+        internal string Name { get; set; }
+    }
+}

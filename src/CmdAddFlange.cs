@@ -1,7 +1,6 @@
 using GarvaVan.Logic.Handlers;
 using GarvaVan.Logic.Objects;
 using GarvaVan.DataAccessLayer;
-using QLicense;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;

@@ -115,11 +115,11 @@ namespace GarvaVan
                 };
                 // Only flanges whose ShowTo is 1 or the current company code contribute options.
                 // This is the same rule LoadList applies to the rows.
-                dList.AddRange(from r in (from r in entities.Flange
+                dList.AddRange((from r in (from r in entities.Flange
                     where new int[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo)
                     select r.Dimension).Distinct<Dimension>()
                     orderby r.Name
-                    select r).ToList<Dimension>();
+                    select r).ToList<Dimension>());
                 this.cbDimension.DataSource = dList;
                 this.cbDimension.DisplayMember = "Name";
                 this.cbDimension.ValueMember = "ID";
@@ -129,11 +129,11 @@ namespace GarvaVan
                         Name = "Not Defined"
                     }
                 };
-                mList.AddRange(from r in (from r in entities.Flange
+                mList.AddRange((from r in (from r in entities.Flange
                     where new int[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo)
                     select r.HousingMaterial).Distinct<HousingMaterial>()
                     orderby r.Name
-                    select r).ToList<HousingMaterial>();
+                    select r).ToList<HousingMaterial>());
                 this.cbMaterial.DataSource = mList;
                 this.cbMaterial.DisplayMember = "Name";
                 this.cbMaterial.ValueMember = "ID";
@@ -143,11 +143,11 @@ namespace GarvaVan
                         Name = "Not Defined"
                     }
                 };
-                sList.AddRange(from r in (from r in entities.Flange
+                sList.AddRange((from r in (from r in entities.Flange
                     where new int[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo)
                     select r.Standard).Distinct<Standard>()
                     orderby r.Name
-                    select r).ToList<Standard>();
+                    select r).ToList<Standard>());
                 this.cbStandard.DataSource = sList;
                 this.cbStandard.DisplayMember = "Name";
                 this.cbStandard.ValueMember = "ID";
@@ -157,11 +157,11 @@ namespace GarvaVan
                         Name = "Not Defined"
                     }
                 };
-                pList.AddRange(from r in (from r in entities.Flange
+                pList.AddRange((from r in (from r in entities.Flange
                     where new int[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo)
                     select r.PressureNominale).Distinct<PressureNominale>()
                     orderby r.Name
-                    select r).ToList<PressureNominale>();
+                    select r).ToList<PressureNominale>());
                 this.cbPN.DataSource = pList;
                 this.cbPN.DisplayMember = "Name";
                 this.cbPN.ValueMember = "ID";

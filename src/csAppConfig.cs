@@ -63,8 +63,20 @@ namespace GarvaVan
             }
         }
         
+        /// <summary>
+        /// Points the three catalogue contexts at SQLite files in the folder of the libraryDbPath setting; the
+        /// drafting context is database first, so its tables are created from its store model when its file is new.
+        /// </summary>
         internal static void setConnStr()
         {
+            var folder = System.IO.Path.GetFullPath(GarvaVan.Properties.Settings.Default.libraryDbPath);
+            System.IO.Directory.CreateDirectory(folder);
+            csDbConfig.pipingBaseStr = "Data Source=" + System.IO.Path.Combine(folder, "GarvaVanPiping.sqlite");
+            csDbConfig.generalBaseStr = "Data Source=" + System.IO.Path.Combine(folder, "GarvaVanGeneral.sqlite");
+            csDbConfig.draftingBaseStr = "metadata=res://*/draftingModel.csdl|res://*/draftingModel.ssdl|res://*/draftingModel.msl;provider=System.Data.SQLite.EF6;provider connection string=\"Data Source="
+                + System.IO.Path.Combine(folder, "GarvaVanDrafting.sqlite") + "\"";
+            System.Data.Entity.DbConfiguration.SetConfiguration(new DbConfigManager.SQLiteConfiguration());
+            System.Data.Entity.Database.SetInitializer(new SQLite.CodeFirst.SqliteCreateDatabaseIfNotExists<draftingEntities>(new System.Data.Entity.DbModelBuilder()));
         }
     }
 }

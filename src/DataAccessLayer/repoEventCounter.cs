@@ -1,4 +1,3 @@
-using GarvaVan.Handlers;
 using System;
 using System.Linq;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using GarvaVan.Logic.Objects;
-using GarvaVan.Logic.Log;
 
 namespace GarvaVan.DataAccessLayer
 {
@@ -14,7 +13,7 @@ namespace GarvaVan.DataAccessLayer
     class repoPipe
     {
         ////////////////////////////////
-        internal static List<csPipe> ConvertRecsToObjs(List<DataAccessLayer.Pipe> recs)
+        internal static List<csPipe> ConvertRecsToObjs(List<Pipe> recs)
         {
             // Any failure while mapping, such as a null record or a null Bend90Rad, Bend45Rad or
             // ElbowType, drops the whole batch rather than skipping one row.

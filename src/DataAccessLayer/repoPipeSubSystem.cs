@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using GarvaVan.Logic.Enums;
-using GarvaVan.Logic.Log;
 using GarvaVan.Logic.Objects;
 
 namespace GarvaVan.DataAccessLayer

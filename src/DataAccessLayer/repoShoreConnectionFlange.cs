@@ -17,7 +17,7 @@ namespace GarvaVan.DataAccessLayer
             {
                 // The connType argument is not used in the filter, so flanges that differ only in
                 // connection type are not told apart.
-                DataAccessLayer.ShoreConnectionFlange rec = db.ShoreConnectionFlange.Where(r =>
+                ShoreConnectionFlange rec = db.ShoreConnectionFlange.Where(r =>
                             r.Dimension.Name == dim &
                             r.HousingMaterial.Name == material &
                             r.Standard.Name == standard &
@@ -28,7 +28,7 @@ namespace GarvaVan.DataAccessLayer
                 // callers must catch the exception.
                 if (rec == null)
                 {
-                    Logic.Log.csLogger.msgBox("Failed to find a flange with selected features in the database!");
+                    csLogger.msgBox("Failed to find a flange with selected features in the database!");
                     throw new System.Exception();
                 }
 

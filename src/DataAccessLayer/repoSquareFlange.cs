@@ -16,7 +16,7 @@ namespace GarvaVan.DataAccessLayer
 
             using (pipingEntities db = new pipingEntities())
             {
-                DataAccessLayer.SquareFlange rec = db.SquareFlange.Where(r => new[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo) &
+                SquareFlange rec = db.SquareFlange.Where(r => new[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo) &
                      r.Dimension.Name == pipeDim &
                      r.HousingMaterial.Name == flangeMaterial &
                      r.Standard.Name == flangeStandard &

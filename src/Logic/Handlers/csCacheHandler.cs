@@ -1,5 +1,4 @@
 using GarvaVan.Logic.Objects;
-using GarvaVan.Userdata;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Security.Policy;

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace GarvaVan.Tests
+{
+    /// <summary>
+    /// Runs an action while a WinForms timer answers each window it opens: message boxes are recorded and closed
+    /// with the button of <see cref="Answer"/> (or their first), other forms are handed once to <see cref="OnForm"/>.
+    /// </summary>
+    internal class Dialogs
+    {
+        public readonly List<string> Messages = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+        public Action<Form> OnForm;
+        private readonly HashSet<Form> seen = new HashSet<Form>();
+
+        public void Run(Action action)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) => Answer_Open();
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+        }
+
+        private void Answer_Open()
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!form.Visible || !seen.Add(form))
+                    continue;
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                    Messages.Add((string)form.GetType().GetField("msgbox_text", flags).GetValue(form));
+                    var buttons = (Button[])form.GetType().GetField("buttons", flags).GetValue(form);
+                    (buttons.FirstOrDefault(b => b != null && b.DialogResult == Answer) ?? buttons.First(b => b != null)).PerformClick();
+                }
+                else
+                    OnForm?.Invoke(form);
+            }
+        }
+    }
+}

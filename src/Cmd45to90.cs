@@ -7,9 +7,7 @@ using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using Rhino.NodeInCode;
 
-using RhinoWindows;
 
 namespace GarvaVan
 {

@@ -6,7 +6,6 @@ using Rhino.Commands;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Input;
-using Rhino.UI;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

@@ -74,9 +74,8 @@ namespace GarvaVan
             }
             doc.Objects.UnselectAll();
             doc.Views.Redraw();
-            var penLenRepo = DataAccessLayer.repoPenetration;
-            var penLengthList = penLenRepo.GetPenLengths();
-            var materialList = penLenRepo.GetPenMaterials();
+            var penLengthList = DataAccessLayer.repoPenetration.GetPenLengths();
+            var materialList = DataAccessLayer.repoPenetration.GetPenMaterials();
             string pipeGuids = "";
             string penStructureGuid = "";
             // A stored "STEEL" is normalised to "ST" so it can match an entry in the material
@@ -382,7 +381,7 @@ namespace GarvaVan
             var line = new Line(midPt, midPt + new Point3d(otherVec)).ToNurbsCurve();
             // Projecting onto the plane normal to the tangent keeps the X axis perpendicular to
             // the pipe even when the pipe is not axis-aligned.
-            line = Curve.ProjectToPlane(line, pl);
+            line = Curve.ProjectToPlane(line, pl).ToNurbsCurve();
             Vector3d rotVec = new Vector3d(line.TangentAtStart);
             // Y is X turned 90 degrees about the tangent, so the returned plane's normal follows
             // the pipe direction.

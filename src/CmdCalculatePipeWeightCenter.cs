@@ -12,7 +12,6 @@ namespace GarvaVan
     using Rhino.Geometry;
     using Rhino.Input;
     using Rhino.Input.Custom;
-    using Rhino.UI;
 
     public class CmdCalculatePipeWeightCenter : Command
     {

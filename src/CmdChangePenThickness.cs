@@ -9,7 +9,6 @@ using Rhino.Input;
 using GarvaVan.DataAccessLayer;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
-using QLicense;
 using Rhino.Input.Custom;
 using System.Text.RegularExpressions;
 using System.Globalization;

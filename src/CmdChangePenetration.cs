@@ -8,12 +8,9 @@ using Rhino.DocObjects;
 using Rhino.Input;
 using GarvaVan.DataAccessLayer;
 using Rhino.Geometry;
-using QLicense;
 using Rhino.Input.Custom;
 using Rhino.Geometry.Intersect;
 using GarvaVan.Logic;
-using Rhino.UI;
-using GarvaVan.DataAccessLayer.Entities;
 using System.Globalization;
 
 namespace GarvaVan

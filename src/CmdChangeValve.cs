@@ -101,7 +101,7 @@ namespace GarvaVan
                 transfObj.Attributes.SetUserString("SegPointParam", plPoint.ToString(CultureInfo.InvariantCulture));
                 // When no normal was stored, the tangent at the parameter is written in its place.
                 transfObj.Attributes.SetUserString("NPPlaneNormal", string.IsNullOrWhiteSpace(normalPl) ? onPipe.TangentAt(plPoint).ToString() : normalPl);
-                transfObj.Attributes.SetUserString("SegNum", onPipe.getSegFromPt(plPoint).ToString());
+                transfObj.Attributes.SetUserString("SegNum", csMethods.getSegFromPt(onPipe, plPoint).ToString());
                 transfObj.Attributes.SetUserString("Angle", refAng);
                 transfObj.Attributes.SetUserString("AngleRefAxis", pl.XAxis.ToString());
 

@@ -10,7 +10,6 @@ using Rhino.Input.Custom;
 using GarvaVan.Logic.Handlers;
 using Rhino.DocObjects;
 using RObject = Rhino.DocObjects.RhinoObject;
-using GarvaVan.Logic.Methods;
 using System.Globalization;
 
 namespace GarvaVan

@@ -7,9 +7,7 @@ using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
 using GarvaVan.Logic.Handlers;
-using GarvaVan.Logic.Managers;
 using GarvaVan.Logic.Objects;
-using Parameter = GarvaVan.Logic.Managers.csDBManager.Parameter;
 using System.Collections.Generic;
 
 

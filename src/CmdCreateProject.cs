@@ -1,5 +1,4 @@
 using GarvaVan.DataAccessLayer;
-using GarvaVan.DataAccessLayer.EntityFramework;
 using GarvaVan.Logic.Handlers;
 using Rhino;
 using Rhino.Commands;

@@ -96,7 +96,7 @@ namespace GarvaVan
             string material = FormChannelSelection.material;
             foreach (var pipeRef in objRefs)
             {
-                CmdMakeCableTray.makeTray(pipeRef, trayIndex, layerName, material, isGroup: true, FormChannelSelection.isolation, rotate: false);
+                CmdMakeCableTray.makeTray(pipeRef, trayIndex, layerName, material, isChannel: true, FormChannelSelection.isolation, fromFlip: false);
             }
         }
     }

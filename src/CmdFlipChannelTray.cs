@@ -66,8 +66,8 @@ namespace GarvaVan
             doc.Views.Redraw();
 
             // Make flipped new channel object(s)
-            CmdMakeChannel.makeChannel(selChannelGuids.Select(r => new ObjRef(new Guid(r))).Where(r => r.Object().Attributes.GetUserString("NPType") == "CHANNEL").ToArray(), isGroup: true);
-            CmdMakeCableTray.makeTrays(selChannelGuids.Select(r => new ObjRef(new Guid(r))).Where(r => r.Object().Attributes.GetUserString("NPType") == "CABLETRAY").ToArray(), isGroup: true);
+            CmdMakeChannel.makeChannel(selChannelGuids.Select(r => new ObjRef(new Guid(r))).Where(r => r.Object().Attributes.GetUserString("NPType") == "CHANNEL").ToArray(), fromFlip: true);
+            CmdMakeCableTray.makeTrays(selChannelGuids.Select(r => new ObjRef(new Guid(r))).Where(r => r.Object().Attributes.GetUserString("NPType") == "CABLETRAY").ToArray(), fromFlip: true);
 
             doc.Views.Redraw();
 

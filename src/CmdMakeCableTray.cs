@@ -14,7 +14,6 @@ using GarvaVan.Logic.Handlers;
 using GarvaVan.Logic.Objects;
 using Rhino.Display;
 using Rhino.PlugIns;
-using Rhino.UI;
 
 namespace GarvaVan
 {

@@ -1514,7 +1514,7 @@ namespace GarvaVan
             }
         }
 
-        internal static (Curve, Curve) getAlignedSegment(Point3d fromPt, Point3d toPt, Vector3d moveDir, double goalAngle, double angle, Curve recentSegment, Vector3d compareDir, Curve previousSeg)
+        internal static (Curve, Curve) getAlignedSegment(Point3d fromPt, Point3d toPt, Vector3d moveDir, double goalAngle, double angle, Curve recentSegment, Vector3d compareDir, Curve previousSeg = null)
         {
             var tol = 0.1;
             double extraAngle = goalAngle - angle;

@@ -1,5 +1,4 @@
 using System;
-using GarvaVan.Logic.Data;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;

@@ -5,7 +5,6 @@ using Rhino.Input;
 using Rhino.Geometry;
 using Rhino.DocObjects;
 
-using GarvaVan.Logic.Data;
 
 using GarvaVan.Properties;
 using System.Linq;

@@ -1,5 +1,4 @@
 using GarvaVan.DataAccessLayer;
-using GarvaVan.DataAccessLayer.EntityFramework;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;

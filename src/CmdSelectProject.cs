@@ -1,4 +1,3 @@
-using GarvaVan.Logic.Data;
 using GarvaVan.Logic.Handlers;
 using GarvaVan.Properties;
 using Rhino;

@@ -35,12 +35,12 @@ namespace GarvaVan
 				go2.AcceptNothing(false);
 				go2.AcceptString(true);
 				go2.GeometryFilter = ObjectType.Brep;
-				go2.AddOption("Distance", Settings.Default.cmdSetDistanceValue.ToString());
+				go2.AddOption("Distance", Properties.Settings.Default.cmdSetDistanceValue.ToString());
 				var go3 = go2.GetMultiple(1, 0);
 				if (go3 == GetResult.String)
 				{
-					Settings.Default.cmdSetDistanceValue = System.Convert.ToDouble(go2.StringResult());
-					Settings.Default.Save();
+					Properties.Settings.Default.cmdSetDistanceValue = System.Convert.ToDouble(go2.StringResult());
+					Properties.Settings.Default.Save();
 				}
 				else if (go3 == GetResult.Object)
 				{
@@ -55,7 +55,7 @@ namespace GarvaVan
 				}
 				else return Result.Failure;
 			}
-			setDistances(refPipeSeg, pipeRefs, Settings.Default.cmdSetDistanceValue);
+			setDistances(refPipeSeg, pipeRefs, Properties.Settings.Default.cmdSetDistanceValue);
 			return Result.Success;
 		}
 

@@ -7,7 +7,6 @@ using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using Rhino.UI;
 using System.Linq;
 using GarvaVan.Properties;
 
@@ -69,9 +68,9 @@ namespace GarvaVan
                     // command.
                     go.AcceptNothing(true);
                     
-                    go.AddOption("FrameSpace", Settings.Default.showDimFrameSpace.ToString());
-                    go.AddOption("Z_Reference", Settings.Default.showDimZReference.ToString());
-                    go.AddOption("DimensionType", Settings.Default.showDimType);
+                    go.AddOption("FrameSpace", Properties.Settings.Default.showDimFrameSpace.ToString());
+                    go.AddOption("Z_Reference", Properties.Settings.Default.showDimZReference.ToString());
+                    go.AddOption("DimensionType", Properties.Settings.Default.showDimType);
                     
                     GetResult res = go.Get();
                     
@@ -83,27 +82,27 @@ namespace GarvaVan
                         switch (go.OptionIndex())
                         {
                             case 1:
-                                double frameSpace = Settings.Default.showDimFrameSpace;
+                                double frameSpace = Properties.Settings.Default.showDimFrameSpace;
                                 // The result of GetNumber is not checked, so on escape the old
                                 // value is saved back unchanged.
                                 RhinoGet.GetNumber("FrameSpace", true, ref frameSpace);
-                                Settings.Default.showDimFrameSpace = frameSpace;
-                                Settings.Default.Save();
+                                Properties.Settings.Default.showDimFrameSpace = frameSpace;
+                                Properties.Settings.Default.Save();
                                 break;
                             case 2:
-                                double zReference = Settings.Default.showDimZReference;
+                                double zReference = Properties.Settings.Default.showDimZReference;
                                 RhinoGet.GetNumber("Z_Reference", true, ref zReference);
-                                Settings.Default.showDimZReference = zReference;
-                                Settings.Default.Save();
+                                Properties.Settings.Default.showDimZReference = zReference;
+                                Properties.Settings.Default.Save();
                                 break;
                             case 3:
                                 // DimensionType toggles between the two modes; any other stored
                                 // value becomes "Frame".
-                                if (Settings.Default.showDimType == "Frame")
-                                    Settings.Default.showDimType = "StartPoint";
+                                if (Properties.Settings.Default.showDimType == "Frame")
+                                    Properties.Settings.Default.showDimType = "StartPoint";
                                 else
-                                    Settings.Default.showDimType = "Frame";
-                                Settings.Default.Save();
+                                    Properties.Settings.Default.showDimType = "Frame";
+                                Properties.Settings.Default.Save();
                                 break;
                         }
                     }
@@ -176,7 +175,7 @@ namespace GarvaVan
                         
                         #region 1. displayType = StartPoint
                         //default dimension type
-                        if (Settings.Default.showDimType == "StartPoint")
+                        if (Properties.Settings.Default.showDimType == "StartPoint")
                         {
                             string X,Y,Z;
 
@@ -186,11 +185,11 @@ namespace GarvaVan
                                 // The last point has no next point, so its X shows a frame
                                 // position instead of an offset.
                                 int rmd = 0;
-                                int fr = Convert.ToInt32(Math.Floor(pt.X / Settings.Default.showDimFrameSpace));
+                                int fr = Convert.ToInt32(Math.Floor(pt.X / Properties.Settings.Default.showDimFrameSpace));
                                 // The remainder uses rounded X and rounded spacing, while the
                                 // frame number floors the exact ratio; for X=1234.6 and spacing
                                 // 600 this gives FR2+35.
-                                rmd = Convert.ToInt32(pt.X) % Convert.ToInt32(Settings.Default.showDimFrameSpace);
+                                rmd = Convert.ToInt32(pt.X) % Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
 
                                 X = "FR" + fr.ToString() + "+" + Convert.ToInt32(rmd).ToString();
                             }
@@ -217,18 +216,18 @@ namespace GarvaVan
                         #endregion
 
                         #region 2. displayType = Frame
-                        if (Settings.Default.showDimType == "Frame")
+                        if (Properties.Settings.Default.showDimType == "Frame")
                         {
                             int rmd = 0;
                             string X,Y,Z;
                             
                             //X
-                            if (Settings.Default.showDimFrameSpace != 0)
+                            if (Properties.Settings.Default.showDimFrameSpace != 0)
                             {
                                 // Only reached with a non-zero spacing, so the division and modulo
                                 // cannot fail on zero here.
-                                int fr = Convert.ToInt32(Math.Floor(pt.X / Settings.Default.showDimFrameSpace));
-                                rmd = Convert.ToInt32(pt.X) % Convert.ToInt32(Settings.Default.showDimFrameSpace);
+                                int fr = Convert.ToInt32(Math.Floor(pt.X / Properties.Settings.Default.showDimFrameSpace));
+                                rmd = Convert.ToInt32(pt.X) % Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
                                 X = "FR" + fr.ToString() + "+" + Convert.ToInt32(rmd).ToString();
                             }
                             else
@@ -237,11 +236,11 @@ namespace GarvaVan
                             }
 
                             //Z
-                            if (Settings.Default.showDimZReference != 0)
+                            if (Properties.Settings.Default.showDimZReference != 0)
                             {
                                 // Z is shown relative to the reference height; for Z=5300 and
                                 // reference 1500 it reads "Z:3800@BL1500".
-                                Z = "Z:" + (Convert.ToInt32(pt.Z) - Settings.Default.showDimZReference).ToString() + "@BL" + Settings.Default.showDimZReference.ToString();
+                                Z = "Z:" + (Convert.ToInt32(pt.Z) - Properties.Settings.Default.showDimZReference).ToString() + "@BL" + Properties.Settings.Default.showDimZReference.ToString();
                             }
                             else
                             {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static CmdCreateBOM;
+using static GarvaVan.CmdCreateBOM;
 using Rhino.Geometry;
 using Rhino;
 using System.Drawing.Drawing2D;

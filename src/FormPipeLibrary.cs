@@ -39,7 +39,7 @@ namespace GarvaVan
             cbLayerName.DataSource = pipes;
             cbLayerName.DisplayMember = "LayerName";
             cbLayerName.ValueMember = "ID";
-            using (var pipingDB = new DataAccessLayer.pipingEntities())
+            using (var pipingDB = new pipingEntities())
             {               
                 // Each combo box gets its own list. Combo boxes bound to the same list instance
                 // share one CurrencyManager in the form's BindingContext, so choosing an item in
@@ -49,11 +49,11 @@ namespace GarvaVan
                 cbEditDimension.ValueMember = "ID";
                 // A row is listed when ShowTo is 1 or equals this company's code. The materials
                 // are read once and copied into both material combo boxes.
-                var materials = pipingDB.HousingMaterial.Where(r => (r.ShowTo == 1) | (r.ShowTo == Logic.csDbConfig.companyCodeID)).OrderBy(r => r.Name).ToList();
+                var materials = pipingDB.HousingMaterial.Where(r => (r.ShowTo == 1) | (r.ShowTo == csDbConfig.companyCodeID)).OrderBy(r => r.Name).ToList();
                 cbEditMaterial.DataSource = new List<HousingMaterial>(materials);
                 cbEditMaterial.DisplayMember = "Name";
                 cbEditMaterial.ValueMember = "ID";
-                cbEditConnType.DataSource = pipingDB.ConnectionType.Where(r => (r.ShowTo == 1) | (r.ShowTo == Logic.csDbConfig.companyCodeID)).ToList();
+                cbEditConnType.DataSource = pipingDB.ConnectionType.Where(r => (r.ShowTo == 1) | (r.ShowTo == csDbConfig.companyCodeID)).ToList();
                 cbEditConnType.DisplayMember = "Name";
                 cbEditConnType.ValueMember = "ID";
 
@@ -65,13 +65,13 @@ namespace GarvaVan
                 cbMaterial.ValueMember = "ID";
                 // Standard is queried separately for each combo box so that the two do not share a
                 // binding position.
-                cbStandard.DataSource = pipingDB.Standard.Where(r => (r.ShowTo == 1) | (r.ShowTo == Logic.csDbConfig.companyCodeID)).ToList();
+                cbStandard.DataSource = pipingDB.Standard.Where(r => (r.ShowTo == 1) | (r.ShowTo == csDbConfig.companyCodeID)).ToList();
                 cbStandard.DisplayMember = "Name";
                 cbStandard.ValueMember = "ID";
-                cbEditStandard.DataSource = pipingDB.Standard.Where(r => (r.ShowTo == 1) | (r.ShowTo == Logic.csDbConfig.companyCodeID)).ToList();
+                cbEditStandard.DataSource = pipingDB.Standard.Where(r => (r.ShowTo == 1) | (r.ShowTo == csDbConfig.companyCodeID)).ToList();
                 cbEditStandard.DisplayMember = "Name";
                 cbEditStandard.ValueMember = "ID";
-                cbConnType.DataSource = pipingDB.ConnectionType.Where(r => (r.ShowTo == 1) | (r.ShowTo == Logic.csDbConfig.companyCodeID)).ToList();
+                cbConnType.DataSource = pipingDB.ConnectionType.Where(r => (r.ShowTo == 1) | (r.ShowTo == csDbConfig.companyCodeID)).ToList();
                 cbConnType.DisplayMember = "Name";
                 cbConnType.ValueMember = "ID";
             }
@@ -102,7 +102,7 @@ namespace GarvaVan
             var fieldName = result.Item2;
             if (!check)
             {
-                Logic.csLogger.msgBox("Check field '" + fieldName + "' !");
+                csLogger.msgBox("Check field '" + fieldName + "' !");
                 return;
             }
 
@@ -113,7 +113,7 @@ namespace GarvaVan
                     // AddedBy and ShowTo are both set to this company's code. btnDelete_Click only
                     // deletes rows whose ShowTo matches that code, so the rows added here can
                     // later be removed.
-                    var imperialPipe = new DataAccessLayer.ImperialPipe()
+                    var imperialPipe = new ImperialPipe()
                     {
                         LayerName = tbLayerName.Text,
                         ImperialDimensionID = Convert.ToInt32(cbDimension.SelectedValue),
@@ -126,15 +126,15 @@ namespace GarvaVan
                         Bend45Rad = Double.Parse(tbBend45Rad.Text, CultureInfo.InvariantCulture),
                         Standard = cbStandard.Text,
                         ElbowType = getElbowTypeInt(),
-                        AddedBy = Logic.csDbConfig.companyCodeID,
-                        ShowTo = Logic.csDbConfig.companyCodeID,
+                        AddedBy = csDbConfig.companyCodeID,
+                        ShowTo = csDbConfig.companyCodeID,
                         ConnTypeID = Convert.ToInt32(cbConnType.SelectedValue)
                     };
                     pipingDB.ImperialPipe.Add(imperialPipe);
                 }
                 else
                 {
-                    var pipetype = new DataAccessLayer.Pipe()
+                    var pipetype = new Pipe()
                     {
                         LayerName = tbLayerName.Text,
                         DimensionID = Convert.ToInt32(cbDimension.SelectedValue),
@@ -147,8 +147,8 @@ namespace GarvaVan
                         Bend45Rad = Double.Parse(tbBend45Rad.Text, CultureInfo.InvariantCulture),
                         Standard = cbStandard.Text,
                         ElbowType = getElbowTypeInt(),
-                        AddedBy = Logic.csDbConfig.companyCodeID,
-                        ShowTo = Logic.csDbConfig.companyCodeID,
+                        AddedBy = csDbConfig.companyCodeID,
+                        ShowTo = csDbConfig.companyCodeID,
                         ConnTypeID = Convert.ToInt32(cbConnType.SelectedValue)
                     };
                     pipingDB.Pipe.Add(pipetype);
@@ -156,7 +156,7 @@ namespace GarvaVan
                 // A single SaveChanges call writes the one row that was added to the chosen table.
                 pipingDB.SaveChanges();
             }
-            Logic.csLogger.msgBox("Pipe with LayerName '" + tbLayerName.Text + "' added to database!");
+            csLogger.msgBox("Pipe with LayerName '" + tbLayerName.Text + "' added to database!");
             this.Close();
         }
 
@@ -336,12 +336,12 @@ namespace GarvaVan
                 if (Rhino.RhinoDoc.ActiveDoc.ModelUnitSystem == Rhino.UnitSystem.Inches)
                 {
                     var imperialPipe = pipingDB.ImperialPipe.Where(r => r.ID == recid).FirstOrDefault();
-                    csPipe = DataAccessLayer.repoImperialPipe.ConvertRecsToObjs(new List<DataAccessLayer.ImperialPipe>() { imperialPipe }).FirstOrDefault();
+                    csPipe = DataAccessLayer.repoImperialPipe.ConvertRecsToObjs(new List<ImperialPipe>() { imperialPipe }).FirstOrDefault();
                 }
                 else
                 {
                     var pipe = pipingDB.Pipe.Where(r => r.ID == recid).FirstOrDefault();
-                    csPipe = DataAccessLayer.repoPipe.ConvertRecsToObjs(new List<DataAccessLayer.Pipe>() { pipe }).FirstOrDefault();
+                    csPipe = DataAccessLayer.repoPipe.ConvertRecsToObjs(new List<Pipe>() { pipe }).FirstOrDefault();
                 }                
 
                 #region setting cbs
@@ -417,10 +417,10 @@ namespace GarvaVan
             {
                 if (Rhino.RhinoDoc.ActiveDoc.ModelUnitSystem == Rhino.UnitSystem.Inches)
                 {
-                    var impPipe = pipingDB.ImperialPipe.Where(r => (r.ShowTo == Logic.csDbConfig.companyCodeID) & (r.ID == pipeID)).FirstOrDefault();               
+                    var impPipe = pipingDB.ImperialPipe.Where(r => (r.ShowTo == csDbConfig.companyCodeID) & (r.ID == pipeID)).FirstOrDefault();               
                     if (impPipe == null)
                     {
-                        Logic.csLogger.msgBox("You don't have authorization to delete pipe '" + layername + "'");
+                        csLogger.msgBox("You don't have authorization to delete pipe '" + layername + "'");
                         return;
                     }
 
@@ -431,7 +431,7 @@ namespace GarvaVan
                     {
                         pipingDB.ImperialPipe.Remove(impPipe);
                         pipingDB.SaveChanges();
-                        Logic.csLogger.msgBox("Pipe '" + layername + "' is deleted from the database!");
+                        csLogger.msgBox("Pipe '" + layername + "' is deleted from the database!");
                         // Rebinds the lists so the deleted layer disappears. This also refills the
                         // Edit fields for the new first entry.
                         this.loadCbs();
@@ -439,10 +439,10 @@ namespace GarvaVan
                 }
                 else
                 {
-                    var pipe = pipingDB.Pipe.Where(r => (r.ShowTo == Logic.csDbConfig.companyCodeID) & (r.ID == pipeID)).FirstOrDefault();
+                    var pipe = pipingDB.Pipe.Where(r => (r.ShowTo == csDbConfig.companyCodeID) & (r.ID == pipeID)).FirstOrDefault();
                     if (pipe == null)
                     {
-                        Logic.csLogger.msgBox("You don't have authorization to delete pipe '" + layername + "'");
+                        csLogger.msgBox("You don't have authorization to delete pipe '" + layername + "'");
                         return;
                     }
 
@@ -451,7 +451,7 @@ namespace GarvaVan
                     {
                         pipingDB.Pipe.Remove(pipe);
                         pipingDB.SaveChanges();
-                        Logic.csLogger.msgBox("Pipe '" + layername + "' is deleted from the database!");
+                        csLogger.msgBox("Pipe '" + layername + "' is deleted from the database!");
                         this.loadCbs();
                     }
                 }               
@@ -503,7 +503,7 @@ namespace GarvaVan
                     pipe.ConnTypeID = Convert.ToInt32(cbEditConnType.SelectedValue);
                     pipingDB.SaveChanges();
                 }               
-                Logic.csLogger.msgBox("Pipe updated!");
+                csLogger.msgBox("Pipe updated!");
 
             }    
             this.loadCbs();

@@ -8,8 +8,6 @@ using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using Rhino.UI;
-using RhinoWindows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +15,6 @@ using System.Windows.Forms;
 using static GarvaVan.CmdMakePipe;
 using static GarvaVan.Logic.Handlers.csElbowHandler;
 using static GarvaVan.Logic.Handlers.csPipeHandler;
-using static GarvaVan.Logic.Handlers.csTextHandler;
 
 namespace GarvaVan
 {
@@ -51,15 +48,15 @@ namespace GarvaVan
                 go.AcceptNothing(false);
                 go.AcceptString(true);
                 go.GeometryFilter = ObjectType.InstanceReference;
-                go.AddOption("ElbowDistance", Settings.Default.cmd90to45Dist.ToString());
+                go.AddOption("ElbowDistance", Properties.Settings.Default.cmd90to45Dist.ToString());
                 // Typed text is stored as the new spacing and the prompt repeats; only a pick or a
                 // cancel leaves the loop.
                 var gr = go.GetMultiple(1, 0);
                 if (gr == GetResult.String)
                 {
                     // Text that does not parse as a number throws here.
-                    Settings.Default.cmd90to45Dist = Convert.ToDouble(go.StringResult());
-                    Settings.Default.Save();
+                    Properties.Settings.Default.cmd90to45Dist = Convert.ToDouble(go.StringResult());
+                    Properties.Settings.Default.Save();
                 }
                 else if (gr == GetResult.Object)
                 {
@@ -87,7 +84,7 @@ namespace GarvaVan
                     return Result.Failure;
                 }
                 string pipeGuid = curr.Object().Attributes.GetUserString("NPCurveGuid");
-                transformElbow(curr, 0.1, Settings.Default.cmd90to45Dist);
+                transformElbow(curr, 0.1, Properties.Settings.Default.cmd90to45Dist);
                 // After each elbow is changed its owning curve is passed through the replace
                 // handling to rebuild the fittings along the run.
                 csEventHandler.processReplace(doc.Objects.FindId(new Guid(pipeGuid)), doc.Objects.FindId(new Guid(pipeGuid)), true);

@@ -37,9 +37,20 @@ namespace Rhino
         public static event EventHandler<RhinoObjectEventArgs> DeleteRhinoObject;
         public static event EventHandler<RhinoReplaceObjectEventArgs> ReplaceRhinoObject;
 
-        internal void RaiseAdd(RhinoObject o) => AddRhinoObject?.Invoke(this, new RhinoObjectEventArgs(o));
-        internal void RaiseDelete(RhinoObject o) => DeleteRhinoObject?.Invoke(this, new RhinoObjectEventArgs(o));
-        internal void RaiseReplace(RhinoObject oldObj, RhinoObject newObj) => ReplaceRhinoObject?.Invoke(this, new RhinoReplaceObjectEventArgs(oldObj, newObj));
+        internal void RaiseAdd(RhinoObject o) => Raise(AddRhinoObject, new RhinoObjectEventArgs(o));
+        internal void RaiseDelete(RhinoObject o) => Raise(DeleteRhinoObject, new RhinoObjectEventArgs(o));
+        internal void RaiseReplace(RhinoObject oldObj, RhinoObject newObj) => Raise(ReplaceRhinoObject, new RhinoReplaceObjectEventArgs(oldObj, newObj));
+
+        // As in Rhino, an exception in a handler is reported and does not reach the caller.
+        void Raise<T>(EventHandler<T> handlers, T args)
+        {
+            if (handlers == null) return;
+            foreach (EventHandler<T> h in handlers.GetInvocationList())
+            {
+                try { h(this, args); }
+                catch (Exception e) { Console.Error.WriteLine("Exception in a document event handler: " + e); }
+            }
+        }
 
         public ObjectTable Objects { get; }
         public LayerTable Layers { get; }

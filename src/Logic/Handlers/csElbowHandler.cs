@@ -1,5 +1,4 @@
 using GarvaVan.Logic.Objects;
-using GarvaVan.MainUI.UserControls.Designs.SpoolDesignAssistant;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;

@@ -15,7 +15,7 @@ namespace GarvaVan.Logic.Handlers
         /// <summary>
         /// Returns the centre of a connection entry curve and its facing direction.
         /// </summary>
-        internal static (Point3d, Vector3d) getEntryCenterAndDirection(RhinoObject connEntryObj)
+        internal static (Point3d center, Vector3d direction) getEntryCenterAndDirection(RhinoObject connEntryObj)
         {
             var bBox = ((connEntryObj.Geometry as Curve) as GeometryBase).GetBoundingBox(true);
             // Inflating by 1 keeps a flat curve's box from having zero thickness, so it still

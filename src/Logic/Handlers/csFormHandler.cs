@@ -1,10 +1,8 @@
-using GarvaVan.UI;
 using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Resources;
-using GarvaVan.Logic.Enum;
 using System.Linq.Expressions;
 using GarvaVan.Logic.Objects;
 

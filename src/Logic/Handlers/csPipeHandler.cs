@@ -8,9 +8,7 @@ using System.Collections.Generic;
 using System.Data.Entity.Migrations.Model;
 using static Rhino.Commands.Command;
 using System.Data.SqlTypes;
-using ValvivelLicense.Win;
 using Rhino.Display;
-using GarvaVan.Logic.Model;
 using GarvaVan.DataAccessLayer;
 using GarvaVan.Logic.Objects;
 

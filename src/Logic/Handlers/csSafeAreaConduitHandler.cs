@@ -1,4 +1,3 @@
-using ValvivelLicense.Win;
 using GarvaVan.Logic.Conduits;
 using Rhino;
 using Rhino.Geometry;

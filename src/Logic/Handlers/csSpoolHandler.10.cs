@@ -1,4 +1,3 @@
-using GarvaVan.Logic.Managers;
 using GarvaVan.Logic.Objects;
 using Rhino;
 using Rhino.Commands;
@@ -11,9 +10,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using ALS = GarvaVan.Logic.Objects.csALSHandler;
-using MP = GarvaVan.Commands.CmdMakePipe;
-using OBJ = GarvaVan.Logic.Handlers.csObjectHandler;
+using MP = GarvaVan.CmdMakePipe;
 
 namespace GarvaVan.Logic.Handlers
 {

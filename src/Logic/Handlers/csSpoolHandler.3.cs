@@ -3,22 +3,15 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 
-using GarvaVan.Logic.Database;
-using GarvaVan.UI;
 
 using Rhino;
 using Rhino.Display;
 using Rhino.DocObjects;
-using Rhino.DocObjects.Custom;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using Rhino.UI;
-using RhinoWindows.Controls;
 
-using static GarvaVan.Enums;
-using static GarvaVan.Logic.Globals;
 
 namespace GarvaVan.Logic.Handlers
 {

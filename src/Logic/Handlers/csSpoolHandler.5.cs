@@ -1,7 +1,5 @@
-using GarvaVan.Interfaces;
 using GarvaVan.Logic.Handlers;
 using GarvaVan.Logic.Objects;
-using GarvaVan.Logic.Services;
 using GarvaVan.Properties;
 using Rhino;
 using Rhino.Display;

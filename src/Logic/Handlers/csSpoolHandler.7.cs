@@ -14,7 +14,6 @@ using Rhino.Display;
 using System.Drawing;
 using Rhino.Geometry.Intersect;
 using GarvaVan.Logic.Objects;
-using GarvaVan.Classes;
 
 namespace GarvaVan.Logic.Handlers
 {

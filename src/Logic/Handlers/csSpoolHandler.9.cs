@@ -1,24 +1,18 @@
-using Eto.Drawing;
-using Eto.Forms;
 using GarvaVan.Logic.Objects;
 using GarvaVan.Logic.Handlers;
-using GarvaVan.Logic.Managers;
 using GarvaVan.Properties;
 using Rhino;
 using Rhino.Commands;
 using Rhino.Display;
 using Rhino.DocObjects;
 using Rhino.Geometry;
-using Rhino.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using GarvaVan;
-using GarvaVan.Json;
 using Color = System.Drawing.Color;
 using Font = System.Drawing.Font;
-using Rhino.Render;
 using Point = System.Drawing.Point;
 using Rhino.Input.Custom;
 using System.Data.Entity;
@@ -35,13 +29,8 @@ namespace GarvaVan.Logic.Handlers
     /// Builds direction markers, spool data and legend rows for spool drawings, in model space and
     /// on layout pages.
     /// </summary>
-    internal class csSpoolHandler
+    internal partial class csSpoolHandler
     {
-        /// <summary>
-        /// Holds the id of the most recent legend text added by addLegendText; header rows leave it
-        /// unchanged.
-        /// </summary>
-        internal static Guid globalTextGuid;
         internal static (List<RhinoObject>, List<RhinoObject>) GetDiagramAxisObjects(RhinoDoc doc, Point3d destiationPt)
         {
             // The marker sits at a fixed offset from the destination point: 15000 in -X, 2500 in

@@ -18,6 +18,10 @@ namespace GarvaVan.Logic.Handlers
 {
     partial class csSpoolHandler
     {
+        /// <summary>
+        /// Holds the id of the most recent legend text added by addLegendText; header rows leave it
+        /// unchanged.
+        /// </summary>
         internal static Guid globalTextGuid;
         internal static void DefineSpoolPoints(ref ObjRef crvRef, List<ObjRef> splitComponentRefs)
         {

@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 using System.Data.Entity;
-using GarvaVan.Logic.Database.Setup;
 using System.Net;
 using System.Security.Cryptography;
 

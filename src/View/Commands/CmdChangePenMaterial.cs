@@ -49,7 +49,7 @@ namespace GarvaVan.View.Commands
                 // first entry when the saved name is not in the list.
                 for (var i = 0; i < materialList.Count(); i++)
                 {
-                    if (materialList[i] != Settings.Default.penMat)
+                    if (materialList[i] != Properties.Settings.Default.penMat)
                         continue;
                     defaultMatIndex = i;
                     break;
@@ -67,8 +67,8 @@ namespace GarvaVan.View.Commands
 
                 if (result == GetResult.Option)
                 {
-                    Settings.Default.penMat = materialList[go.Option().CurrentListOptionIndex];
-                    Settings.Default.Save();
+                    Properties.Settings.Default.penMat = materialList[go.Option().CurrentListOptionIndex];
+                    Properties.Settings.Default.Save();
                     continue;
                 }
 
@@ -198,12 +198,12 @@ namespace GarvaVan.View.Commands
 
                 if (defName.StartsWith("PCR"))
                     CmdAddPenetration.GenPenCornerRadius(d, l, System.Convert.ToInt32(h), num,
-                        Settings.Default.penMat, rad, basePlane, true);
+                        Properties.Settings.Default.penMat, rad, basePlane, true);
                 else if (Math.Abs(l - d) < 3)
-                    CmdAddPenetration.GenPenCirc(d, System.Convert.ToInt32(h), num, Settings.Default.penMat,
+                    CmdAddPenetration.GenPenCirc(d, System.Convert.ToInt32(h), num, Properties.Settings.Default.penMat,
                         basePlane, true);
                 else
-                    CmdAddPenetration.GenPen(d, l, System.Convert.ToInt32(h), num, Settings.Default.penMat,
+                    CmdAddPenetration.GenPen(d, l, System.Convert.ToInt32(h), num, Properties.Settings.Default.penMat,
                         rad, basePlane, true);
             }
 

@@ -48,8 +48,8 @@ namespace GarvaVan.View.Commands
                 go = new GetObject();
                 go.SetCommandPrompt("Select pipes, channels, cabletrays or press Enter to check all lines..");
                 go.AcceptNothing(true);
-                go.AddOption("ControlStructure", Settings.Default.detectCollisionControlStructure);
-                go.AddOption("ControlPPRElbows", Settings.Default.detectCollisionControlPPRElbows);
+                go.AddOption("ControlStructure", Properties.Settings.Default.detectCollisionControlStructure);
+                go.AddOption("ControlPPRElbows", Properties.Settings.Default.detectCollisionControlPPRElbows);
                 // Minimum 1 with AcceptNothing lets Enter return with no objects, which every
                 // builder below reads as "check all lines in the document".
                 GetResult gr = go.GetMultiple(1, 0);
@@ -66,26 +66,26 @@ namespace GarvaVan.View.Commands
                         case "ControlStructure":
                             // Settings hold "Yes"/"No" strings; any value other than "No" flips to
                             // "No", so an unexpected stored value is treated as "Yes".
-                            if (Settings.Default.detectCollisionControlStructure == "No")
+                            if (Properties.Settings.Default.detectCollisionControlStructure == "No")
                             {
-                                Settings.Default.detectCollisionControlStructure = "Yes";
+                                Properties.Settings.Default.detectCollisionControlStructure = "Yes";
                             }
                             else
                             {
-                                Settings.Default.detectCollisionControlStructure = "No";
+                                Properties.Settings.Default.detectCollisionControlStructure = "No";
                             }
-                            Settings.Default.Save();
+                            Properties.Settings.Default.Save();
                             break;
                         case "ControlPPRElbows":
-                            if (Settings.Default.detectCollisionControlPPRElbows == "No")
+                            if (Properties.Settings.Default.detectCollisionControlPPRElbows == "No")
                             {
-                                Settings.Default.detectCollisionControlPPRElbows = "Yes";
+                                Properties.Settings.Default.detectCollisionControlPPRElbows = "Yes";
                             }
                             else
                             {
-                                Settings.Default.detectCollisionControlPPRElbows = "No";
+                                Properties.Settings.Default.detectCollisionControlPPRElbows = "No";
                             }
-                            Settings.Default.Save();
+                            Properties.Settings.Default.Save();
                             break;
                     }
                 }
@@ -101,7 +101,7 @@ namespace GarvaVan.View.Commands
             Dictionary<Guid, double> pairs = GetPipeGuidsAndRadii(selObjRefs, doc);
 
             (List<BoundingBox>, List<Brep>) t;
-            if (Settings.Default.detectCollisionControlStructure == "Yes")
+            if (Properties.Settings.Default.detectCollisionControlStructure == "Yes")
             {
                 t = GetPenBBsAndStructures(doc);
             }
@@ -113,7 +113,7 @@ namespace GarvaVan.View.Commands
             Dictionary<Guid, Brep> pipeBreps = GetPipeBreps(pairs);
 
             Dictionary<Guid, List<Brep>> pprElbowBreps = null;
-            if (Settings.Default.detectCollisionControlPPRElbows == "Yes")
+            if (Properties.Settings.Default.detectCollisionControlPPRElbows == "Yes")
             {
                 pprElbowBreps = GetPPRPipeElbowBreps(pairs);
             }
@@ -165,7 +165,7 @@ namespace GarvaVan.View.Commands
                     roundRobin.Add($"{kvpBrep2.Key}_{kvpBrep1.Key}");
 
                     // elbows
-                    if (Settings.Default.detectCollisionControlPPRElbows == "Yes")
+                    if (Properties.Settings.Default.detectCollisionControlPPRElbows == "Yes")
                     {
                         // Elbow solids are only added when the first line of the pair is a PPR
                         // pipe; a PPR elbow on the second line alone is not tested against the
@@ -194,7 +194,7 @@ namespace GarvaVan.View.Commands
                     }
                 }
 
-                if (Settings.Default.detectCollisionControlStructure == "Yes")
+                if (Properties.Settings.Default.detectCollisionControlStructure == "Yes")
                 {
                     // Structure is tested once per line, not per pair, so each line is compared
                     // with every structure solid exactly once.
@@ -202,7 +202,7 @@ namespace GarvaVan.View.Commands
                     {
                         var pipeCurveControl = BrepIntersectionWithTimeout(kvpBrep1.Value, kvpBrepPen, 3);
 
-                        if (Settings.Default.detectCollisionControlPPRElbows == "Yes")
+                        if (Properties.Settings.Default.detectCollisionControlPPRElbows == "Yes")
                         {
                             if (pprElbowBreps.ContainsKey(kvpBrep1.Key))
                             {

@@ -10,7 +10,6 @@ using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
 using Rhino.Geometry.Collections;
-using Rhino.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,7 +66,7 @@ namespace GarvaVan.View.Commands
 
             // Connection records are read from the local database, so its path must be set before
             // the query.
-            if(string.IsNullOrWhiteSpace(Settings.Default.LANDbPath))
+            if(string.IsNullOrWhiteSpace(Properties.Settings.Default.LANDbPath))
             {
                 csLogger.msgBox("Please select a local db path for equipments from settings!");
                 return Result.Failure;

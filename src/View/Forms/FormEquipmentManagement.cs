@@ -14,7 +14,6 @@ using GarvaVan.DataAccessLayer;
 using GarvaVan.Model.Entity;
 using GarvaVan.Logic.Objects;
 using GarvaVan.Logic.Handlers;
-using GarvaVan.View.Settings;
 namespace GarvaVan.View.Forms
 {
     public partial class FormEquipmentManagement : Form

@@ -8,7 +8,7 @@ using Rhino.Geometry;
 namespace Rhino.Display
 {
     /// <summary>Standard view projections.</summary>
-    public enum DefinedViewportProjection { None = 0, Top = 1, Right = 4, Front = 5, Perspective = 7 }
+    public enum DefinedViewportProjection { Top = 1, Right = 4, Front = 5, Perspective = 7 }
 
     /// <summary>A display mode (Wireframe, Shaded, Pen ...).</summary>
     public class DisplayModeDescription

@@ -14,7 +14,7 @@ namespace Rhino.DocObjects
     public abstract class ModelComponent : Runtime.CommonObject
     {
         string m_name = "";
-        bool m_nameLocked;
+        [NonSerialized] bool m_nameLocked;  // a document's lock, not part of the component's data
 
         public Guid Id { get; internal set; } = Guid.NewGuid();
         public int Index { get; internal set; } = -1;
@@ -30,7 +30,6 @@ namespace Rhino.DocObjects
         public void ClearName() { if (!m_nameLocked) m_name = ""; }
         public void LockName() => m_nameLocked = true;
 
-        internal void UnlockName() => m_nameLocked = false;
     }
 
     /// <summary>A layer; FullPath joins parent names with "::".</summary>

@@ -337,10 +337,14 @@ namespace Rhino.Geometry
             var la = K.Length(a); var lb = K.Length(b);
             if (Math.Abs(la - lb) > 1e-6 * Math.Max(1, la)) return false;
             V3 a0 = a[0].A, a1 = a[a.Count - 1].B, b0 = b[0].A, b1 = b[b.Count - 1].B;
-            bool same = V3.Dist(a0, b0) < 1e-6 && V3.Dist(a1, b1) < 1e-6, rev = V3.Dist(a0, b1) < 1e-6 && V3.Dist(a1, b0) < 1e-6;
-            if (!same && !rev) return false;
-            var ma = K.At(a, la / 2); var mb = K.At(b, same ? lb / 2 : lb / 2);
-            return V3.Dist(ma, mb) < 1e-6 || V3.Dist(K.At(a, la / 3), K.At(b, same ? lb / 3 : 2 * lb / 3)) < 1e-6;
+            bool closed = V3.Dist(a0, a1) < 1e-9 && V3.Dist(b0, b1) < 1e-9;
+            if (!closed && !(V3.Dist(a0, b0) < 1e-6 && V3.Dist(a1, b1) < 1e-6) && !(V3.Dist(a0, b1) < 1e-6 && V3.Dist(a1, b0) < 1e-6)) return false;
+            foreach (var f in new[] { 0.0, 0.3, 0.5, 0.8 })
+            {
+                var p = K.At(a, la * f); K.Closest(b, p, out var q, out _);
+                if (V3.Dist(p, q) > 1e-6 * Math.Max(1, la)) return false;
+            }
+            return true;
         }
 
         // ---- creation ----

@@ -63,7 +63,7 @@ namespace Rhino.Geometry
         public Interval Domain => new Interval(0, Len);
 
         /// <summary>True when the ends meet.</summary>
-        public bool IsClosed => S.Count > 0 && (S.Count == 1 ? S[0].IsCircle || (S[0].IsArc && V3.Dist(S[0].A, S[S.Count - 1].B) < 1e-8) : V3.Dist(S[0].A, S[S.Count - 1].B) < 1e-8);
+        public bool IsClosed => S.Count > 0 && (S[0].IsCircle || (S.Count > 1 || S[0].IsArc) && V3.Dist(S[0].A, S[S.Count - 1].B) < 1e-8);
 
         public Point3d PointAtStart => S.Count == 0 ? Point3d.Unset : S[0].A.P;
         public Point3d PointAtEnd => S.Count == 0 ? Point3d.Unset : S[S.Count - 1].B.P;
@@ -544,10 +544,6 @@ namespace Rhino.Geometry
                 if (l - cut0[i] - cut1[i] > 1e-9) res.Add(g.Sub(cut0[i], l - cut1[i]));
                 if (arcs[i].HasValue) res.Add(arcs[i].Value);
             }
-            if (closed && arcs[n - 1].HasValue)
-            {
-                // start the chain at the first straight piece so the seam lies on a line
-            }
             return res.Count == 1 ? (Curve)new NurbsCurve(res) : new PolyCurve(res);
         }
 
@@ -559,12 +555,12 @@ namespace Rhino.Geometry
             var d0 = K.Tan(curveA.S, t0); var d1 = K.Tan(curveB.S, t1);
             if (reverse0) d0 = -d0;
             if (reverse1) d1 = -d1;
-            // Tangent continuation: leave A along d0, arrive at B along d1. A circular arc fits when
-            // the tangent lines meet at equal distance from both ends; otherwise a straight bridge.
-            if (K.LineLine(p0, p0 + d0, p1, p1 - d1, out var ta, out var tb) && ta > 1e-9 && tb > 1e-9 && Math.Abs(ta - tb) < 1e-6 * Math.Max(1, ta))
+            // d0, d1: directions in which the blend leaves A and B. A circular arc fits when the two
+            // tangent rays meet at equal distance from both ends; otherwise a straight bridge.
+            if (K.LineLine(p0, p0 + d0, p1, p1 + d1, out var ta, out var tb) && ta > 1e-9 && tb > 1e-9 && Math.Abs(ta - tb) < 1e-6 * Math.Max(1, ta))
             {
                 var x = p0 + d0 * ta;
-                if (V3.Dist(x, p1 - d1 * tb) < 1e-6)
+                if (V3.Dist(x, p1 + d1 * tb) < 1e-6)
                 {
                     var u0 = (p0 - x).Unit; var u1 = (p1 - x).Unit;
                     var phi = Math.Acos(Math.Max(-1, Math.Min(1, V3.Dot(u0, u1))));

@@ -203,7 +203,7 @@ namespace Rhino.Geometry
             for (int i = 0; i < s.Count; i++)
             {
                 var l = s[i].Len;
-                if (t <= acc + l || i == s.Count - 1) { local = Math.Min(Math.Max(t - acc, 0), l); return i; }
+                if (t < acc + l || i == s.Count - 1) { local = Math.Min(Math.Max(t - acc, 0), l); return i; }
                 acc += l;
             }
             return s.Count - 1;

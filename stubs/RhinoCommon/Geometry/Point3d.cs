@@ -44,6 +44,7 @@ namespace Rhino.Geometry
         public static Point3d operator /(Point3d a, double t) => new Point3d(a.m_x / t, a.m_y / t, a.m_z / t);
         public static bool operator ==(Point3d a, Point3d b) => a.m_x == b.m_x && a.m_y == b.m_y && a.m_z == b.m_z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
+        public static explicit operator Point3d(Vector3d v) => new Point3d(v.X, v.Y, v.Z);
 
         public bool Equals(Point3d other) => this == other;
         public override bool Equals(object obj) => obj is Point3d p && this == p;

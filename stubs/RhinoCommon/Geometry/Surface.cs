@@ -178,7 +178,7 @@ namespace Rhino.Geometry
         public override V3 Pt(double u, double v) => C + E(u) * (Ra + Rm * Math.Cos(v)) + N * (Rm * Math.Sin(v));
         public override V3 Nrm(double u, double v) => E(u) * Math.Cos(v) + N * Math.Sin(v);
         public Seg Rail => Seg.Arc(C, X, Y, Ra, U1);
-        public Seg EndCircle(double u) { var t = V3.Cross(N, E(u)); return Seg.Arc(C + E(u) * Ra, E(u), N, Rm, 2 * Math.PI); }
+        public Seg EndCircle(double u) { return Seg.Arc(C + E(u) * Ra, E(u), N, Rm, 2 * Math.PI); }
         public override List<List<Seg>> Boundary() => new List<List<Seg>> { new List<Seg> { EndCircle(U0) }, new List<Seg> { EndCircle(U1) } };
         public override void Closest(V3 p, out double u, out double v)
         {

@@ -225,7 +225,7 @@ namespace Rhino.DocObjects.Tables
                 do name = $"Linetype {n++:00}"; while (FindName(name) != null);
             }
             else if (FindName(name) != null) return -1;
-            var copy = new Linetype(name, (double[])linetype.Pattern.Clone());
+            var copy = new Linetype(name, (double[])linetype.Pattern?.Clone() ?? new double[0]);
             return AddInternal(copy);
         }
 

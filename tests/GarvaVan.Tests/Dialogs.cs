@@ -8,7 +8,8 @@ namespace GarvaVan.Tests
 {
     /// <summary>
     /// Runs an action while a WinForms timer answers each window it opens: message boxes are recorded and closed
-    /// with the button of <see cref="Answer"/> (or their first), other forms are handed once to <see cref="OnForm"/>.
+    /// with the button of <see cref="Answer"/> (or their first), other forms are handed once to <see cref="OnForm"/>,
+    /// which runs from the form's message loop.
     /// </summary>
     internal class Dialogs
     {
@@ -26,6 +27,12 @@ namespace GarvaVan.Tests
             finally { timer.Stop(); timer.Dispose(); }
         }
 
+        /// <summary>
+        /// A form's private field (its controls and components), as the designer named it.
+        /// </summary>
+        public static T Field<T>(object form, string name) =>
+            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(form);
+
         private void Answer_Open()
         {
             foreach (var form in Application.OpenForms.Cast<Form>().ToList())
@@ -39,8 +46,8 @@ namespace GarvaVan.Tests
                     var buttons = (Button[])form.GetType().GetField("buttons", flags).GetValue(form);
                     (buttons.FirstOrDefault(b => b != null && b.DialogResult == Answer) ?? buttons.First(b => b != null)).PerformClick();
                 }
-                else
-                    OnForm?.Invoke(form);
+                else if (OnForm != null)
+                    form.BeginInvoke(OnForm, form);
             }
         }
     }

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using GarvaVan.Properties;
+using Rhino;
+using Rhino.Commands;
+using RhinoHost;
+
+namespace GarvaVan.Tests
+{
+    /// <summary>
+    /// The program as Rhino starts it: the host loads GarvaVan once per run (its OnLoad runs against the database
+    /// folder set here, where a newer release is recorded), and each test gets a fresh document and database folder.
+    /// Commands run through the host's runner with scripted command-line answers.
+    /// </summary>
+    internal static class Session
+    {
+        public static readonly string LoadFolder;
+        public static readonly string PipingAtLoad;
+
+        static Session()
+        {
+            LoadFolder = TestDb.Fresh();
+            using (var db = new generalEntities())
+            {
+                db.PluginParameter.Add(new PluginParameter { Plugin = "GarvaVan", Name = "Version", Value = "99.1.0", Info = "Faster pipes\\nNew menus" });
+                db.SaveChanges();
+            }
+            csDbConfig.pipingBaseStr = null;
+            Host.Load(typeof(GarvaVanPlugIn).Assembly);
+            PipingAtLoad = csDbConfig.pipingBaseStr;
+        }
+
+        public static string Start()
+        {
+            var folder = TestDb.Fresh();
+            RhinoDoc.NewActiveDoc();
+            return folder;
+        }
+
+        public static (Result result, string output) Run(string command, string answers = "", Dialogs dialogs = null)
+        {
+            RhinoApp.CommandLineIn = new StringReader(answers);
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            var result = Result.Nothing;
+            try { (dialogs ?? new Dialogs()).Run(() => result = Host.Run(command)); }
+            finally { Console.SetOut(console); }
+            return (result, output.ToString());
+        }
+    }
+}

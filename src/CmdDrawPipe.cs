@@ -153,8 +153,8 @@ namespace GarvaVan
             try
             {
                 // The centreline is deleted when drawing ends, and any failure during deletion is
-                // ignored.
-                doc.Objects.Delete(centerPointObject, true, true);
+                // ignored. It is found again by id, as each build replaced the object read above.
+                doc.Objects.Delete(doc.Objects.FindId(centerPoint), true, true);
             }
             catch { }
 

@@ -198,10 +198,12 @@ namespace GarvaVan
                                 // Offsets are this point minus the next, rounded to whole units.
                                 X = Convert.ToInt32((pc.Point(i) - pc.Point(i + 1)).X).ToString();
                             }
+                            // Y and Z: offsets to the next point; the last point has none, so it shows its own.
+                            Point3d next = i == pc.PointCount - 1 ? Point3d.Origin : pc.Point(i + 1);
                             //Y
-                            Y = Convert.ToInt32((pc.Point(i) - pc.Point(i + 1)).Y).ToString();
+                            Y = Convert.ToInt32((pc.Point(i) - next).Y).ToString();
                             //Z
-                            Z = Convert.ToInt32((pc.Point(i) - pc.Point(i + 1)).Z).ToString();
+                            Z = Convert.ToInt32((pc.Point(i) - next).Z).ToString();
 
                             string tdotString = "X:" + X + "\n"
                                               + "Y:" + Y + "\n"

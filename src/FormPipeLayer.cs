@@ -217,7 +217,8 @@ namespace GarvaVan
             }
 
             bool foundSelPipeSystem = false;
-            for (int i = 0; i < cbSystem.Items.Count; i++)
+            // A layer index of -2 (no layer yet, as npDrawPipe opens the form) preselects nothing here.
+            for (int i = 0; layerIndex >= 0 && i < cbSystem.Items.Count; i++)
             {
                 // The system is preselected only when the layer's full path contains both the
                 // system name and the given layer name. With an empty layerName the second test

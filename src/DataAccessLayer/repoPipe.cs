@@ -35,7 +35,8 @@ namespace GarvaVan.DataAccessLayer
                     elbowType = r.ElbowType.Value,
                     standard = r.Standard,
                     PressureNominale = r.PressureNominaleID == null ? "PressureNotDefined" : r.PressureNominale.Name,
-                    DiaThk = string.Format("{0}x{1}", r.OuterDiameter, r.Thickness)
+                    DiaThk = string.Format("{0}x{1}", r.OuterDiameter, r.Thickness),
+                    Thickness = r.Thickness
                 }).ToList();
                 return objs;
             }

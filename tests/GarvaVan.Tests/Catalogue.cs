@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Rhino;
@@ -12,54 +13,70 @@ namespace GarvaVan.Tests
     /// </summary>
     internal static class Catalogue
     {
-        /// <summary>The pipe row of <see cref="Seed"/>: its layer name and its "ODxWT".</summary>
-        public const string PipeLayer = "DN50_ST", DiaThk = "60.3x2.9", System = "Ballast";
+        /// <summary>The pipe rows of <see cref="Seed"/> (catalogue layer name and "ODxWT") and their system.</summary>
+        public const string Steel = "DN50_ST", SteelDiaThk = "60.3x2.9", Copper = "DN65_CU", CopperDiaThk = "76.1x2", SystemName = "Ballast";
 
         /// <summary>
-        /// Fills the test's own database: the "Not Defined" rows the forms' lists start with, DN50, steel, Welded,
-        /// the system Ballast and one DN50 steel pipe (OD 60.3, WT 2.9, bend radius 76, straight elbows).
+        /// Fills the test's own database: the "Not Defined" rows the forms' lists start with, the system Ballast and
+        /// two pipes of the shared catalogue: DN50 steel, welded (OD 60.3, WT 2.9, bend radius 76) and DN65 copper,
+        /// flanged (OD 76.1, WT 2, bend radius 95), both with straight elbows. The pipe cache of an earlier catalogue
+        /// is emptied.
         /// </summary>
         public static void Seed()
         {
+            CmdMakePipe.ClearCache();
             using (var ctx = new pipingEntities())
             {
                 ctx.Set<CompanyCode>().Add(new CompanyCode { ID = 1, Name = "Shared" });
-                ctx.Dimension.Add(new Dimension { ID = 1, Name = "Not Defined", AddedBy = 1, ShowTo = 1 });
-                ctx.Dimension.Add(new Dimension { ID = 2, Name = "DN50", AddedBy = 1, ShowTo = 1 });
-                ctx.HousingMaterial.Add(new HousingMaterial { ID = 1, Name = "Not Defined", AddedBy = 1, ShowTo = 1 });
-                ctx.HousingMaterial.Add(new HousingMaterial { ID = 2, Name = "ST", AddedBy = 1, ShowTo = 1 });
-                ctx.ConnectionType.Add(new ConnectionType { ID = 1, Name = "Not Defined", AddedBy = 1, ShowTo = 1 });
-                ctx.ConnectionType.Add(new ConnectionType { ID = 2, Name = "Welded", AddedBy = 1, ShowTo = 1 });
+                ctx.PipeSystem.Add(new PipeSystem { ID = 1, Name = SystemName, AddedBy = 1, ShowTo = 1 });
                 ctx.Standard.Add(new Standard { ID = 1, Name = "EN 10220", AddedBy = 1, ShowTo = 1 });
-                ctx.PipeSystem.Add(new PipeSystem { ID = 1, Name = System, AddedBy = 1, ShowTo = 1 });
-                ctx.Pipe.Add(new Pipe { ID = 1, LayerName = PipeLayer, OuterDiameter = 60.3, Thickness = 2.9, InnerDiameter = 54.5, Bend90Rad = 76, Bend45Rad = 76,
+                foreach (var (id, dim, mat, conn) in new[] { (1, "Not Defined", "Not Defined", "Not Defined"), (2, "DN50", "ST", "Welded"), (3, "DN65", "CU", "Flanged") })
+                {
+                    ctx.Dimension.Add(new Dimension { ID = id, Name = dim, AddedBy = 1, ShowTo = 1 });
+                    ctx.HousingMaterial.Add(new HousingMaterial { ID = id, Name = mat, AddedBy = 1, ShowTo = 1 });
+                    ctx.ConnectionType.Add(new ConnectionType { ID = id, Name = conn, AddedBy = 1, ShowTo = 1 });
+                }
+                ctx.Pipe.Add(new Pipe { ID = 1, LayerName = Steel, OuterDiameter = 60.3, Thickness = 2.9, InnerDiameter = 54.5, Bend90Rad = 76, Bend45Rad = 76,
                     ElbowType = 1, Standard = "EN 10220", DimensionID = 2, MaterialID = 2, ConnTypeID = 2, AddedBy = 1, ShowTo = 1 });
+                ctx.Pipe.Add(new Pipe { ID = 2, LayerName = Copper, OuterDiameter = 76.1, Thickness = 2, InnerDiameter = 72.1, Bend90Rad = 95, Bend45Rad = 95,
+                    ElbowType = 1, Standard = "EN 10220", DimensionID = 3, MaterialID = 3, ConnTypeID = 3, AddedBy = 1, ShowTo = 1 });
                 ctx.SaveChanges();
             }
         }
 
         /// <summary>
-        /// Answers FormPipeLayer as a user does: picks the seeded pipe in its list and clicks Add (btnSelect).
+        /// Answers FormPipeLayer as a user does: lists every pipe (Not Defined dimension, material and connection),
+        /// picks the system, straight elbows, the insulation and the pipe row, and clicks Add (btnSelect).
         /// </summary>
-        public static void PickPipe(Form form)
+        public static Action<Form> PickPipe(string layer = Steel, string insulation = "") => form =>
         {
             if (!(form is FormPipeLayer))
                 return;
-            var list = Dialogs.Field<ListView>(form, "lvPipe");
-            list.Items.Cast<ListViewItem>().First(r => r.Text == PipeLayer).Selected = true;
+            foreach (var name in new[] { "cbDimension", "cbMaterial", "cbConnType" })
+                Dialogs.Field<ComboBox>(form, name).SelectedIndex = 0;
+            var system = Dialogs.Field<ComboBox>(form, "cbSystem");
+            system.SelectedIndex = system.FindStringExact(SystemName);
+            Dialogs.Field<ComboBox>(form, "cbElbowType").Text = "Standard";
+            Dialogs.Field<TextBox>(form, "tbInsulation").Text = insulation;
+            Dialogs.Field<ListView>(form, "lvPipe").Items.Cast<ListViewItem>().First(r => r.Text == layer).Selected = true;
             Dialogs.Field<Button>(form, "btnSelect").PerformClick();
-        }
+        };
 
         /// <summary>
         /// Draws a polyline through the points ("x,y,z" each) with the host's Polyline and builds its pipe with
-        /// npMakePipe; returns the curve's id and the command's result.
+        /// npMakePipe, answering FormPipeLayer with onForm (default: the steel pipe); returns the curve's id and the
+        /// command's result. What an earlier build left selected is unselected first, else npMakePipe takes it.
         /// </summary>
-        public static (System.Guid curve, Result result) MakePipe(params string[] points)
+        public static (Guid curve, Result result) MakePipe(Action<Form> onForm, params string[] points)
         {
             Session.Run("Polyline", string.Join("\n", points) + "\n\n");
             var curve = RhinoDoc.ActiveDoc.Objects.Last().Id;
-            var (result, _) = Session.Run("npMakePipe", curve + "\n", new Dialogs { OnForm = PickPipe });
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            var (result, _) = Session.Run("npMakePipe", curve + "\n", new Dialogs { OnForm = onForm ?? PickPipe() });
             return (curve, result);
         }
+
+        /// <summary>The steel pipe through the points, as <see cref="MakePipe(Action{Form}, string[])"/>.</summary>
+        public static (Guid curve, Result result) MakePipe(params string[] points) => MakePipe(null, points);
     }
 }

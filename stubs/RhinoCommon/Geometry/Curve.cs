@@ -239,6 +239,9 @@ namespace Rhino.Geometry
                 foreach (var g in S) if (V3.Cross(g.B - S[0].A, d.Unit).Len > tolerance) return false;
                 n = d.Perp; o = S[0].A;
             }
+            // An arc (or circle) answers its own plane: origin at its centre, x towards its start.
+            var arc = K.Simplify(S, 1e-9, IsClosed);
+            if (arc.Count == 1 && arc[0].IsArc) { plane = K.ToPlane(arc[0].C, arc[0].X, arc[0].Y); return true; }
             K.Frame(n, out var x, out var y);
             if (S[0].Len > 0 && Math.Abs(V3.Dot(S[0].Tan(0), n)) < 1e-9) { x = S[0].Tan(0); y = V3.Cross(n, x); }
             plane = K.ToPlane(S[0].A, x, y);

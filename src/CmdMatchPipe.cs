@@ -48,6 +48,8 @@ namespace GarvaVan
 			naPipe.Attributes.LayerIndex = refLayer;
 			naPipe.CommitChanges();
 			CmdMakePipe.BuildPipe(new ObjRef(naPipe.Id));
+			// BuildPipe detaches the document handlers and puts back only the add handler.
+			csEventHandler.AddHandlers();
 			doc.Views.Redraw();
 			return Result.Success;
 		}

@@ -31,6 +31,12 @@ namespace RhinoHost
         public static PlugIn Load(string pluginPath)
         {
             string path = Path.GetFullPath(pluginPath);
+            // As Rhino does, the plug-in's references are found in its folder, whatever version they name.
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                var file = Path.Combine(Path.GetDirectoryName(path), new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
             var name = AssemblyName.GetAssemblyName(path);
             var assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == name.FullName)
                            ?? Assembly.LoadFrom(path);

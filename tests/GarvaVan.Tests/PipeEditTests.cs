@@ -62,7 +62,7 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void MatchPipe_RebuildsPipelineOnReferencePipesLayer()
+        public void MatchPipe_RebuildsPipelineOnReferencePipesLayer_HandlersStayOn()
         {
             var pipeline = SteelPipe("0,0,0", "1000,0,0", "1000,1000,0");
             var (reference, made) = Catalogue.MakePipe(Catalogue.PickPipe(Catalogue.Copper), "0,500,0", "800,500,0");
@@ -73,6 +73,10 @@ namespace GarvaVan.Tests
 
             AssertPipe(pipeline, CopperLayer, "DN65", "CU", "76.1", 5);
             Assert.DoesNotContain(Doc.Objects, r => LayerOf(r).Contains(Catalogue.Steel));
+
+            // the document handlers are back: the deleted centre curve takes its parts with it
+            Doc.Objects.Delete(pipeline, true);
+            Assert.Empty(Parts(pipeline));
         }
 
         /// <summary>

@@ -47,3 +47,10 @@ INSERT INTO ConnectionType (ID, Name, AddedBy, ShowTo) VALUES (1, 'Not Defined',
 INSERT INTO Pipe (ID, LayerName, OuterDiameter, Thickness, InnerDiameter, InsulationThickness, Bend90Rad, Bend45Rad, ElbowType, Standard, DimensionID, MaterialID, ConnTypeID, AddedBy, ShowTo)
 VALUES (1, 'DN50_ST', 60.3, 2.9, 54.5, 0, 76, 76, 1, 'EN 10220', 2, 2, 2, 1, 1),
        (2, 'DN65_CU', 76.1, 2, 72.1, 0, 95, 95, 1, 'EN 10220', 3, 3, 3, 1, 1);
+-- npContinuePipe's Two45Elbow option offsets by the extension of socket elbows (Pipe.ElbowType 2 or 3; with
+-- ElbowType 1 the offset is 0 and the option fails), so a run for it needs such a pipe, e.g. DN20 PPR (OD 25,
+-- bend radius 25):
+INSERT INTO Dimension (ID, Name, AddedBy, ShowTo) VALUES (4, 'DN20', 1, 1);
+INSERT INTO HousingMaterial (ID, Name, AddedBy, ShowTo) VALUES (4, 'PPR', 1, 1);
+INSERT INTO Pipe (ID, LayerName, OuterDiameter, Thickness, InnerDiameter, InsulationThickness, Bend90Rad, Bend45Rad, ElbowType, Standard, DimensionID, MaterialID, ConnTypeID, AddedBy, ShowTo)
+VALUES (4, 'DN20_PPR', 25, 4.2, 16.6, 0, 25, 25, 2, 'EN 10220', 4, 4, 2, 1, 1);

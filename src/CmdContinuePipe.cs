@@ -36,18 +36,18 @@ protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
 
             // Handlers stay off while the curve is being replaced many times, and are turned back
-            // on only after the drawing loop ends.
+            // on when the drawing loop ends or the command stops early.
             csEventHandler.disableHandlers();
 
             var result = RhinoGet.GetOneObject("Select pipe, channel, or cabletray", false, ObjectType.AnyObject, out var objRef);
             if (result != Result.Success)
-                return result;
+                { csEventHandler.AddHandlers(); return result; }
 
 
             // The picked object may be the generated solid rather than the centre curve, so the id
             // stored on it is used to reach the curve.
             var plkStr = objRef.Object().Attributes.GetUserString("NPCurveGuid")??objRef.Object().Attributes.GetUserString("PLK");    
-            if (plkStr == null) { csLogger.log("PLEASE SELECT PIPE OBJECT!"); return Result.Failure; }
+            if (plkStr == null) { csLogger.log("PLEASE SELECT PIPE OBJECT!"); csEventHandler.AddHandlers(); return Result.Failure; }
 
             var curveRef = doc.Objects.FindId(new System.Guid(plkStr));
 
@@ -69,7 +69,7 @@ protected override Result RunCommand(RhinoDoc doc, RunMode mode)
                 get.Constrain(closestEndSeg, false);
                 var rs = get.Get();
                 if (get.CommandResult() != Result.Success)
-                    return result;
+                    { csEventHandler.AddHandlers(); return result; }
                 if (rs == GetResult.Option)
                 {
                     Apply2Elbow(ref segments, objRef, ref closestEndSeg, ref switchSeg, ref startPt, plkStr);

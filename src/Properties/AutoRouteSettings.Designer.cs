@@ -3,7 +3,7 @@ namespace GarvaVan.Properties {
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.9.0.0")]
-    internal sealed class AutoRouteSettings : global::System.Configuration.ApplicationSettingsBase {
+    internal sealed partial class AutoRouteSettings : global::System.Configuration.ApplicationSettingsBase {
         
         private static AutoRouteSettings defaultInstance = ((AutoRouteSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new AutoRouteSettings())));
         

@@ -128,7 +128,7 @@ namespace GarvaVan
             return true;
         }
 
-        private static Polyline getCurvePolyline(RhinoObject pipeObj)
+        internal static Polyline getCurvePolyline(RhinoObject pipeObj)
         {
             Polyline pipeParameter;
 

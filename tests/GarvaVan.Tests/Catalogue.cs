@@ -78,5 +78,11 @@ namespace GarvaVan.Tests
 
         /// <summary>The steel pipe through the points, as <see cref="MakePipe(Action{Form}, string[])"/>.</summary>
         public static (Guid curve, Result result) MakePipe(params string[] points) => MakePipe(null, points);
+
+        /// <summary>The parts built on the centre curve (NPCurveGuid), not the curve.</summary>
+        public static Rhino.DocObjects.RhinoObject[] Parts(Guid curve) =>
+            RhinoDoc.ActiveDoc.Objects.FindByUserString("NPCurveGuid", curve.ToString(), true).Where(o => o.Id != curve).ToArray();
+
+        public static string LayerOf(Rhino.DocObjects.RhinoObject obj) => RhinoDoc.ActiveDoc.Layers[obj.Attributes.LayerIndex].FullPath;
     }
 }

@@ -6,6 +6,7 @@ using Rhino.Commands;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Xunit;
+using static GarvaVan.Tests.Catalogue;
 
 namespace GarvaVan.Tests
 {
@@ -27,11 +28,6 @@ namespace GarvaVan.Tests
             Doc.Objects.UnselectAll();
             return curve;
         }
-
-        static RhinoObject[] Parts(Guid curve) =>
-            Doc.Objects.FindByUserString("NPCurveGuid", curve.ToString(), true).Where(r => r.Id != curve).ToArray();
-
-        static string LayerOf(RhinoObject obj) => Doc.Layers[obj.Attributes.LayerIndex].FullPath;
 
         static int Elbows(Guid curve, string type) => Parts(curve).Count(r => r.Attributes.GetUserString("NPType") == type);
 

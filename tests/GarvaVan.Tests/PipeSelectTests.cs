@@ -19,7 +19,6 @@ namespace GarvaVan.Tests
         {
             Session.Start();
             Catalogue.Seed();
-            Logic.Handlers.csCacheHandler.pipeCache.Clear();
             var (_, result) = Catalogue.MakePipe(points);
             Assert.Equal(Result.Success, result);
         }

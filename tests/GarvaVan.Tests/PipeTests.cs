@@ -6,6 +6,7 @@ using Rhino.Commands;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Xunit;
+using static GarvaVan.Tests.Catalogue;
 
 namespace GarvaVan.Tests
 {
@@ -15,16 +16,11 @@ namespace GarvaVan.Tests
     /// </summary>
     public class PipeTests
     {
-        private static RhinoObject[] Parts(Guid curve) =>
-            RhinoDoc.ActiveDoc.Objects.FindByUserString("NPCurveGuid", curve.ToString(), true).Where(o => o.Id != curve).ToArray();
-
         private static string[] Elbows(RhinoObject[] parts) =>
             parts.OfType<InstanceObject>().Select(o => o.InstanceDefinition.Name + ":" + o.Attributes.GetUserString("NPType")).OrderBy(s => s).ToArray();
 
         private static double[] Segments(RhinoObject[] parts) =>
             parts.Select(o => double.Parse(o.Attributes.GetUserString("NPSegmentLength") ?? "0")).Where(l => l > 0).OrderBy(l => l).ToArray();
-
-        private static string LayerOf(RhinoObject obj) => RhinoDoc.ActiveDoc.Layers[obj.Attributes.LayerIndex].FullPath;
 
         [Fact]
         public void AddPipeType_AddsRow_NamesEmptyField_AndRefusesSameLayerName()

@@ -90,32 +90,23 @@ namespace GarvaVan
             if ((newObj.Attributes.GetUserString("NPCurveGuid") ?? newObj.Attributes.GetUserString("PLK")) != id)
                 return;
 
-            disableHandlers();
-            try
+            build(id, () =>
             {
                 if (isNew)
                 {
                     cleanPipe(id, doc);
                     CmdMakePipe.BuildPipe(new ObjRef(newObj.Id));
+                    return;
                 }
-                else
-                {
-                    var pline = getPolyline(newObj);
-                    if (pline != null)
-                    {
-                        cleanPipe(id, doc);
-                        int layerIndex = newObj.Attributes.LayerIndex;
-                        CmdMakePipe.RebuildPipe(pline, newObj.Id, doc.Layers[layerIndex].Name, layerIndex, newObj.Attributes.Name,
-                            oldObj?.Attributes.LayerIndex ?? layerIndex, oldObj == null ? null : getPolyline(oldObj), true,
-                            newObj.Attributes.GetUserString("NPMaterial") ?? "");
-                    }
-                }
-            }
-            catch (Exception exception)
-            {
-                csLogger.log("FAILED TO REBUILD PIPE " + id + ": " + exception.Message);
-            }
-            AddHandlers();
+                var pline = CmdMakePipe.getCurvePolyline(newObj);
+                if (pline == null)
+                    return;
+                cleanPipe(id, doc);
+                int layerIndex = newObj.Attributes.LayerIndex;
+                CmdMakePipe.RebuildPipe(pline, newObj.Id, doc.Layers[layerIndex].Name, layerIndex, newObj.Attributes.Name,
+                    oldObj?.Attributes.LayerIndex ?? layerIndex, oldObj == null ? null : CmdMakePipe.getCurvePolyline(oldObj), true,
+                    newObj.Attributes.GetUserString("NPMaterial") ?? "");
+            });
             doc.Views.Redraw();
         }
 
@@ -146,19 +137,9 @@ namespace GarvaVan
         /// </summary>
         internal static void RebuildPipeNetwork(Polyline pline, Guid id, string layerName, int layerIndex, string pipeObjName, List<string> connectedGuids)
         {
-            var doc = RhinoDoc.ActiveDoc;
-            disableHandlers();
-            try
-            {
-                CmdMakePipe.RebuildPipe(pline, id, layerName, layerIndex, pipeObjName);
-            }
-            catch (Exception exception)
-            {
-                csLogger.log("FAILED TO REBUILD PIPE " + id + ": " + exception.Message);
-            }
+            build(id.ToString(), () => CmdMakePipe.RebuildPipe(pline, id, layerName, layerIndex, pipeObjName));
             foreach (var connectedGuid in connectedGuids.Distinct().Where(r => r != id.ToString()))
-                RebuildWithGuid(new Guid(connectedGuid), doc, true);
-            AddHandlers();
+                RebuildWithGuid(new Guid(connectedGuid), RhinoDoc.ActiveDoc, true);
         }
 
         /// <summary>
@@ -167,23 +148,17 @@ namespace GarvaVan
         internal static void RebuildWithGuid(Guid id, RhinoDoc doc, bool clean)
         {
             var obj = doc.Objects.FindId(id);
-            var pline = obj == null ? null : getPolyline(obj);
+            var pline = obj?.Geometry is Curve ? CmdMakePipe.getCurvePolyline(obj) : null;
             if (pline == null)
                 return;
 
-            disableHandlers();
-            try
+            build(id.ToString(), () =>
             {
                 if (clean)
                     cleanPipe(id.ToString(), doc);
                 int layerIndex = obj.Attributes.LayerIndex;
                 CmdMakePipe.RebuildPipe(pline, id, doc.Layers[layerIndex].Name, layerIndex, obj.Attributes.Name);
-            }
-            catch (Exception exception)
-            {
-                csLogger.log("FAILED TO REBUILD PIPE " + id + ": " + exception.Message);
-            }
-            AddHandlers();
+            });
         }
 
         /// <summary>
@@ -207,14 +182,22 @@ namespace GarvaVan
             csLogger.log("SPOOL '" + spoolCode + "' WAS CHANGED. PLEASE UPDATE ITS DRAWING!");
         }
 
-        private static Polyline getPolyline(RhinoObject obj)
+        /// <summary>
+        /// Runs a build with the handlers detached, so its own edits don't fire them, and attaches them again; a build
+        /// that fails (RebuildPipe throws on too short segments) is logged.
+        /// </summary>
+        private static void build(string id, Action action)
         {
-            var curve = obj.Geometry as Curve;
-            if (curve == null)
-                return null;
-            if (curve.TryGetPolyline(out Polyline pline))
-                return pline;
-            return curve.ToPolyline(0, 0, 0, 0, 0, 0, 0, 0, true)?.ToPolyline();
+            disableHandlers();
+            try
+            {
+                action();
+            }
+            catch (Exception exception)
+            {
+                csLogger.log("FAILED TO REBUILD PIPE " + id + ": " + exception.Message);
+            }
+            AddHandlers();
         }
     }
 }

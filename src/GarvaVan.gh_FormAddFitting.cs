@@ -143,6 +143,7 @@ namespace GarvaVan
                 {
                     ID = r.ID,
                     Name = r.Name,
+                    Type = r.BlockType.Name,
                     Material = r.HousingMaterial.Name,
                     Dimension = r.Dimension.Name,
                     PressureNominale = r.PressureNominale.Name,

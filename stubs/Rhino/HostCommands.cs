@@ -1,5 +1,5 @@
 // Stand-in for the Rhino host program (a CAD system, not rebuilt here): the few Rhino commands a user of the plug-in
-// needs to make its input (Line, Polyline, Box, Block, List, Exit). Their prompts read the same command line.
+// needs to make its input (Line, Polyline, Box, Block, Move, Delete, List, Exit). Their prompts read the same command line.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -125,7 +125,58 @@ namespace RhinoHost
         }
     }
 
-    /// <summary>List: each object of the document, one a line: #n id kind layer name key=value ... (text with spaces quoted).</summary>
+    /// <summary>Move: objects, a point to move from and a point to move to; each object is transformed and replaced in the
+    /// document (raising ReplaceRhinoObject). Objects are picked on the command line, as for Block.</summary>
+    sealed class MoveCommand : Command
+    {
+        public override string EnglishName => "Move";
+
+        protected override Result RunCommand(RhinoDoc doc, RunMode mode)
+        {
+            var rc = DeleteCommand.Pick("Select objects to move", out var ids);
+            if (rc != Result.Success) return rc;
+            rc = RhinoGet.GetPoint("Point to move from", false, out Point3d from);
+            if (rc != Result.Success) return rc;
+            rc = RhinoGet.GetPoint("Point to move to", false, out Point3d to);
+            if (rc != Result.Success) return rc;
+            var xform = Transform.Translation(to - from);
+            // An object that an earlier one's replace took with it (a pipe part) is gone and is skipped.
+            foreach (var id in ids.Where(i => doc.Objects.FindId(i) != null))
+                doc.Objects.Transform(id, xform, true);
+            return Result.Success;
+        }
+    }
+
+    /// <summary>Delete: objects, deleted from the document (raising DeleteRhinoObject).</summary>
+    sealed class DeleteCommand : Command
+    {
+        public override string EnglishName => "Delete";
+
+        protected override Result RunCommand(RhinoDoc doc, RunMode mode)
+        {
+            var rc = Pick("Select objects to delete", out var ids);
+            if (rc != Result.Success) return rc;
+            foreach (var id in ids) doc.Objects.Delete(id, true);
+            return Result.Success;
+        }
+
+        /// <summary>Objects picked on the command line (selected objects are not taken), as their ids.</summary>
+        internal static Result Pick(string prompt, out List<Guid> ids)
+        {
+            ids = null;
+            using (var go = new GetObject())
+            {
+                go.SetCommandPrompt(prompt);
+                go.EnablePreSelect(false, true);
+                if (go.GetMultiple(1, 0) != GetResult.Object) return go.CommandResult();
+                ids = go.Objects().Select(r => r.ObjectId).ToList();
+                return Result.Success;
+            }
+        }
+    }
+
+    /// <summary>List: each object of the document, one a line: #n id kind [selected] layer name key=value ... (text with
+    /// spaces quoted).</summary>
     sealed class ListCommand : Command
     {
         public override string EnglishName => "List";
@@ -133,6 +184,7 @@ namespace RhinoHost
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
             int n = 0;
+            var selected = new HashSet<Guid>(doc.Objects.GetSelectedObjects(false, false).Select(o => o.Id));
             foreach (var o in doc.Objects)
             {
                 n++;
@@ -140,6 +192,7 @@ namespace RhinoHost
                 line.Append('#').Append(n.ToString(CultureInfo.InvariantCulture)).Append(' ').Append(o.Id.ToString("D"));
                 line.Append(' ').Append(o.ObjectType);
                 if (o is InstanceObject io) line.Append(':').Append(Quote(io.InstanceDefinition?.Name ?? ""));
+                if (selected.Contains(o.Id)) line.Append(" selected");
                 var layer = doc.Layers.FirstOrDefault(l => l.Index == o.Attributes.LayerIndex);
                 line.Append(' ').Append(Quote(layer?.FullPath ?? ""));
                 line.Append(' ').Append(Quote(o.Attributes.Name ?? ""));

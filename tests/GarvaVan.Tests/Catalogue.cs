@@ -44,6 +44,19 @@ namespace GarvaVan.Tests
             }
         }
 
+        /// <summary>The DN20 PPR pipe of catalogue.sql (OD 25, WT 4.2, bend radius 25, socket elbows) beside <see cref="Seed"/>.</summary>
+        public static void SeedPpr()
+        {
+            using (var ctx = new pipingEntities())
+            {
+                ctx.Dimension.Add(new Dimension { ID = 4, Name = "DN20", AddedBy = 1, ShowTo = 1 });
+                ctx.HousingMaterial.Add(new HousingMaterial { ID = 4, Name = "PPR", AddedBy = 1, ShowTo = 1 });
+                ctx.Pipe.Add(new Pipe { ID = 4, LayerName = "DN20_PPR", OuterDiameter = 25, Thickness = 4.2, InnerDiameter = 16.6, Bend90Rad = 25, Bend45Rad = 25,
+                    ElbowType = 2, Standard = "EN 10220", DimensionID = 4, MaterialID = 4, ConnTypeID = 2, AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+        }
+
         /// <summary>
         /// Answers FormPipeLayer as a user does: lists every pipe (Not Defined dimension, material and connection),
         /// picks the system, straight elbows, the insulation and the pipe row, and clicks Add (btnSelect).

@@ -53,7 +53,7 @@ namespace Rhino.Geometry
             return PointAt(t);
         }
 
-        public NurbsCurve ToNurbsCurve() => m_from.IsValid && m_to.IsValid ? Curve.FromLine(this) : null;
+        public NurbsCurve ToNurbsCurve() => IsValid ? Curve.FromLine(this) : null;
 
         public bool Transform(Transform xform)
         {

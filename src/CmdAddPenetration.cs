@@ -554,6 +554,10 @@ namespace GarvaVan
                     else
                         GenPen(closestHeight, closestWidth, penLen, thk, Properties.Settings.Default.penMat, rad, penetrationPlane);
                 }
+                var pen = doc.Objects.MostRecentObject();
+                pen.Attributes.SetUserString("NPPipeGuids", pipeGuids);
+                pen.Attributes.SetUserString("NPStrucGuid", structureGuid);
+                pen.CommitChanges();
             }
         }
 

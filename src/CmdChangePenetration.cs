@@ -277,7 +277,7 @@ namespace GarvaVan
                 {
                     // In library mode the corner-radius path takes thickness and material from
                     // settings, while the other paths use the form's thickness and material.
-                    if (FormChangePenetration.type.StartsWith("Corner"))
+                    if (FormChangePenetration.type.StartsWith("Corner", StringComparison.OrdinalIgnoreCase))
                         CmdAddPenetration.GenPenCornerRadius(FormChangePenetration.height, FormChangePenetration.width, Convert.ToInt32(FormChangePenetration.length), Properties.Settings.Default.changePenThkness, Properties.Settings.Default.penMat, FormChangePenetration.radius, pl, true);
                     else
                     {

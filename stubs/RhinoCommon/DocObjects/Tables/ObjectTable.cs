@@ -117,6 +117,7 @@ namespace Rhino.DocObjects.Tables
         }
 
         public RhinoObject Find(Guid objectId) => FindId(objectId);
+        public RhinoObject MostRecentObject() => m_list.LastOrDefault();
         public RhinoObject Find(uint runtimeSerialNumber) => m_list.FirstOrDefault(o => o.RuntimeSerialNumber == runtimeSerialNumber);
 
         public RhinoObject[] FindByLayer(Layer layer) =>

@@ -45,8 +45,9 @@ namespace GarvaVan.Tests
             var valve = BoxData("-50,-50,-90", "50,50,90");
             using (var ctx = new pipingEntities())
             {
+                // With SQL, as a DBA: the reducer type has the fixed ID 9 that the reducer lookup names.
                 foreach (var (id, name) in new[] { (1, "Not Defined"), (2, "End Cap"), (9, "Reducer") })
-                    ctx.BlockType.Add(new BlockType { ID = id, Name = name, AddedBy = 1, ShowTo = 1 });
+                    ctx.Database.ExecuteSqlCommand("INSERT INTO BlockType (ID, Name, AddedBy, ShowTo) VALUES ({0}, {1}, 1, 1)", id, name);
                 ctx.Block.Add(new Block { ID = 1, Name = "DN50_ST_CAP", Data = cap, BlockTypeID = 2, DimensionID = 2, MaterialID = 2, AddedBy = 1, ShowTo = 1 });
                 ctx.Block.Add(new Block { ID = 2, Name = "CU_REDU_DN65-DN50", Data = reducer, BlockTypeID = 9, DimensionID = 3, MaterialID = 3, AddedBy = 1, ShowTo = 1 });
                 ctx.Brand.Add(new Brand { ID = 1, Name = "Genebre", AddedBy = 1, ShowTo = 1 });
@@ -80,7 +81,7 @@ namespace GarvaVan.Tests
         static string[] Strings(RhinoObject obj, params string[] keys) => keys.Select(obj.Attributes.GetUserString).ToArray();
 
         /// <summary>The block's Z axis (the pipe direction it was placed along).</summary>
-        static Vector3d Axis(InstanceObject block)
+        internal static Vector3d Axis(InstanceObject block)
         {
             var plane = Plane.WorldXY;
             plane.Transform(block.InstanceXform);
@@ -229,6 +230,26 @@ namespace GarvaVan.Tests
             Assert.Equal((new Point3d(300, 0, 0), Vector3d.XAxis), (swapped.InsertionPoint, Axis(swapped)));
             Assert.Equal(new[] { steel.ToString(), "300", "2025", "Ball Valve, Genebre, 2025", "DN50" }, Strings(swapped, "onPipe", "SegPointParam", "NPModel", "NPType", "NPDimension"));
             Assert.Single(Blocks("BV_DN65_3000"));
+        }
+
+        [Fact]
+        public void AddReducer_PlacesLibraryReducerAtJointOfBiggerAndSmallerPipe_NotTwice()
+        {
+            Session.Start();
+            SeedComponents();
+            var (copper, _) = MakePipe(PickPipe(Copper), "0,0,0", "1000,0,0");
+            var (steel, _) = MakePipe("1000,0,0", "2000,0,0");
+            Doc.Objects.UnselectAll();
+
+            Assert.Equal(Result.Success, Session.Run("npAddReducer", copper + "\n" + steel + "\n").result);
+            Doc.Objects.UnselectAll();
+            Assert.Equal(Result.Success, Session.Run("npAddReducer", copper + "\n" + steel + "\n").result);
+
+            var reducer = Blocks("CU_REDU_DN65-DN50_DN65_CU_76.1x2_DN50_ST_60.3x2.9").Single();
+            Assert.Equal(new Point3d(1000, 0, 0), reducer.InsertionPoint);
+            Assert.Equal(new[] { "true", "Reducer", "DN65-DN50", "CU", copper.ToString(), steel.ToString(), "76.1x2_60.3x2.9" },
+                Strings(reducer, "isNPBlock", "NPType", "NPDimension", "NPMaterial", "NPCurveGuid", "NPLinkedCurveGuid", "NPDiaThk"));
+            Assert.Single(Doc.Objects.OfType<InstanceObject>(), r => r.Attributes.GetUserString("NPType") == "Reducer");
         }
     }
 }

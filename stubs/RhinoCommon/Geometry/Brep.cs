@@ -355,12 +355,14 @@ namespace Rhino.Geometry
 
         public static Brep[] CreatePlanarBreps(Curve inputLoop, double tolerance) => CreatePlanarBreps(new[] { inputLoop }, tolerance);
 
+        /// <summary>Faces bounded by the loops, the outermost of each plane with the loops inside it as holes; curves
+        /// that meet end to end within the tolerance are joined into loops first.</summary>
         public static Brep[] CreatePlanarBreps(IEnumerable<Curve> inputLoops, double tolerance)
         {
             if (inputLoops == null) return null;
             var tol = Math.Max(tolerance, 1e-9);
             var loops = new List<(List<Seg> s, V3 o, V3 n, double area)>();
-            foreach (var c in inputLoops)
+            foreach (var c in Curve.JoinCurves(inputLoops, tol))
             {
                 if (c == null || c.S.Count == 0 || !c.IsClosed) continue;
                 if (!K.PlaneOf(c.S, tol, out var o, out var n)) continue;

@@ -26,12 +26,6 @@ namespace GarvaVan
 
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
-            // The document event handlers are detached first so that the adds, replaces and
-            // deletes done by this command do not reach csEventHandler while the run is rebuilt.
-            // They are attached again after the connection is made.
-            RhinoDoc.DeleteRhinoObject -= csEventHandler.onDelete;
-            RhinoDoc.ReplaceRhinoObject -= csEventHandler.onReplaceObjects;
-            RhinoDoc.AddRhinoObject -= csEventHandler.onAddObjects;
             // The order of this list matches connectPipesTypeIndex in the settings: 0 = Angle90, 1
             // = Angle45, 2 = BranchTEE, 3 = BranchYE.
             var typeNames = new List<string>(new string[] { "Angle90", "Angle45", "BranchTEE", "BranchYE"});
@@ -172,6 +166,12 @@ namespace GarvaVan
                 return Result.Cancel;
             }
 
+            // The document event handlers are detached once both pipes are picked so that the adds,
+            // replaces and deletes done by this command do not reach csEventHandler while the run is
+            // rebuilt. They are attached again, once, after the connection is made.
+            RhinoDoc.DeleteRhinoObject -= csEventHandler.onDelete;
+            RhinoDoc.ReplaceRhinoObject -= csEventHandler.onReplaceObjects;
+            RhinoDoc.AddRhinoObject -= csEventHandler.onAddObjects;
             // If the curves already intersect, connIntersecting merges them itself and returns
             // true, so the chosen fitting type is skipped.
             var isIntersecting = connIntersecting(firstPipeRef, secondRhObject);
@@ -196,9 +196,7 @@ namespace GarvaVan
                         break;
                 }
             }
-            RhinoDoc.DeleteRhinoObject += csEventHandler.onDelete;
-            RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
-            RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+            csEventHandler.AddHandlers();
             doc.Views.Redraw();
             return Result.Success;
         }

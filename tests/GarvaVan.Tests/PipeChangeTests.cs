@@ -73,6 +73,9 @@ namespace GarvaVan.Tests
             var refused = new Dialogs();
             Assert.Equal(Result.Cancel, Session.Run("npConnectPipes", box + "\n" + Segment(first) + "\n" + Segment(copper) + "\n", refused).result);
             Assert.Equal(new[] { "Selected object is not a pipe!", "Selected pipe types doesn't match!" }, refused.Messages);
+            // the refused command left the document handlers on: a moved pipe curve is rebuilt where it now is
+            Session.Run("Move", copper + "\n0,0,0\n0,0,100\n");
+            Assert.All(Parts(copper), p => Assert.Equal(100, Math.Round(p.Geometry.GetBoundingBox(true).Center.Z, 6)));
 
             Doc.Objects.UnselectAll();
             Assert.Equal(Result.Success, Session.Run("npConnectPipes", "Type=Angle90\n" + Segment(first) + "\n" + Segment(second) + "\n").result);
@@ -84,6 +87,10 @@ namespace GarvaVan.Tests
             AssertVertices(new[] { P(0, 0), P(1500, 0), P(1500, 1500) }, Vertices(joined));
             Assert.Equal(new[] { "90' Elbow" }, Elbows(joined));
             Assert.Equal("PIPE", Doc.Objects.FindId(joined).Attributes.GetUserString("NPType"));
+
+            // the handlers are on once each: a jump on the joined run (which replaces its curve) builds it once
+            Session.Run("npJumpPipes", Segment(joined) + "\n200\n300,0,0\n1200,0,0\n");
+            Assert.Equal(new[] { "45' Elbow", "45' Elbow", "45' Elbow", "45' Elbow", "90' Elbow" }, Elbows(joined));
         }
 
         /// <summary>

@@ -119,6 +119,9 @@ namespace GarvaVan
             // Clears the designer columns and rebuilds only those enabled in settings. The order
             // here decides the column order in the grid, in the clipboard copy and in the drawn
             // table.
+            // Mono's grid fails to size a cell-sized column added while its new row shows: the row is taken away
+            // while the columns are set and comes back with one cell a column.
+            dgv.AllowUserToAddRows = false;
             dgv.Columns.Clear();
             int totalWidth = 10;
             AddBOMColumn("Type", "Type", 250, Properties.Settings.Default.addBOMColumnType, ref totalWidth);
@@ -130,6 +133,7 @@ namespace GarvaVan
             AddBOMColumn("PurchaseCode", "PurchaseCode", 100, Properties.Settings.Default.addBOMColumnPurchaseCode, ref totalWidth);
             AddBOMColumn("Length", "Length (m)", 100, Properties.Settings.Default.addBOMColumnLength, ref totalWidth);
             AddBOMColumn("Quantity", "Quantity", 100, Properties.Settings.Default.addBOMColumnQuantity, ref totalWidth);
+            dgv.AllowUserToAddRows = true;
         }
 
         private void AddBOMColumn(string columnName, string title, int width, bool doAdd, ref int totalWidth)

@@ -59,16 +59,16 @@ namespace GarvaVan.Tests
 
         /// <summary>
         /// Answers FormPipeLayer as a user does: lists every pipe (Not Defined dimension, material and connection),
-        /// picks the system, straight elbows, the insulation and the pipe row, and clicks Add (btnSelect).
+        /// picks the system (default Ballast), straight elbows, the insulation and the pipe row, and clicks Add (btnSelect).
         /// </summary>
-        public static Action<Form> PickPipe(string layer = Steel, string insulation = "") => form =>
+        public static Action<Form> PickPipe(string layer = Steel, string insulation = "", string systemName = SystemName) => form =>
         {
             if (!(form is FormPipeLayer))
                 return;
             foreach (var name in new[] { "cbDimension", "cbMaterial", "cbConnType" })
                 Dialogs.Field<ComboBox>(form, name).SelectedIndex = 0;
             var system = Dialogs.Field<ComboBox>(form, "cbSystem");
-            system.SelectedIndex = system.FindStringExact(SystemName);
+            system.SelectedIndex = system.FindStringExact(systemName);
             Dialogs.Field<ComboBox>(form, "cbElbowType").Text = "Standard";
             Dialogs.Field<TextBox>(form, "tbInsulation").Text = insulation;
             Dialogs.Field<ListView>(form, "lvPipe").Items.Cast<ListViewItem>().First(r => r.Text == layer).Selected = true;

@@ -42,7 +42,26 @@ namespace Rhino.DocObjects
 
         public Color Color { get; set; } = Color.Black;
         public Color PlotColor { get; set; } = Color.Black;
-        public bool IsVisible { get; set; } = true;
+        bool m_visible = true;
+        [NonSerialized] bool? m_persistentVisible;
+
+        /// <summary>As in Rhino, turning a layer off turns its child layers off, and turning it on again brings back
+        /// those that were on.</summary>
+        public bool IsVisible
+        {
+            get => m_visible;
+            set
+            {
+                if (m_visible == value) return;
+                m_visible = value;
+                foreach (var child in Table?.Where(l => l.ParentLayerId == Id && l != this).ToList() ?? new List<Layer>())
+                {
+                    if (!value) child.m_persistentVisible = child.m_persistentVisible ?? child.m_visible;
+                    child.IsVisible = value && (child.m_persistentVisible ?? true);
+                    if (value) child.m_persistentVisible = null;
+                }
+            }
+        }
         public bool IsLocked { get; set; }
         public Guid ParentLayerId { get; set; } = Guid.Empty;
         public int LayerIndex => Index;

@@ -25,7 +25,7 @@ namespace GarvaVan
     {
         string dimension;
         Dictionary<Curve, string> crvsAndGuids;
-        internal static int pipeLayerIndex;
+        int pipeLayerIndex;
         internal static int valveInstanceId = -1;
         internal static csValve changedValveObj;
         bool fromChange = false;
@@ -37,7 +37,7 @@ namespace GarvaVan
             this.Icon = Properties.Resources.valvivellcon;
             this.dimension = _dimension;
             this.crvsAndGuids = _crvsAndGuids;
-            pipeLayerIndex = _pipeLayerIndex;
+            this.pipeLayerIndex = _pipeLayerIndex;
             this.fromChange = _fromChange;
             if (fromChange)
             {

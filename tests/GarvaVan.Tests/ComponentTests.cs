@@ -140,7 +140,7 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void AddValve_PlacesValveOfPipeDimensionOnPickedPart_WithSegmentAndValveKeys()
+        public void AddValve_PlacesValveOfPipeDimensionOnPickedPart_InFrameCarriedToItsSegment_WithValveKeys()
         {
             Session.Start();
             SeedComponents();
@@ -160,8 +160,8 @@ namespace GarvaVan.Tests
 
             var valve = Blocks("BV_DN50_3000").Single();
             Assert.Equal((new Point3d(1000, 500, 0), Vector3d.YAxis), (valve.InsertionPoint, Axis(valve)));
-            Assert.Equal(new[] { "true", curve.ToString(), "1500", "1", "0,1,0", "Ball Valve, Genebre, 3000", "DN50", "ST", "3000", "Ball", "Flanged", "Genebre", "EN 10220", "PressureNotDefined" },
-                Strings(valve, "isNPBlock", "onPipe", "SegPointParam", "SegNum", "NPPlaneNormal", "NPType", "NPDimension", "NPMaterial", "NPModel", "NPValveType", "NPConnType", "NPBrand", "NPStandard", "NPPressureNominale"));
+            Assert.Equal(new[] { "true", curve.ToString(), "1500", "1", "0,1,0", "0,0,1", "0", "0", "Ball Valve, Genebre, 3000", "DN50", "ST", "3000", "Ball", "Flanged", "Genebre", "EN 10220", "PressureNotDefined" },
+                Strings(valve, "isNPBlock", "onPipe", "SegPointParam", "SegNum", "NPPlaneNormal", "AngleRefAxis", "AngleWithYAx", "Angle", "NPType", "NPDimension", "NPMaterial", "NPModel", "NPValveType", "NPConnType", "NPBrand", "NPStandard", "NPPressureNominale"));
         }
 
         [Fact]

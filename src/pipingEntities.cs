@@ -114,6 +114,8 @@ namespace GarvaVan
         public virtual DbSet<ImperialDimension> ImperialDimension { get; set; }
         public virtual DbSet<ImperialPipe> ImperialPipe { get; set; }
         public virtual DbSet<InnerFlange> InnerFlange { get; set; }
+        public virtual DbSet<npFeedback> npFeedback { get; set; }
+        public virtual DbSet<npProject> npProject { get; set; }
         public virtual DbSet<Penetration> Penetration { get; set; }
         public virtual DbSet<Pipe> Pipe { get; set; }
         public virtual DbSet<PipeSubSystem> PipeSubSystem { get; set; }

@@ -135,5 +135,99 @@ namespace GarvaVan.Tests
         private static System.Collections.Generic.List<System.Collections.Generic.List<Guid>> GroupMembers(RhinoDoc doc) =>
             (System.Collections.Generic.List<System.Collections.Generic.List<Guid>>)doc.Groups.GetType()
                 .GetField("Members", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(doc.Groups);
+    
+        /// <summary>A drafting standard of one paper size (A3): a frame and a title block with its named texts.</summary>
+        private static void SeedDrafting()
+        {
+            var legend = new System.Collections.Generic.Dictionary<GeometryBase, ObjectAttributes>
+            {
+                { new Polyline(new[] { new Point3d(5, 5, 0), new Point3d(415, 5, 0), new Point3d(415, 292, 0), new Point3d(5, 292, 0), new Point3d(5, 5, 0) }).ToNurbsCurve(), new ObjectAttributes() },
+                { new Polyline(new[] { new Point3d(330, 5, 0), new Point3d(330, 60, 0) }).ToNurbsCurve(), new ObjectAttributes() },
+            };
+            var doc = RhinoDoc.ActiveDoc;
+            foreach (var (name, y) in new[] { ("Project", 50), ("Drawing", 40), ("Paper", 30), ("DwgNo", 20), ("DrawnBy", 10) })
+            {
+                var id = doc.Objects.AddText(name, new Plane(new Point3d(335, y, 0), Vector3d.ZAxis), 3, "Arial", false, false, TextJustification.BottomLeft);
+                legend.Add(doc.Objects.FindId(id).Geometry, new ObjectAttributes { Name = name });
+                doc.Objects.Delete(id, true);
+            }
+            var style = (DimensionStyle)Deserialize(Serialize(doc.DimStyles.Current));
+            style.Name = "NTL-DIM-1/30";
+            using (var db = new draftingEntities())
+            {
+                db.Serialized.Add(new Serialized { Standard = "Valvivel", Type = "Legend", Name = "A3-YATAY", Data = Serialize(legend) });
+                db.Serialized.Add(new Serialized { Standard = "Valvivel", Type = "DimensionStyle", Name = style.Name, Data = Serialize(style) });
+                db.SaveChanges();
+            }
+        }
+
+        private static byte[] Serialize(object data)
+        {
+            using (var stream = new System.IO.MemoryStream())
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, data);
+                return stream.ToArray();
+            }
+        }
+
+        private static object Deserialize(byte[] data) => csMethods.DeserializeFromBytes(data);
+
+        [Fact]
+        public void SpoolManager_AddsIsometryAndSpool_CreatesLayoutWithDrawingTablesAndLegend()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            SeedDrafting();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.PipeSystem.Single().SpoolCode = "BA";
+                ctx.SaveChanges();
+            }
+            var (curve, _) = Catalogue.MakePipe("0,0,0", "1000,0,0", "1000,1000,0");
+            var doc = RhinoDoc.ActiveDoc;
+            Session.Run("npSpoolManager");
+            var form = Application.OpenForms.OfType<View.Forms.FormSpoolManager>().Single();
+            var dialogs = new Dialogs();
+            System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+            System.IO.File.Delete(ErrorFile);
+            try
+            {
+                dialogs.Run(() =>
+                {
+                    Click(form, "btnAddIsometry", curve + "\n");
+                    doc.Objects.UnselectAll();
+                    Click(form, "btnAddSpool", string.Join(" ", new[] { curve }.Concat(Parts(curve).Select(p => p.Id))) + "\n");
+                    Click(form, "btnCreateLayouts", "\n");
+                });
+            }
+            finally { form.Dispose(); }
+
+            Assert.Empty(dialogs.Messages);
+            Assert.False(System.IO.File.Exists(ErrorFile));
+            Assert.All(new[] { curve }.Concat(Parts(curve).Select(p => p.Id)), id => Assert.Equal(("BA10", "BA10_1"),
+                (doc.Objects.FindId(id).Attributes.GetUserString("NPSpoolIsometryName"), doc.Objects.FindId(id).Attributes.GetUserString("NPSpoolName"))));
+            var pages = doc.Views.GetPageViews();
+            Assert.Equal(new[] { ("A3_1", "SPOOL NR_BA10_1"), ("A3_2", "ISO SPOOL BA10") }, pages.Select(v => (v.PageName, DrawingText(doc, v))));
+            var onPage = doc.Objects.Where(o => o.Attributes.ViewportId == pages[0].ActiveViewportID).ToList();
+            Assert.Equal(new[] { "A3", "SPOOL NR_BA10_1", "Valvivel" }, new[] { "Paper", "Drawing", "DrawnBy" }.Select(n => (onPage.Single(o => o.Attributes.Name == n) as TextObject).TextGeometry.Text));
+            Assert.Equal(new[] { "ModelView", "AxisView", "Spool3DView" }, onPage.OfType<DetailViewObject>().Select(d => d.Attributes.Name));
+            Assert.Equal(new[] { "No", "Description", "Quantity", "Length(mm)", "1", "Pipe DN50_ST_60.3x2.9", " ", "2000.0", "2", "DN50, ST, 60.3x2.9, 90ELBOW", "1", " " },
+                onPage.OfType<TextObject>().Where(t => t.Attributes.Name == null || t.Attributes.Name == "").Select(t => t.TextGeometry.Text));
+            Assert.Contains(doc.Objects.OfType<DetailViewObject>(), d => d.Attributes.Name == "SpoolIsoView" && d.Attributes.ViewportId == pages[1].ActiveViewportID);
+            Assert.Contains(doc.Objects.OfType<TextObject>(), t => t.TextGeometry.Text == "Spool Number: BA10_1");
+            Assert.Contains(doc.Objects.OfType<LeaderObject>(), l => l.LeaderGeometry.Text.StartsWith("FR1+400"));
+        }
+
+        /// <summary>Clicks a button of a form whose click reads the command line, with these answers.</summary>
+        private static void Click(Form form, string button, string answers)
+        {
+            RhinoApp.CommandLineIn = new System.IO.StringReader(answers);
+            Dialogs.Field<Button>(form, button).PerformClick();
+        }
+
+        private static string ErrorFile => System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "GarvaVanError.txt");
+
+        private static string DrawingText(RhinoDoc doc, Rhino.Display.RhinoPageView page) =>
+            doc.Objects.OfType<TextObject>().Single(t => t.Attributes.Name == "Drawing" && t.Attributes.ViewportId == page.ActiveViewportID).TextGeometry.Text;
     }
 }

@@ -114,6 +114,20 @@ namespace Rhino.Geometry
         public DimensionStyle.ArrowType LeaderArrowType { get; set; }
         public double LeaderArrowSize { get; set; } = 1.0;
         internal Point3d[] Points3d => points2d.Select(At).ToArray();
+
+        /// <summary>The leader's line and its text: the text stands at the last point, on the side the leader points to,
+        /// middle-aligned, with the leader's height and scale.</summary>
+        public GeometryBase[] Explode()
+        {
+            var pts = Points3d;
+            if (pts.Length < 2) return new GeometryBase[0];
+            var end = pts[pts.Length - 1];
+            bool right = points2d[points2d.Length - 1].X >= points2d[points2d.Length - 2].X;
+            var textPlane = new Plane(plane) { Origin = end };
+            var text = new TextEntity(Text, textPlane, TextHeight, Font?.FaceName ?? "Arial", false, false,
+                right ? TextJustification.MiddleLeft : TextJustification.MiddleRight) { DimensionScale = DimensionScale };
+            return new GeometryBase[] { new Polyline(pts).ToNurbsCurve(), text };
+        }
     }
 
     /// <summary>Base of dimensions.</summary>

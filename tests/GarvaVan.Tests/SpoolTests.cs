@@ -28,12 +28,13 @@ namespace GarvaVan.Tests
             Properties.Settings.Default.categorizeWldElbowsAtBOM = weldedElbowsTo45Or90;
         }
 
-        /// <summary>Closes the BOM form (its closing saves the settings) with the settings back at their defaults.</summary>
+        /// <summary>Closes the BOM form, with the BOM's settings back at their defaults.</summary>
         private static void CloseBOM()
         {
             foreach (var form in Application.OpenForms.OfType<FormBOM>().ToList())
                 form.Dispose();
-            Properties.Settings.Default.Reset();
+            BomSettings(true, false);
+            Properties.Settings.Default.addBOMColumnQuantity = false;
         }
 
         [Fact]
@@ -172,8 +173,13 @@ namespace GarvaVan.Tests
 
         private static object Deserialize(byte[] data) => csMethods.DeserializeFromBytes(data);
 
-        [Fact]
-        public void SpoolManager_AddsIsometryAndSpool_CreatesLayoutWithDrawingTablesAndLegend()
+        /// <summary>
+        /// A pipe with one elbow, system Ballast with spool code BA and the drafting rows; through npSpoolManager its
+        /// isometry is added, all its objects made one spool, and its layouts created with these answers to the
+        /// penetration prompt. The layout-creation answers may set options (AddCutLengthsForWelded toggles and saves
+        /// its setting, which the end of the run sets back).
+        /// </summary>
+        private static (Guid curve, Dialogs dialogs) MakeSpoolLayouts(string layoutAnswers = "\n")
         {
             Session.Start();
             Catalogue.Seed();
@@ -197,10 +203,22 @@ namespace GarvaVan.Tests
                     Click(form, "btnAddIsometry", curve + "\n");
                     doc.Objects.UnselectAll();
                     Click(form, "btnAddSpool", string.Join(" ", new[] { curve }.Concat(Parts(curve).Select(p => p.Id))) + "\n");
-                    Click(form, "btnCreateLayouts", "\n");
+                    Click(form, "btnCreateLayouts", layoutAnswers);
                 });
             }
-            finally { form.Dispose(); }
+            finally
+            {
+                form.Dispose();
+                Properties.Settings.Default.spoolAddCutLengthsForWelded = "No";
+            }
+            return (curve, dialogs);
+        }
+
+        [Fact]
+        public void SpoolManager_AddsIsometryAndSpool_CreatesLayoutWithDrawingTablesAndLegend()
+        {
+            var (curve, dialogs) = MakeSpoolLayouts();
+            var doc = RhinoDoc.ActiveDoc;
 
             Assert.Empty(dialogs.Messages);
             Assert.False(System.IO.File.Exists(ErrorFile));
@@ -216,6 +234,83 @@ namespace GarvaVan.Tests
             Assert.Contains(doc.Objects.OfType<DetailViewObject>(), d => d.Attributes.Name == "SpoolIsoView" && d.Attributes.ViewportId == pages[1].ActiveViewportID);
             Assert.Contains(doc.Objects.OfType<TextObject>(), t => t.TextGeometry.Text == "Spool Number: BA10_1");
             Assert.Contains(doc.Objects.OfType<LeaderObject>(), l => l.LeaderGeometry.Text.StartsWith("FR1+400"));
+        }
+
+        [Fact]
+        public void SpoolLayout_WeldedSegmentsCutLengthIsSegmentLessItsElbowsStraightPart()
+        {
+            MakeSpoolLayouts("AddCutLengthsForWelded\n\n");
+
+            var page = RhinoDoc.ActiveDoc.Views.GetPageViews()[0];
+            var texts = RhinoDoc.ActiveDoc.Objects.OfType<TextObject>().Where(t => t.Attributes.ViewportId == page.ActiveViewportID).Select(t => t.TextGeometry.Text).ToList();
+            Assert.Equal(new[] { "<1>", "924", "<2>", "924" }, texts.SkipWhile(t => t != "<1>").Take(4));
+        }
+
+        [Fact]
+        public void ShowChangedSpools_NoneGivesItsMessage_MovedPartOfADrawnSpoolIsListed()
+        {
+            var (curve, _) = MakeSpoolLayouts();
+            var doc = RhinoDoc.ActiveDoc;
+            var dialogs = new Dialogs();
+            Session.Run("npShowChangedSpools", "", dialogs);
+            var segment = Parts(curve).First(p => p.ObjectType == ObjectType.Brep);
+
+            Session.Run("Move", segment.Id + "\n0,0,0\n0,0,100\n");
+            var (result, _) = Session.Run("npShowChangedSpools", "", dialogs);
+
+            Assert.Equal(Result.Success, result);
+            Assert.Equal(new[] { "There are no changed spools in the document!" }, dialogs.Messages);
+            var form = Application.OpenForms.OfType<View.Forms.FormChangedSpools>().Single();
+            var list = Dialogs.Field<ListBox>(form, "lbSpools");
+            Assert.Equal(new[] { "BA10" }, list.Items.Cast<string>());
+            list.SelectedIndex = 0;
+            Dialogs.Field<Button>(form, "btnRemove").PerformClick();
+            form.Dispose();
+            Assert.Empty(View.Forms.FormChangedSpools.GetChangedSpoolCodes());
+        }
+
+        [Fact]
+        public void AddSpoolCoordinate_LeadersAtPickedPointsOfTheIsometryCurveGiveTheirShipLocation()
+        {
+            MakeSpoolLayouts();
+            var doc = RhinoDoc.ActiveDoc;
+            var isoCurve = doc.Objects.First(o => o.Attributes.GetUserString("NPXMovement") != null);
+            var (start, end) = ((isoCurve.Geometry as Curve).PointAtStart, (isoCurve.Geometry as Curve).PointAtEnd);
+            int before = doc.Objects.Count();
+
+            var (result, _) = Session.Run("npAddSpoolCoordinate", isoCurve.Id + "\n" + start.X + "," + start.Y + "," + start.Z + "\n" + end.X + "," + end.Y + "," + end.Z + "\n\n");
+
+            Assert.Equal(Result.Success, result);
+            var leaders = doc.Objects.Skip(before).OfType<LeaderObject>().Select(l => l.LeaderGeometry.Text.Split('\n')[0].Trim()).ToArray();
+            Assert.Equal(new[] { "FR0+0", "FR1+400" }, leaders.OrderBy(t => t));
+        }
+
+        [Fact]
+        public void CreateSpoolPdf_MergesThePickedIsometrysLayoutsOnePageEach()
+        {
+            MakeSpoolLayouts();
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GarvaVanTests", Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            Properties.Settings.Default.spoolPDFPath = folder;
+            var dialogs = new Dialogs { OnForm = form =>
+            {
+                if (!(form is View.Forms.FormSpoolLayoutSelect)) return;
+                Dialogs.Field<CheckedListBox>(form, "clbItems").SetItemChecked(0, true);
+                Dialogs.Field<Button>(form, "btnSelect").PerformClick();
+            } };
+            try
+            {
+                var (result, _) = Session.Run("npCreateSpoolPdf", "", dialogs);
+
+                Assert.Equal(Result.Success, result);
+                var merged = System.IO.Path.Combine(folder, "Spools - BA10.pdf");
+                var reader = new iTextSharp.text.pdf.PdfReader(merged);
+                Assert.Equal(2, reader.NumberOfPages);
+                var size = reader.GetPageSize(1);
+                Assert.Equal((1188, 842), ((int)Math.Round(size.Width), (int)Math.Round(size.Height)));
+                reader.Close();
+            }
+            finally { Properties.Settings.Default.spoolPDFPath = ""; }
         }
 
         /// <summary>Clicks a button of a form whose click reads the command line, with these answers.</summary>

@@ -175,6 +175,28 @@ namespace GarvaVan
             return objectGuids.Where(r => r != null).Select(r => new ObjRef(new Guid(r))).ToArray();
         }
 
+        /// <summary>
+        /// Asks for a block instance and serializes its geometry in block space, as npUpdateGeometryInLibrary does:
+        /// the instance is moved to the origin and world axes for Serialize, then put back. Null when the pick is
+        /// cancelled; blockName is its definition's name.
+        /// </summary>
+        internal static byte[] SerializePickedBlock(out string blockName)
+        {
+            blockName = "";
+            var res = Rhino.Input.RhinoGet.GetOneObject("Select block", false, ObjectType.InstanceReference, out ObjRef blockRef);
+            if (res != Rhino.Commands.Result.Success) return null;
+
+            var doc = RhinoDoc.ActiveDoc;
+            var instance = blockRef.Object() as InstanceObject;
+            Plane blockPlane = Plane.WorldXY;
+            blockPlane.Transform(instance.InstanceXform);
+            doc.Objects.Transform(instance.Id, Transform.PlaneToPlane(blockPlane, Plane.WorldXY), true);
+            var data = Serialize(doc.Objects.FindId(instance.Id));
+            doc.Objects.Transform(instance.Id, Transform.PlaneToPlane(Plane.WorldXY, blockPlane), true);
+            blockName = instance.InstanceDefinition.Name;
+            return data;
+        }
+
         internal static byte[] Serialize(RhinoObject obj)
         {
             byte[] byteArray = null;

@@ -129,5 +129,6 @@ namespace GarvaVan
         public virtual DbSet<Standard> Standard { get; set; }
         public virtual DbSet<ThruhullFlange> ThruhullFlange { get; set; }
         public virtual DbSet<Valve> Valve { get; set; }
+        public virtual DbSet<ValveType> ValveType { get; set; }
     }
 }

@@ -17,20 +17,16 @@ namespace GarvaVan.Tests
     public class LibraryGeometryTests
     {
         /// <summary>
-        /// <see cref="Catalogue.Seed"/> and the rows valves and fittings refer to: valve type Ball, brand Acme, PN16, block
-        /// type Coupling; and a shared valve and a shared flange (ShowTo 1).
+        /// The components of <see cref="ComponentTests.SeedComponents"/> (shared valves BV_DN50_3000 ..., valve type Ball,
+        /// brand Genebre, fitting types), PN16, and a shared DN50 flange.
         /// </summary>
         private static void Seed()
         {
             Session.Start();
-            Catalogue.Seed();
+            ComponentTests.SeedComponents();
             using (var ctx = new pipingEntities())
             {
-                ctx.ValveType.Add(new ValveType { ID = 1, Name = "Ball", AddedBy = 1, ShowTo = 1 });
-                ctx.Brand.Add(new Brand { ID = 1, Name = "Acme", AddedBy = 1, ShowTo = 1 });
                 ctx.PressureNominale.Add(new PressureNominale { ID = 1, Name = "PN16", AddedBy = 1, ShowTo = 1 });
-                ctx.BlockType.Add(new BlockType { ID = 1, Name = "Coupling", AddedBy = 1, ShowTo = 1 });
-                ctx.Valve.Add(new Valve { Name = "SHARED_BV", Model = "S1", Type = 1, Brand = 1, ConnectionType = 2, BodyMaterial = 2, Dimension = 2, AddedBy = 1, ShowTo = 1 });
                 ctx.Flange.Add(new Flange { D = 165, k = 125, d5 = 18, d2 = 61, b = 18, BoltNumber = 4, DimensionID = 2, MaterialID = 2, StandardID = 1, pnID = 1, ConnTypeID = 2, AddedBy = 1, ShowTo = 1 });
                 ctx.SaveChanges();
             }
@@ -104,12 +100,154 @@ namespace GarvaVan.Tests
             using (var ctx = new pipingEntities())
             {
                 var valve = ctx.Valve.Single(r => r.Name == "BV_DN50");
-                Assert.Equal(("BV-100", "Ball", "Acme", "Welded", "ST", "CU", "DN50", "EN 10220", "PN16", -1, -1),
+                Assert.Equal(("BV-100", "Ball", "Genebre", "Welded", "ST", "CU", "DN50", "EN 10220", "PN16", -1, -1),
                     (valve.Model, valve.ValveType.Name, valve.Brand1.Name, valve.ConnectionType1.Name, valve.HousingMaterial.Name, valve.HousingMaterial1.Name,
                      valve.Dimension1.Name, valve.Standard.Name, valve.PressureNominale.Name, valve.AddedBy, valve.ShowTo));
                 Assert.Equal((new Point3d(-50, -25, 0), new Point3d(50, 25, 30)), Corners(Stored(valve.Data)));
             }
             Assert.Equal((new Point3d(0, 0, 0), new Point3d(100, 50, 30)), Corners(RhinoDoc.ActiveDoc.Objects.FindId(instance.Id).Geometry));
+        }
+
+        [Fact]
+        public void AddComponent_StoresPickedBlockAsFitting_RefusesSameName_AndNpAddFittingPlacesTheStoredGeometry()
+        {
+            Seed();
+            var instance = MakeBlock("CPL_DN50");
+            CmdAddComponentToLibrary.addedComponentNumber = 0;
+            Action<Form> add = form =>
+            {
+                Click(form, "btnSelectBlock");
+                Dialogs.Field<ComboBox>(form, "cbMaterial").SelectedValue = 2;
+                Dialogs.Field<ComboBox>(form, "cbDimension").SelectedValue = 2;
+                Click(form, "btnAdd");
+            };
+
+            var messages = Drive("npAddComponentToLibrary", "FormAddComponentToLibrary", instance.Id + "\n", add);
+            messages.AddRange(Drive("npAddComponentToLibrary", "FormAddComponentToLibrary", instance.Id + "\n", add));
+
+            Assert.Equal(new[] { "Fitting 'CPL_DN50' added to database!", "Fitting 'CPL_DN50' already exists" }, messages);
+            Assert.Equal(1, CmdAddComponentToLibrary.addedComponentNumber);
+            using (var ctx = new pipingEntities())
+            {
+                var fitting = ctx.Block.Single(r => r.Name == "CPL_DN50");
+                Assert.Equal(("CPL_DN50", "End Cap", "ST", "DN50", "EN 10220", "PN16", -1, -1), (fitting.Name, fitting.BlockType.Name, fitting.HousingMaterial.Name,
+                    fitting.Dimension.Name, fitting.Standard.Name, fitting.PressureNominale.Name, fitting.AddedBy, fitting.ShowTo));
+            }
+            RhinoDoc.NewActiveDoc();
+            Session.Run("npAddFitting", "Esc\n");
+            var placing = ComponentTests.Open<FormAddFittingNoPipe>();
+            try
+            {
+                Dialogs.Field<ComboBox>(placing, "cbType").SelectedItem = "End Cap";
+                ComponentTests.Pick(placing, "lvFitting", "CPL_DN50");
+                ComponentTests.Click(placing, "btnAdd", "1000,0,0\n\n");
+            }
+            finally { placing.Close(); }
+            var placed = RhinoDoc.ActiveDoc.Objects.OfType<InstanceObject>().Single();
+            Assert.Equal((new Point3d(950, -25, 0), new Point3d(1050, 25, 30)), Corners(placed.Geometry));
+        }
+
+        [Fact]
+        public void AddFlangeType_AddsEachKindToItsOwnTable_NamesTheKindsEmptyMeasure_AndDeletesOnlyOwnListedFlanges()
+        {
+            Seed();
+            var messages = new List<string>();
+            foreach (var kind in new[] { "Normal", "Thru-hull", "ShoreConnection", "Square", "Inner Flange" })
+                messages.AddRange(Drive("npAddFlangeTypeToLibrary", "FormAddFlangeTypeToLibrary", "", form =>
+                {
+                    Dialogs.Field<ComboBox>(form, "cbType").SelectedItem = kind;
+                    Dialogs.Field<ComboBox>(form, "cbDimension").SelectedValue = 2;
+                    var boxes = Enumerable.Range(1, 8).Select(i => Dialogs.Field<TextBox>(form, "tbM" + i)).Where(b => b.Visible).ToList();
+                    for (int i = 0; i < boxes.Count; i++)
+                        boxes[i].Text = (10 * (i + 1)).ToString();
+                    if (kind == "Normal")
+                        boxes[6].Text = boxes[7].Text = "";
+                    if (kind == "Thru-hull")
+                    {
+                        boxes[2].Text = "";
+                        Click(form, "btnAdd");
+                        boxes[2].Text = "30";
+                    }
+                    Click(form, "btnAdd");
+                }));
+            string[] listed = null;
+            messages.AddRange(Drive("npAddFlangeTypeToLibrary", "FormAddFlangeTypeToLibrary", "", form =>
+            {
+                var items = Dialogs.Field<ListView>(form, "lvFlange").Items.Cast<ListViewItem>().ToList();
+                listed = items.Select(r => r.SubItems[1].Text + ":" + r.Tag).ToArray();
+                items.ForEach(r => r.Selected = true);
+                Click(form, "btnDelete");
+                items.ForEach(r => r.Selected = (int)r.Tag == -1);
+                Click(form, "btnDelete");
+            }));
+
+            Assert.Equal(new[] { "Flange 'Normal DN50' added to database!", "Check field 'C' !", "Flange 'Thru-hull DN50' added to database!",
+                "Flange 'ShoreConnection DN50' added to database!", "Flange 'Square DN50' added to database!", "Flange 'Inner Flange DN50' added to database!",
+                "You don't have authorization to delete shared flanges!", "Are you sure to delete 2 flange(s) from database?",
+                "Selected flanges are deleted from the database!" }, messages);
+            Assert.Equal(new[] { "Normal:1", "Normal:-1", "Thru-hull:-1" }, listed);
+            using (var ctx = new pipingEntities())
+            {
+                Assert.Equal(1, ctx.Flange.Single().ShowTo);
+                Assert.Empty(ctx.ThruhullFlange);
+                var shore = ctx.ShoreConnectionFlange.Single();
+                Assert.Equal((10.0, 20.0, 30.0, 40.0, 50.0, 60, "DN50", "PN16", "Not Defined", -1), (shore.D, shore.D1, shore.K, shore.A, shore.boltD, shore.boltN,
+                    shore.Dimension.Name, shore.PressureNominale.Name, shore.ConnectionType.Name, shore.ShowTo));
+                var square = ctx.SquareFlange.Single();
+                Assert.Equal((10.0, 20.0, 30.0, 40.0, 50.0, 60.0, -1), (square.D, square.L, square.f, square.InnerDiameter, square.K, square.b, square.AddedBy));
+                var inner = ctx.InnerFlange.Single();
+                Assert.Equal((10.0, 20.0, 30.0, 40.0, "EN 10220", -1), (inner.d2, inner.d4, inner.h3, inner.h1, inner.Standard.Name, inner.ShowTo));
+            }
+        }
+
+        [Fact]
+        public void ValveAndFittingLibraries_UpdateAndDeleteOnlyTheCompanysOwnRows()
+        {
+            Seed();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.Valve.Add(new Valve { Name = "OWN_BV", Model = "M1", Type = 1, Brand = 1, ConnectionType = 2, BodyMaterial = 2, Dimension = 2, AddedBy = -1, ShowTo = -1 });
+                ctx.Block.Add(new Block { Name = "OWN_CPL", BlockTypeID = 1, MaterialID = 2, DimensionID = 2, AddedBy = -1, ShowTo = -1 });
+                ctx.SaveChanges();
+            }
+            string updatedModel = null, updatedName = null;
+            string[] fittings = null;
+
+            var messages = Drive("npAddValveToLibrary", "FormAddValveToLibrary", "", form =>
+            {
+                var list = Dialogs.Field<ListView>(form, "lvValve");
+                ComponentTests.Pick(form, "lvValve", "BV_DN50_3000");
+                Click(form, "btnUpdate");
+                Click(form, "btnDelete");
+                ComponentTests.Pick(form, "lvValve", "OWN_BV");
+                Dialogs.Field<TextBox>(form, "tbModel").Text = "M2";
+                Click(form, "btnUpdate");
+                updatedModel = DataAccessLayer.repoValve.GetRecord(int.Parse(list.Items.Cast<ListViewItem>().Single(r => r.SubItems[1].Text == "OWN_BV").Text)).Model;
+                ComponentTests.Pick(form, "lvValve", "OWN_BV");
+                Click(form, "btnDelete");
+            });
+            messages.AddRange(Drive("npAddComponentToLibrary", "FormAddComponentToLibrary", "", form =>
+            {
+                var list = Dialogs.Field<ListView>(form, "lvComponent");
+                fittings = list.Items.Cast<ListViewItem>().Select(r => r.SubItems[1].Text).ToArray();
+                ComponentTests.Pick(form, "lvComponent", "OWN_CPL");
+                Dialogs.Field<TextBox>(form, "tbName").Text = "OWN_CPL2";
+                Click(form, "btnUpdate");
+                updatedName = list.Items[0].SubItems[1].Text;
+                ComponentTests.Pick(form, "lvComponent", "OWN_CPL2");
+                Click(form, "btnDelete");
+            }));
+
+            Assert.Equal(new[] { "You don't have authorization to update valve 'BV_DN50_3000'", "You don't have authorization to delete valve 'BV_DN50_3000'",
+                "Valve 'OWN_BV' updated!", "Are you sure to delete valve 'OWN_BV' from database?", "Valve 'OWN_BV' is deleted from the database!",
+                "Fitting 'OWN_CPL2' updated!", "Are you sure to delete fitting 'OWN_CPL2' from database?", "Fitting 'OWN_CPL2' is deleted from the database!" }, messages);
+            Assert.Equal(("M2", "OWN_CPL2"), (updatedModel, updatedName));
+            Assert.Equal(new[] { "OWN_CPL" }, fittings);
+            using (var ctx = new pipingEntities())
+            {
+                Assert.Equal(new[] { "BV_DN50_2025", "BV_DN50_3000", "BV_DN65_3000" }, ctx.Valve.Select(r => r.Name).OrderBy(r => r));
+                Assert.Equal(new[] { "CU_REDU_DN65-DN50", "DN50_ST_CAP" }, ctx.Block.Select(r => r.Name).OrderBy(r => r));
+            }
         }
     }
 }

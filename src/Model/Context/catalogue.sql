@@ -54,3 +54,7 @@ INSERT INTO Dimension (ID, Name, AddedBy, ShowTo) VALUES (4, 'DN20', 1, 1);
 INSERT INTO HousingMaterial (ID, Name, AddedBy, ShowTo) VALUES (4, 'PPR', 1, 1);
 INSERT INTO Pipe (ID, LayerName, OuterDiameter, Thickness, InnerDiameter, InsulationThickness, Bend90Rad, Bend45Rad, ElbowType, Standard, DimensionID, MaterialID, ConnTypeID, AddedBy, ShowTo)
 VALUES (4, 'DN20_PPR', 25, 4.2, 16.6, 0, 25, 25, 2, 'EN 10220', 4, 4, 2, 1, 1);
+-- No screen adds valve types or fitting (block) types either; the library's valves and fittings refer to them
+-- (npAddValveToLibrary, npAddComponentToLibrary). The reducer lookup names the fixed type ID 9.
+INSERT INTO ValveType (ID, Name, AddedBy, ShowTo) VALUES (1, 'Ball', 1, 1);
+INSERT INTO BlockType (ID, Name, AddedBy, ShowTo) VALUES (1, 'Not Defined', 1, 1), (2, 'End Cap', 1, 1), (9, 'Reducer', 1, 1);

@@ -47,8 +47,9 @@ namespace GarvaVan.Logic.Handlers
                 mergedBrep = breps.ToArray();
             }
             // Only the first union result is used, so disjoint safe areas that union into several
-            // breps lose all but one.
-            Brep brep = mergedBrep[0];
+            // breps lose all but one. Without safe areas no grid is stored.
+            Brep brep = mergedBrep.FirstOrDefault();
+            if (brep == null) return;
             double gridRaster = 100.0; // Gridsize in mm / Can be adjusted by Design
             double shellThickness = AutoRouteSettings.Default.safeAreaPipeDistance; // Thickness of the surface shell in mm
             bool parallel = true;

@@ -64,7 +64,7 @@ public class npAutoRoute : Command
             }
             else
             {
-                csPointCloudHandler.Load(doc, out var srcPc);
+                var srcPc = pc ?? new PointCloud();
                 pc = new PointCloud();
                 map = new List<(Guid ownerId, int localIndex)>(4096);
                 for (int i = 0; i < srcPc.Count; i++)

@@ -1,5 +1,5 @@
 // Stand-in for the Rhino host program (a CAD system, not rebuilt here): the few Rhino commands a user of the plug-in
-// needs to make its input (Line, Polyline, Box, Block, Move, Delete, List, Exit). Their prompts read the same command line.
+// needs to make its input (Line, Polyline, Point, Box, Block, Move, Delete, List, Exit). Their prompts read the same command line.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -56,6 +56,19 @@ namespace RhinoHost
                 }
             }
             return doc.Objects.AddPolyline(points) == Guid.Empty ? Result.Failure : Result.Success;
+        }
+    }
+
+    /// <summary>Point: a point object at a location.</summary>
+    sealed class PointCommand : Command
+    {
+        public override string EnglishName => "Point";
+
+        protected override Result RunCommand(RhinoDoc doc, RunMode mode)
+        {
+            var rc = RhinoGet.GetPoint("Location of point object", false, out Point3d point);
+            if (rc != Result.Success) return rc;
+            return doc.Objects.AddPoint(point) == Guid.Empty ? Result.Failure : Result.Success;
         }
     }
 

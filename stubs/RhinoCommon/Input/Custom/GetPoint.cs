@@ -79,7 +79,8 @@ namespace Rhino.Input.Custom
         public void Dispose() { }
     }
 
-    /// <summary>Gets a circle in a world-XY-parallel plane from its centre and a radius (a number or a point on it).</summary>
+    /// <summary>Gets a circle in a world-XY-parallel plane from its centre and a radius (a number or a point on it), or
+    /// with the option 3Point the circle through three points (a circular edge in any plane).</summary>
     public class GetCircle : IDisposable
     {
         public Result Get(out Circle circle)
@@ -87,7 +88,10 @@ namespace Rhino.Input.Custom
             circle = default(Circle);
             var gp = new GetPoint();
             gp.SetCommandPrompt("Center of circle");
-            if (gp.Get() != GetResult.Point) return gp.CommandResult();
+            gp.AddOption("3Point");
+            var first = gp.Get();
+            if (first == GetResult.Option) return GetThreePoint(out circle);
+            if (first != GetResult.Point) return gp.CommandResult();
             Point3d center = gp.Point();
             while (true)
             {
@@ -103,6 +107,23 @@ namespace Rhino.Input.Custom
                 circle = new Circle(new Plane(center, new Vector3d(0, 0, 1)), radius);
                 return Result.Success;
             }
+        }
+
+        static Result GetThreePoint(out Circle circle)
+        {
+            circle = default(Circle);
+            var points = new Point3d[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var gp = new GetPoint();
+                gp.SetCommandPrompt(new[] { "First", "Second", "Third" }[i] + " point on circle");
+                if (gp.Get() != GetResult.Point) return gp.CommandResult();
+                points[i] = gp.Point();
+            }
+            var arc = new Arc(points[0], points[1], points[2]);
+            if (!arc.IsValid) { RhinoApp.WriteLine("The points are on a line."); return Result.Failure; }
+            circle = new Circle(arc.Plane, arc.Radius);
+            return Result.Success;
         }
 
         public void Dispose() { }

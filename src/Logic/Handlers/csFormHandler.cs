@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -66,6 +67,25 @@ namespace GarvaVan.Logic.Handlers
                 Application.OpenForms[formName].Focus();
                 doReturn = true;
             }
+        }
+    
+        /// <summary>
+        /// The IDs (column idColumn) of the rows selected in a library list for deleting, or null after telling that a
+        /// row whose Tag is false is not the company's own: only those are deleted, as FormPipeLibrary deletes pipes.
+        /// </summary>
+        internal static List<int> GetOwnSelectedIDs(ListView lv, int idColumn, string kind)
+        {
+            List<int> ids = new List<int>();
+            foreach (ListViewItem item in lv.SelectedItems)
+            {
+                if (!(bool)item.Tag)
+                {
+                    csLogger.msgBox("You don't have authorization to delete " + kind + " '" + item.Text + "'");
+                    return null;
+                }
+                ids.Add(Convert.ToInt32(item.SubItems[idColumn].Text));
+            }
+            return ids;
         }
     }
 }

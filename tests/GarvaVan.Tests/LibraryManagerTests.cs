@@ -217,9 +217,8 @@ namespace GarvaVan.Tests
                 form.Close();
             });
             Session.Run("npCreateBOM");
-            // The rows FormBOM was handed: its purchase-code column shows their codes.
             var bom = Application.OpenForms["FormBOM"];
-            var codes = Dialogs.Field<Dictionary<string, CmdCreateBOM.BOMInstance>>(bom, "bomData").Values.Select(r => r.purchaseCode).ToArray();
+            var codes = Dialogs.Field<DataGridView>(bom, "dgv").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["PurchaseCode"].Value).ToArray();
             bom.Close();
 
             Assert.Contains(key, keys);
@@ -263,8 +262,8 @@ namespace GarvaVan.Tests
         {
             Session.Start();
             Catalogue.Seed();
-            Session.Run("Box", "0,0,0\n120,60,60\n");
-            Session.Run("Block", "#1\n0,0,0\nRX60\n");
+            Session.Run("Box", "1000,0,0\n1120,60,60\n");
+            Session.Run("Block", "#1\n1000,0,0\nRX60\n");
             var block = RhinoDoc.ActiveDoc.Objects.Last().Id;
             using (var ctx = new pipingEntities())
             {
@@ -294,7 +293,8 @@ namespace GarvaVan.Tests
             Assert.Equal(new[] { "RS-Shared ST", "RX-60 ST" }, listed);
             Assert.Equal(new[] { "Roxtec 'RX-60' added to database!", "You don't have authorization to delete roxtec 'RS-Shared'" }, dialogs.Messages);
             var (geometry, _) = ((Rhino.Geometry.GeometryBase[], Rhino.DocObjects.ObjectAttributes))csMethods.DeserializeFromBytes(data);
-            Assert.Equal(new Rhino.Geometry.Point3d(120, 60, 60), geometry.Single().GetBoundingBox(true).Max);
+            var box = geometry.Single().GetBoundingBox(true);
+            Assert.Equal((new Rhino.Geometry.Point3d(0, 0, 0), new Rhino.Geometry.Point3d(120, 60, 60)), (box.Min, box.Max));
             using (var ctx = new pipingEntities())
                 Assert.Equal(new[] { "RS-Shared" }, ctx.RoxtecPenetration.Select(r => r.Name).ToArray());
         }

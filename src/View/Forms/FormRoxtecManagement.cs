@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Rhino;
-using Rhino.Commands;
-using Rhino.DocObjects;
-using Rhino.Input;
 using GarvaVan.DataAccessLayer;
 using GarvaVan.Logic.Enums;
 using GarvaVan.Logic.Handlers;
@@ -15,11 +11,11 @@ namespace GarvaVan.View.Forms
 {
     /// <summary>
     /// Lists the Roxtec penetrations, creates one from its fields and a picked block instance (its geometry
-    /// serialized as FormEquipmentManagement stores equipment) and deletes the company's own.
+    /// serialized in block space) and deletes the company's own.
     /// </summary>
     public partial class FormRoxtecManagement : Form
     {
-        RhinoObject roxtecObj = null;
+        byte[] roxtecData = null;
 
         public FormRoxtecManagement()
         {
@@ -46,16 +42,11 @@ namespace GarvaVan.View.Forms
         {
             try
             {
-                // The form goes behind so the block can be picked in the viewport.
+                // The form goes behind so the block can be picked in the viewport; its geometry is kept in block space,
+                // as FormAddRoxtec places it on the penetration's plane.
                 SendToBack();
-                roxtecObj = null;
-                tbSelectBlock.Text = "Not Selected";
-
-                Result rc = RhinoGet.GetOneObject("Select roxtec block", false, ObjectType.InstanceReference, out ObjRef obr);
-                if (rc != Result.Success) return;
-
-                roxtecObj = obr.Object();
-                tbSelectBlock.Text = obr.ObjectId.ToString();
+                roxtecData = csMethods.SerializePickedBlock(out string blockName);
+                tbSelectBlock.Text = roxtecData == null ? "Not Selected" : blockName;
             }
             finally
             {
@@ -67,7 +58,7 @@ namespace GarvaVan.View.Forms
         private void btnCreate_Click(object sender, EventArgs e)
         {
             string field = tbName.Text == "" ? "Name" : tbSize.Text == "" ? "Size" : tbModuleSpace.Text == "" ? "Module Space"
-                : cbMaterial.SelectedValue == null ? "Material" : roxtecObj == null ? "Block" : null;
+                : cbMaterial.SelectedValue == null ? "Material" : roxtecData == null ? "Block" : null;
             if (field != null)
             {
                 csLogger.msgBox("Check field '" + field + "' !");
@@ -80,13 +71,13 @@ namespace GarvaVan.View.Forms
                 Size = tbSize.Text,
                 ModuleSpace = tbModuleSpace.Text,
                 MaterialID = (int)cbMaterial.SelectedValue,
-                Data = csMethods.Serialize(roxtecObj)
+                Data = roxtecData
             });
 
             if (result == csEnum.DatabaseRecordCreateResult.Successful)
             {
                 csLogger.msgBox("Roxtec '" + tbName.Text + "' added to database!");
-                roxtecObj = null;
+                roxtecData = null;
                 tbSelectBlock.Text = "Not Selected";
             }
             else if (result == csEnum.DatabaseRecordCreateResult.AlreadyExist)

@@ -184,6 +184,9 @@ namespace GarvaVan.Tests
             Session.Start();
             Catalogue.Seed();
             SeedDrafting();
+            Properties.Settings.Default.framePositions = "";
+            Properties.Settings.Default.showDimFrameSpace = 600;
+            Properties.Settings.Default.showDimZReference = 0;
             using (var ctx = new pipingEntities())
             {
                 ctx.PipeSystem.Single().SpoolCode = "BA";

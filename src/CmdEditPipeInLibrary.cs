@@ -23,7 +23,7 @@ namespace GarvaVan
 
         protected override Result RunCommand(RhinoDoc doc, Rhino.Commands.RunMode mode)
         {
-            FormEditPipeInLibrary frm = new FormEditPipeInLibrary();
+            FormPipeLibrary frm = new FormPipeLibrary();
             frm.TopMost = true;
             frm.BringToFront();
             // Modal dialog; Success is returned whatever the user did in the form.

@@ -36,6 +36,7 @@ namespace GarvaVan
                 db.SaveChanges();
             }
             CmdAddBrandToLibrary.addedBrandNumber++;
+            View.Forms.FormLibraryManager.addedBrandNumber++;
             csLogger.msgBox("Brand '" + name + "' added to database!");
             this.Close();
         }

@@ -98,6 +98,7 @@ namespace GarvaVan
                 db.SaveChanges();
             }
             CmdAddComponentToLibrary.addedComponentNumber++;
+            View.Forms.FormLibraryManager.addedComponentNumber++;
             csLogger.msgBox("Fitting '" + tbName.Text + "' added to database!");
             this.Close();
         }

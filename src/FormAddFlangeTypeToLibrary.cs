@@ -139,6 +139,7 @@ namespace GarvaVan
                 db.SaveChanges();
             }
             CmdAddFlangeTypeToLibrary.addedFTypeNumber++;
+            View.Forms.FormLibraryManager.addedFTypeNumber++;
             csLogger.msgBox("Flange '" + cbType.Text + " " + cbDimension.Text + "' added to database!");
             this.Close();
         }

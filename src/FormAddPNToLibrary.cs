@@ -35,6 +35,7 @@ namespace GarvaVan
                 db.SaveChanges();
             }
             CmdAddPNToLibrary.addedPNNumber++;
+            View.Forms.FormLibraryManager.addedPNNumber++;
             csLogger.msgBox("Pressure Nominale '" + name + "' added to database!");
             this.Close();
         }

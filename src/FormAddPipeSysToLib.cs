@@ -78,6 +78,7 @@ namespace GarvaVan
                 db.SaveChanges();
             }
             CmdAddPipeSystemToLibrary.addedPSystemNumber++;
+            View.Forms.FormLibraryManager.addedPSystemNumber++;
             csLogger.msgBox("Pipe system '" + name + "' added to database!");
             tbName.Text = "";
             loadSystems(rec.ID);
@@ -131,6 +132,7 @@ namespace GarvaVan
             if (result == csEnum.DatabaseRecordCreateResult.Successful)
             {
                 CmdAddPipeSystemToLibrary.addedPSystemNumber++;
+                View.Forms.FormLibraryManager.addedPSystemNumber++;
                 csLogger.msgBox("Subsystem '" + name + "' added to database!");
                 tbSubSystem.Text = "";
             }

@@ -50,6 +50,7 @@ namespace GarvaVan
                 db.SaveChanges();
             }
             CmdAddStandardToLibrary.addedStandardNumber++;
+            View.Forms.FormLibraryManager.addedStandardNumber++;
             csLogger.msgBox("Standard '" + name + "' added to database!");
             tbName.Text = "";
             loadStandards();

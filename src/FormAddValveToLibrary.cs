@@ -127,6 +127,7 @@ namespace GarvaVan
                 db.SaveChanges();
             }
             CmdAddValveToLibrary.addedValveNumber++;
+            View.Forms.FormLibraryManager.addedValveNumber++;
             csLogger.msgBox("Valve '" + tbName.Text + "' added to database!");
             this.Close();
         }

@@ -17,34 +17,20 @@ namespace GarvaVan.Tests
     /// </summary>
     public class LibraryManagerTests
     {
-        // Until FormLibraryManager builds: the form its button opens.
-        private static readonly Dictionary<string, Func<Form>> opens = new Dictionary<string, Func<Form>>
-        {
-            ["btnMaterial"] = () => new FormAddMaterialToLibrary(),
-            ["btnHoseType"] = () => new FormHoseTypeManagement(),
-            ["btnHose"] = () => new FormHoseManagement(),
-            ["btnPurchaseCode"] = () => new FormPurchaseCodeManagement(),
-            ["btnRoxtec"] = () => new FormRoxtecManagement(),
-            ["btnEqConnType"] = () => new FormEquipmentConnectionTypeManagement(),
-        };
-
         /// <summary>
-        /// Clicks the library manager's button and hands each form that opens (the button's and the forms it opens in
-        /// turn) to onForm, which closes it when done; message boxes are answered with answer.
+        /// Runs npLibraryManager, clicks its button and hands each form that opens (the button's and the forms it
+        /// opens in turn) to onForm, which closes it when done; message boxes are answered with answer. The manager is
+        /// closed at the end.
         /// </summary>
         private static Dialogs Manage(string button, Action<Form> onForm, DialogResult answer = DialogResult.OK)
         {
-            var dialogs = new Dialogs { OnForm = onForm, Answer = answer };
+            var dialogs = new Dialogs { OnForm = f => { if (!(f is FormLibraryManager)) onForm(f); }, Answer = answer };
             dialogs.Run(() =>
             {
-                opens[button]().Show();
-                // A form shown without ShowDialog is answered while this loop runs.
-                var end = DateTime.Now.AddSeconds(60);
-                while (Application.OpenForms.Cast<Form>().Any(f => f.Visible) && DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(20);
-                }
+                Session.Run("npLibraryManager");
+                var manager = Application.OpenForms["FormLibraryManager"];
+                Click(manager, button, wait: true);
+                manager.Close();
             });
             return dialogs;
         }
@@ -55,7 +41,21 @@ namespace GarvaVan.Tests
                 Dialogs.Field<TextBox>(form, box).Text = text;
         }
 
-        private static void Click(Form form, string button) => Dialogs.Field<Button>(form, button).PerformClick();
+        /// <summary>
+        /// Clicks the button; with wait, until the forms it opens are closed (a form shown without ShowDialog is answered
+        /// while this waits).
+        /// </summary>
+        private static void Click(Form form, string button, bool wait = false)
+        {
+            var before = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+            Dialogs.Field<Button>(form, button).PerformClick();
+            var end = DateTime.Now.AddSeconds(60);
+            while (wait && Application.OpenForms.Cast<Form>().Any(f => f.Visible && !before.Contains(f)) && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
 
         /// <summary>Selects the rows of the list whose first column is one of texts, only those.</summary>
         private static void Pick(Form form, string list, params string[] texts)
@@ -66,6 +66,133 @@ namespace GarvaVan.Tests
 
         private static string[] Rows(Form form, string list, int column = 0) =>
             Dialogs.Field<ListView>(form, list).Items.Cast<ListViewItem>().Select(r => r.SubItems[column].Text).ToArray();
+
+        /// <summary>The form each button of the manager opens (the cable tray button opens the channel form as trays).</summary>
+        private static readonly (string button, string form)[] Buttons =
+        {
+            ("btnBrand", "FormAddBrandToLibrary"), ("btnCableTray", "FormChannelManagement:CableTray"), ("btnChannel", "FormChannelManagement:Channel"),
+            ("btnFitting", "FormAddComponentToLibrary"), ("btnFlange", "FormAddFlangeTypeToLibrary"), ("btnMaterial", "FormAddMaterialToLibrary"),
+            ("btnPenetration", "FormAddPenetrationToLibrary"), ("btnPipeSystem", "FormAddPipeSysToLib"), ("btnPressureNominale", "FormAddPNToLibrary"),
+            ("btnStandard", "FormAddStandardToLibrary"), ("btnValve", "FormAddValveToLibrary"), ("btnPipe", "FormPipeLibrary"),
+            ("btnEquipment", "FormEquipmentManagement"), ("btnEqConnType", "FormEquipmentConnectionTypeManagement"), ("btnHoseType", "FormHoseTypeManagement"),
+            ("btnHose", "FormHoseManagement"), ("btnPurchaseCode", "FormPurchaseCodeManagement"), ("btnRoxtec", "FormRoxtecManagement"),
+        };
+
+        [Fact]
+        public void LibraryManager_OpensOnce_EachButtonOpensItsForm_SavesItsPositionOnClose()
+        {
+            var folder = Session.Start();
+            Catalogue.Seed();
+            Properties.Settings.Default.LANDbPath = folder;
+            new Dialogs().Run(csDbConfig.createLANDatabase);
+            var opened = new List<string>();
+            int managers = 0;
+
+            var dialogs = new Dialogs { OnForm = form => { if (form is FormLibraryManager) return; opened.Add(form.Name + (form is FormChannelManagement ? ":" + form.Text : "")); form.Close(); } };
+            dialogs.Run(() =>
+            {
+                Session.Run("npLibraryManager");
+                Session.Run("npLibraryManager");
+                managers = Application.OpenForms.OfType<FormLibraryManager>().Count();
+                var manager = Application.OpenForms["FormLibraryManager"];
+                foreach (var (button, _) in Buttons)
+                    Click(manager, button, wait: true);
+                manager.Location = new System.Drawing.Point(140, 90);
+                manager.Close();
+            });
+
+            Assert.Equal(1, managers);
+            Assert.Equal(Buttons.Select(b => b.form), opened);
+            Assert.Empty(dialogs.Messages);
+            Assert.Equal(new System.Drawing.Point(140, 90), Properties.Settings.Default.lastPositionFormLibraryManager);
+        }
+
+        /// <summary>
+        /// The brand, fitting, flange, pipe system, PN, standard and valve buttons refuse their editor after more than 50
+        /// additions in the session; an addition through the editor counts.
+        /// </summary>
+        [Fact]
+        public void LibraryManager_RefusesEditorsPastFiftyAdditions_AnAdditionCounts()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            var counters = new[] { "addedBrandNumber", "addedComponentNumber", "addedFTypeNumber", "addedPSystemNumber", "addedPNNumber", "addedStandardNumber", "addedValveNumber" }
+                .Select(name => typeof(FormLibraryManager).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)).ToList();
+            var opened = new List<string>();
+            var dialogs = new Dialogs
+            {
+                OnForm = form =>
+                {
+                    if (form is FormLibraryManager) return;
+                    opened.Add(form.Name);
+                    if (form is FormAddBrandToLibrary)
+                    {
+                        Type(form, ("tbName", "Grundfos"));
+                        Click(form, "btnAdd");
+                    }
+                    if (form.Visible) form.Close();
+                }
+            };
+            try
+            {
+                counters.ForEach(c => c.SetValue(null, 50));
+                dialogs.Run(() =>
+                {
+                    Session.Run("npLibraryManager");
+                    var manager = Application.OpenForms["FormLibraryManager"];
+                    Click(manager, "btnBrand", wait: true);
+                    counters.Skip(1).ToList().ForEach(c => c.SetValue(null, 51));
+                    foreach (var button in new[] { "btnBrand", "btnFitting", "btnFlange", "btnPipeSystem", "btnPressureNominale", "btnStandard", "btnValve" })
+                        Click(manager, button, wait: true);
+                    manager.Close();
+                });
+            }
+            finally { counters.ForEach(c => c.SetValue(null, 0)); }
+
+            Assert.Equal(new[] { "FormAddBrandToLibrary" }, opened);
+            Assert.Equal(new[] { "Brand 'Grundfos' added to database!" }.Concat(Enumerable.Repeat("You have reached the limit! Re-open Rhino and try again", 6))
+                .Concat(new[] { "You have reached the limit!" }), dialogs.Messages);
+        }
+
+        [Fact]
+        public void CableTrayAndChannel_ListedAddedThroughTheAddFormAndDeleted_SharedRowIsNotDeleted()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.Channel.Add(new Channel { Width = 100, Height = 50, MaterialID = 2, Type = "CableTray", Radius = 10, AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+            var listed = new List<string>();
+            Action<Form> use(string width, string height) => form =>
+            {
+                if (form is FormAddChannelToLib)
+                {
+                    Type(form, ("tbWidth", width), ("tbHeight", height), ("tbThickness", "2.5"), ("tbIsolation", "1"));
+                    Dialogs.Field<ComboBox>(form, "cbMaterial").SelectedValue = 2;
+                    Click(form, "btnAdd");
+                    return;
+                }
+                Click(form, "btnAdd", wait: true);
+                var rows = Dialogs.Field<ListView>(form, "lvChannel").Items.Cast<ListViewItem>();
+                listed.Add(form.Text + ": " + string.Join(", ", rows.Select(r => string.Join(" ", r.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(5).Select(c => c.Text)))));
+                Pick(form, "lvChannel", "100", width);
+                Click(form, "btnDelete");
+                Pick(form, "lvChannel", width);
+                Click(form, "btnDelete");
+                form.Close();
+            };
+
+            var trays = Manage("btnCableTray", use("200", "60"));
+            var channels = Manage("btnChannel", use("150", "80"));
+
+            Assert.Equal(new[] { "CableTray: 100 50  ST , 200 60  ST ", "Channel: 150 80 2.5 ST 1" }, listed);
+            Assert.Equal(new[] { "Cable tray 200x60 ST added to database!", "You don't have authorization to delete cabletray '100'" }, trays.Messages);
+            Assert.Equal(new[] { "Channel 150x80 ST added to database!" }, channels.Messages);
+            using (var ctx = new pipingEntities())
+                Assert.Equal(new[] { "CableTray 100x50" }, ctx.Channel.ToList().Select(r => r.Type + " " + r.Width + "x" + r.Height));
+        }
 
         [Fact]
         public void Material_AddedUpdatedAndDeleted()

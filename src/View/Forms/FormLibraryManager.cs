@@ -58,7 +58,7 @@ namespace GarvaVan.View.Forms
 
         private void btnCableTray_Click(object sender, EventArgs e)
         {
-            FormCableTrayManagement frmCableTray = new FormCableTrayManagement();
+            FormChannelManagement frmCableTray = new FormChannelManagement(cableTray: true);
             frmCableTray.BringToFront();
             frmCableTray.ShowDialog();
         }
@@ -76,7 +76,7 @@ namespace GarvaVan.View.Forms
                 csLogger.msgBox("You have reached the limit! Re-open Rhino and try again");
             else
             {
-                FormAddFittingToLibrary frmAddFittingToLibrary = new FormAddFittingToLibrary();
+                FormAddComponentToLibrary frmAddFittingToLibrary = new FormAddComponentToLibrary();
                 // This manager is TopMost itself, so an editor shown without TopMost, such as the
                 // brand and valve ones, can end up hidden behind it.
                 frmAddFittingToLibrary.TopMost = true;
@@ -91,7 +91,7 @@ namespace GarvaVan.View.Forms
                 csLogger.msgBox("You have reached the limit! Re-open Rhino and try again");
             else
             {
-                FormAddFlangeToLibrary frmAddFlangeToLibrary = new FormAddFlangeToLibrary();
+                FormAddFlangeTypeToLibrary frmAddFlangeToLibrary = new FormAddFlangeTypeToLibrary();
                 frmAddFlangeToLibrary.BringToFront();
                 frmAddFlangeToLibrary.TopMost = true;
                 // ShowDialog blocks here until the flange editor closes, so the manager can't be
@@ -111,7 +111,7 @@ namespace GarvaVan.View.Forms
 
         private void btnPenetration_Click(object sender, EventArgs e)
         {
-            FormPenetrationLibrary frmPenetrationToLibrary = new FormPenetrationLibrary(false);
+            FormAddPenetrationToLibrary frmPenetrationToLibrary = new FormAddPenetrationToLibrary(false);
             frmPenetrationToLibrary.TopMost = true;
             frmPenetrationToLibrary.BringToFront();
             frmPenetrationToLibrary.Show();
@@ -123,7 +123,7 @@ namespace GarvaVan.View.Forms
                 csLogger.msgBox("You have reached the limit! Re-open Rhino and try again");
             else
             {
-                FormPipeSystemManagement frmPipeSystemManagement = new FormPipeSystemManagement();
+                FormAddPipeSysToLib frmPipeSystemManagement = new FormAddPipeSysToLib();
                 frmPipeSystemManagement.TopMost = true;
                 frmPipeSystemManagement.BringToFront();
                 frmPipeSystemManagement.Show();
@@ -169,7 +169,7 @@ namespace GarvaVan.View.Forms
                 csLogger.msgBox("You have reached the limit!");
             else
             {
-                FormValveLibrary frmValveLibrary = new FormValveLibrary();
+                FormAddValveToLibrary frmValveLibrary = new FormAddValveToLibrary();
                 frmValveLibrary.BringToFront();
                 frmValveLibrary.Show();
             }

@@ -1,3 +1,4 @@
+using GarvaVan.View.Forms;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;

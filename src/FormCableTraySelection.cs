@@ -198,7 +198,7 @@ namespace GarvaVan
                 // This is a substring match on the layer's full path, and the first system in list
                 // order wins. A system name that is contained in another name can therefore match
                 // the wrong entry.
-                if (doc.Layers[layerIndex].FullPath.Contains(((PipeSystem)cbSystem.Items[i]).Name))
+                if (layerIndex >= 0 && doc.Layers[layerIndex].FullPath.Contains(((PipeSystem)cbSystem.Items[i]).Name))
                 {
                     succ2 = true;
                     cbSystem.SelectedIndex = i;
@@ -362,7 +362,7 @@ namespace GarvaVan
             string layerName = lvChannel.SelectedItems[0].SubItems[0].Text;
             // If the curves' current layer is already a cable tray layer, its name is kept so they
             // stay on it instead of moving to the catalogue-derived name.
-            if (doc.Layers[layerIndex].Name.Contains("CABLETRAY"))
+            if (layerIndex >= 0 && doc.Layers[layerIndex].Name.Contains("CABLETRAY"))
                 layerName = doc.Layers[layerIndex].Name;
             
             // -2 is passed as the not-found value, and every check below compares against it.

@@ -4,7 +4,9 @@
 //   2.0.4 has instead (last argument, strict, = false);
 // - its insert/update SQL calls last_rows_affected(), which only the old interop library had; SQLite's changes()
 //   gives the same count;
-// - its reference to System.Data.SQLite 1.0.115.5 points at 2.0.4.0.
+// - its reference to System.Data.SQLite 1.0.115.5 points at 2.0.4.0;
+// - its SQL drops every CAST, so a number cast to a string (x.ToString() in a query) comes back as a number and EF
+//   refuses it; a cast to a string is written CAST(x AS TEXT).
 // Usage: PatchSQLiteEF6 <System.Data.SQLite.EF6.dll in> <System.Data.SQLite.dll 2.0.4> <out>
 using Mono.Cecil;
 using Mono.Cecil.Cil;
@@ -32,6 +34,40 @@ foreach (var method in ef6.Types.SelectMany(t => t.Methods).Where(m => m.HasBody
             i.Operand = s.Replace("last_rows_affected()", "changes()");
     }
 }
+
+// SqlGenerator.Visit(DbCastExpression) is written anew: builder, ["CAST(" when to a string], the argument, [" AS TEXT)"].
+var castVisit = ef6.GetType("System.Data.SQLite.EF6.SqlGenerator").Methods.Single(m => m.Name == "Visit"
+    && m.Parameters[0].ParameterType.Name == "DbCastExpression");
+var body = castVisit.Body;
+var calls = body.Instructions.Where(i => i.Operand is MethodReference).ToDictionary(i => ((MethodReference)i.Operand).Name, i => i.Operand);
+var resultType = ef6.GetTypes().SelectMany(t => t.Methods).Where(m => m.HasBody).SelectMany(m => m.Body.Instructions)
+    .Select(i => i.Operand).OfType<MethodReference>().First(m => m.Name == "get_ResultType" && m.DeclaringType.Name == "DbExpression");
+var tryKind = ef6.GetType("System.Data.SQLite.EF6.MetadataHelpers").Methods.Single(m => m.Name == "TryGetPrimitiveTypeKind" && m.Parameters.Count == 2);
+var builder = new VariableDefinition(((MethodReference)calls[".ctor"]).DeclaringType);
+var kind = new VariableDefinition(((ByReferenceType)tryKind.Parameters[1].ParameterType).ElementType);
+var isText = new VariableDefinition(ef6.TypeSystem.Boolean);
+body.Instructions.Clear(); body.Variables.Clear();
+foreach (var v in new[] { builder, kind, isText }) body.Variables.Add(v);
+body.InitLocals = true;
+var cil = body.GetILProcessor();
+var argument = cil.Create(OpCodes.Ldloc, builder); var result = cil.Create(OpCodes.Ldloc, builder);
+cil.Append(cil.Create(OpCodes.Newobj, (MethodReference)calls[".ctor"])); cil.Append(cil.Create(OpCodes.Stloc, builder));
+cil.Append(cil.Create(OpCodes.Ldarg_1)); cil.Append(cil.Create(OpCodes.Callvirt, resultType));
+cil.Append(cil.Create(OpCodes.Ldloca, kind)); cil.Append(cil.Create(OpCodes.Call, tryKind)); cil.Append(cil.Create(OpCodes.Pop));
+cil.Append(cil.Create(OpCodes.Ldloc, kind)); cil.Append(cil.Create(OpCodes.Ldc_I4, 12)); // PrimitiveTypeKind.String
+cil.Append(cil.Create(OpCodes.Ceq)); cil.Append(cil.Create(OpCodes.Stloc, isText));
+void AppendIfText(string text, Instruction next)
+{
+    cil.Append(cil.Create(OpCodes.Ldloc, isText)); cil.Append(cil.Create(OpCodes.Brfalse, next));
+    cil.Append(cil.Create(OpCodes.Ldloc, builder)); cil.Append(cil.Create(OpCodes.Ldstr, text));
+    cil.Append(cil.Create(OpCodes.Callvirt, (MethodReference)calls["Append"]));
+}
+AppendIfText("CAST(", argument);
+cil.Append(argument); cil.Append(cil.Create(OpCodes.Ldarg_1)); cil.Append(cil.Create(OpCodes.Callvirt, (MethodReference)calls["get_Argument"]));
+cil.Append(cil.Create(OpCodes.Ldarg_0)); cil.Append(cil.Create(OpCodes.Callvirt, (MethodReference)calls["Accept"]));
+cil.Append(cil.Create(OpCodes.Callvirt, (MethodReference)calls["Append"]));
+AppendIfText(" AS TEXT)", result);
+cil.Append(result); cil.Append(cil.Create(OpCodes.Ret));
 
 ef6.Attributes &= ~ModuleAttributes.StrongNameSigned;
 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(args[2])));

@@ -160,13 +160,29 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void ChangePenetration_RebuildsInPlaceFromParameters()
+        public void ChangePenetration_RebuildsInPlaceFromPickedLibraryRowOrFromParameters()
         {
             var pen = Placed();
+            var dialogs = new Dialogs
+            {
+                OnForm = form =>
+                {
+                    if (!(form is FormChangePenetration))
+                        return;
+                    Dialogs.Field<ComboBox>(form, "cbType").Text = "CORNER_RADIUS";
+                    Dialogs.Field<ListView>(form, "lvPen").Items.Cast<ListViewItem>().Single().Selected = true;
+                    Dialogs.Field<Button>(form, "btnChange").PerformClick();
+                }
+            };
 
-            Run("npChangePenetration", pen.Id + "\nChangeFrom\nWidth=300\nHeight=120\nThickness=6\n\n");
+            Run("npChangePenetration", pen.Id + "\n\n", dialogs);
 
             var changed = Penetrations().Single();
+            Assert.Equal(("PCR250x100x500R30ST-T10", "250,-50,-125 750,50,125"), (changed.InstanceDefinition.Name, Box(changed)));
+
+            Run("npChangePenetration", changed.Id + "\nChangeFrom\nWidth=300\nHeight=120\nThickness=6\n\n");
+
+            changed = Penetrations().Single();
             Assert.Equal(("P300x120x300ST-T6", "350,-60,-150 650,60,150"), (changed.InstanceDefinition.Name, Box(changed)));
             Assert.Equal("PIPING MODEL::Penetrations::P300x120x300ST-T6", LayerOf(changed));
         }

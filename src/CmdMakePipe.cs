@@ -788,6 +788,8 @@ namespace GarvaVan
             var curve = new ObjRef(id).Object();
             curve.Attributes.SetUserString("NPConnType", pipe.connType);
             curve.Attributes.SetUserString("NPType", "PIPE");
+            curve.Attributes.SetUserString("NPStandard", pipe.standard);
+            curve.Attributes.SetUserString("NPPressureNominale", pipe.PressureNominale);
             curve.CommitChanges();
         }
 

@@ -325,14 +325,8 @@ namespace GarvaVan.Tests
         {
             Session.Start();
             Catalogue.Seed();
-            // A pipe curve carries no standard (npMakePipe sets none), so the BOM finds the code of a pipe row without one.
-            using (var ctx = new pipingEntities())
-            {
-                ctx.Pipe.Find(1).Standard = null;
-                ctx.SaveChanges();
-            }
             Catalogue.MakePipe("0,0,0", "1000,0,0");
-            const string key = "PIPE_DN50_Welded_ST_PressureNotDefined_StandardNotDefined_Thk2.9";
+            const string key = "PIPE_DN50_Welded_ST_PressureNotDefined_EN 10220_Thk2.9";
             string[] keys = null;
 
             Manage("btnPurchaseCode", form =>

@@ -56,8 +56,8 @@ namespace GarvaVan.Tests
                 Assert.Equal(new[] {
                     new[] { "Ballast", "", "", "", "", "", "", "", "" },
                     new[] { "90' Elbow, Welded", "ST", "DN50", SteelDiaThk, "EN 10220", "PressureNotDefined", "", "0", "2" },
-                    new[] { "PIPE", "CU", "DN65", CopperDiaThk, "", "", "", "2", "0" },
-                    new[] { "PIPE", "ST", "DN50", SteelDiaThk, "", "", "", "2.7", "0" } }, Rows(form));
+                    new[] { "PIPE", "CU", "DN65", CopperDiaThk, "EN 10220", "PressureNotDefined", "", "2", "0" },
+                    new[] { "PIPE", "ST", "DN50", SteelDiaThk, "EN 10220", "PressureNotDefined", "", "2.7", "0" } }, Rows(form));
                 Dialogs.Field<Button>(form, "btnImportDoc").PerformClick();
                 var table = doc.Objects.Skip(before).ToList();
                 Assert.Equal(5 * (2 + 1 + 9), table.Count(o => o.ObjectType == ObjectType.Curve));

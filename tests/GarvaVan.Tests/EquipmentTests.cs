@@ -17,7 +17,7 @@ using static GarvaVan.Tests.ComponentTests;
 namespace GarvaVan.Tests
 {
     /// <summary>
-    /// Equipment in the LAN database: defined in FormEquipmentManagement, placed with npAddEquipment, its connections
+    /// Equipment in the LAN database: defined in FormEquipmentManagement (npLibraryManager, Equipment), placed with npAddEquipment, its connections
     /// shown with npShowEquipmentConnections; the entry centre and direction of a circular edge.
     /// </summary>
     public class EquipmentTests
@@ -77,11 +77,20 @@ namespace GarvaVan.Tests
             return Click(form, "btnCreateEquipment");
         }
 
+        /// <summary>FormEquipmentManagement as the user opens it: npLibraryManager, its Equipment button (the manager is closed again).</summary>
+        static Form OpenEquipmentManagement()
+        {
+            Session.Run("npLibraryManager");
+            var manager = Open<FormLibraryManager>();
+            new Dialogs().Run(() => Dialogs.Field<Button>(manager, "btnEquipment").PerformClick());
+            manager.Close();
+            return Open<FormEquipmentManagement>();
+        }
+
         /// <summary>Pump P1 defined through the form, which is closed again; returns its ID.</summary>
         static int DefinePump()
         {
-            var form = new FormEquipmentManagement();
-            new Dialogs().Run(form.Show);
+            var form = OpenEquipmentManagement();
             DefinePump(form);
             form.Close();
             return repoEquipment.getEquipmentListData().Single().ID;
@@ -94,8 +103,7 @@ namespace GarvaVan.Tests
         public void DefineEquipment_RefusesEmptyName_StoresBlockCoGAndTwoConnections_DeletesThem()
         {
             SeedLan();
-            var form = new FormEquipmentManagement();
-            new Dialogs().Run(form.Show);
+            var form = OpenEquipmentManagement();
             var refusal = new Dialogs();
             Assert.ThrowsAny<Exception>(() => refusal.Run(() => Dialogs.Field<Button>(form, "btnCreateEquipment").PerformClick()));
 

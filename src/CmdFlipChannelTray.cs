@@ -37,7 +37,7 @@ namespace GarvaVan
             // Select channel/plate(s)
             Result rc;
             ObjRef[] channelRefs;
-            rc = RhinoGet.GetMultipleObjects("Select channel or tray part(s)", false, ObjectType.Brep, out channelRefs);
+            rc = RhinoGet.GetMultipleObjects("Select channel or tray part(s)", false, ObjectType.Brep | ObjectType.InstanceReference, out channelRefs);
 
             if (rc != Result.Success) return rc;
 

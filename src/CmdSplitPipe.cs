@@ -292,13 +292,13 @@ namespace GarvaVan
                                               layerNameInd,
                                               layerName,
                                               matName,
-                                              true, Convert.ToInt32(subSystem), false);
+                                              layerName.Contains("CHANNEL"), Convert.ToInt32(subSystem), false);
             if (psc2 != null)
                 CmdMakeCableTray.makeTray(new ObjRef(newChannelGuid2),
                                               layerNameInd,
                                               layerName,
                                               matName,
-                                              true, Convert.ToInt32(subSystem), false);
+                                              layerName.Contains("CHANNEL"), Convert.ToInt32(subSystem), false);
 
 
             return (newChannelGuid, newChannelGuid2);
@@ -355,8 +355,9 @@ namespace GarvaVan
 
             //get variables FROM FIRST CURVE
             var layerNameInd = new ObjRef(guid).Object().Attributes.LayerIndex;
-            // The object name of the original curve is carried over to both halves.
+            // The object name and the user strings of the original curve are carried over to both halves.
             var layerName = new ObjRef(guid).Object().Attributes.Name;
+            var userStrings = new ObjRef(guid).Object().Attributes.GetUserStrings();
 
             // BUILD NEW PIPES
             doc.Objects.Delete(new ObjRef(guid), true, true);
@@ -373,14 +374,18 @@ namespace GarvaVan
 
             popi.Attributes.LayerIndex = layerNameInd;
             popi.Attributes.Name = layerName;
+            foreach (var key in userStrings.AllKeys) popi.Attributes.SetUserString(key, userStrings[key]);
             popi.CommitChanges();
 
             popi2.Attributes.LayerIndex = layerNameInd;
             popi2.Attributes.Name = layerName;
+            foreach (var key in userStrings.AllKeys) popi2.Attributes.SetUserString(key, userStrings[key]);
             popi2.CommitChanges();
 
             CmdMakePipe.BuildPipe(new ObjRef(newPipeGuid));
             CmdMakePipe.BuildPipe(new ObjRef(newPipeGuid2));
+            // BuildPipe leaves the delete and replace handlers detached.
+            csEventHandler.AddHandlers();
 
             //UPDATE onPipeObjs...if any
             updateOnPipeObjs(onPipeObjs, popi, popi2);

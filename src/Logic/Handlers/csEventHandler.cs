@@ -122,11 +122,12 @@ namespace GarvaVan
         }
 
         /// <summary>
-        /// Deletes the tubes of the hose curve with this id and returns the curve.
+        /// Deletes the tubes of the hose curve with this id and returns the curve. Curves are left: the pieces of a split
+        /// hose still name the curve they came from until they are built.
         /// </summary>
         internal static RhinoObject cleanHose(string guid, RhinoDoc doc)
         {
-            foreach (var part in doc.Objects.FindByUserString("HosePLK", guid, true).Where(r => r.Id.ToString() != guid).ToList())
+            foreach (var part in doc.Objects.FindByUserString("HosePLK", guid, true).Where(r => !(r.Geometry is Curve)).ToList())
                 doc.Objects.Delete(part, true, true);
             return doc.Objects.FindId(new Guid(guid));
         }

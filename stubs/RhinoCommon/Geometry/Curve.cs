@@ -294,7 +294,8 @@ namespace Rhino.Geometry
         public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle)
         {
             if (S.Count == 0) return null;
-            var n = K.Za(plane).Unit; var o = K.O(plane);
+            // In the plane parallel to the given one through the curve's start, as Rhino offsets a curve off the plane.
+            var n = K.Za(plane).Unit; var o = S[0].A;
             var src = Project(S, o, n);
             var closed = IsClosed;
             var off = new List<Seg>();

@@ -58,10 +58,3 @@ VALUES (4, 'DN20_PPR', 25, 4.2, 16.6, 0, 25, 25, 2, 'EN 10220', 4, 4, 2, 1, 1);
 -- (npAddValveToLibrary, npAddComponentToLibrary). The reducer lookup names the fixed type ID 9.
 INSERT INTO ValveType (ID, Name, AddedBy, ShowTo) VALUES (1, 'Ball', 1, 1);
 INSERT INTO BlockType (ID, Name, AddedBy, ShowTo) VALUES (1, 'Not Defined', 1, 1), (2, 'End Cap', 1, 1), (9, 'Reducer', 1, 1);
--- Trays and channels are added through npAddCableTrayToLibray and npAddChannelToLibrary; their material:
-INSERT INTO HousingMaterial (ID, Name, AddedBy, ShowTo) VALUES (5, 'Aluminium', 1, 1);
--- Hoses (npMakeHose ...): FormSelectHose lists the hoses the user's company added (repoHose.getObjects); without a
--- licence company that is -1, as the Library Manager's Hose screen writes them.
-INSERT INTO HoseType (ID, Name, AddedBy, ShowTo, Code) VALUES (1, 'Hydraulic', 1, 1, 'HYD');
-INSERT INTO Hose (ID, TypeID, InternalDiameter, ExternalDiameter, Weight, MaxPressure, BedingRadius, AddedBy, ShowTo)
-VALUES (1, 1, 25, 35, 0.9, 250, 150, -1, -1);

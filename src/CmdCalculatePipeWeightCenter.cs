@@ -430,8 +430,8 @@ namespace GarvaVan
 
             double totalLengthM = 0, totalWeightKg = 0, totalLcgM = 0, totalTcgM = 0, totalVcgM = 0;
 
-            // Unknown blocks are added before any system. The tuple from the form goes unchanged
-            // into the weight and moment totals, and no length is added.
+            // Unknown blocks are added before any system. The form's row (its centre in metres) goes
+            // into the weight and, as weight × centre in model units, the moment totals; no length is added.
             if (Properties.Settings.Default.pipeWeightAppendUnknownBlocks == "Yes")
             {
                 var keyVal = GetUnknownBlocksWeight(doc);
@@ -439,9 +439,9 @@ namespace GarvaVan
                 {
                     pairs.Add(keyVal.Key, keyVal.Value);
                     totalWeightKg += keyVal.Value.Item1;
-                    totalLcgM += keyVal.Value.Item3;
-                    totalTcgM += keyVal.Value.Item4;
-                    totalVcgM += keyVal.Value.Item5;
+                    totalLcgM += keyVal.Value.Item3 * keyVal.Value.Item1 * 1000.00;
+                    totalTcgM += keyVal.Value.Item4 * keyVal.Value.Item1 * 1000.00;
+                    totalVcgM += keyVal.Value.Item5 * keyVal.Value.Item1 * 1000.00;
                 }
             }
             foreach (var system in systems)

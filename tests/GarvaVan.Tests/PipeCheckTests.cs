@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using System.Windows.Forms;
+using GarvaVan.View.Forms;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;
@@ -11,7 +14,8 @@ using static GarvaVan.Tests.PipeChangeTests;
 namespace GarvaVan.Tests
 {
     /// <summary>
-    /// The jobs that check built pipes: npDetectCollision (pipes, structure, PPR elbows).
+    /// The jobs that check built pipes: npDetectCollision (pipes, structure, PPR elbows) and
+    /// npCalculatePipeWeightCenter (pipes with unknown blocks, fluids, cable trays).
     /// </summary>
     public class PipeCheckTests
     {
@@ -69,6 +73,180 @@ namespace GarvaVan.Tests
 
             Session.Run("npDetectCollision", "ControlPPRElbows\n\n");
             Assert.Equal(3, Dots().Length);
+        }
+
+        /// <summary>
+        /// Runs npCalculatePipeWeightCenter with the answers, fills the weights of FormUnknownBlockWeights' rows;
+        /// returns the rows of the FormWeightInfo it leaves open (which is closed) and the CoG dot.
+        /// </summary>
+        static (string[][] table, Point3d cog) Weigh(string answers, params string[] blockWeights)
+        {
+            var dialogs = new Dialogs { OnForm = form =>
+            {
+                if (!(form is FormUnknownBlockWeights))
+                    return;
+                var rows = Dialogs.Field<DataGridView>(form, "dgvBlocks").Rows;
+                for (int i = 0; i < blockWeights.Length; i++)
+                    rows[i].Cells[1].Value = blockWeights[i];
+                Dialogs.Field<Button>(form, "btnCalculate").PerformClick();
+            } };
+            Assert.Equal(Result.Success, Session.Run("npCalculatePipeWeightCenter", answers, dialogs).result);
+            var cog = Doc.Objects.Select(o => o.Geometry).OfType<TextDot>().Single(d => d.Text.StartsWith("CoG of ")).Point;
+            return (WeightTable(), cog);
+        }
+
+        /// <summary>The rows of the FormWeightInfo the command left open, which is closed.</summary>
+        static string[][] WeightTable()
+        {
+            var info = Application.OpenForms.OfType<FormWeightInfo>().Single();
+            var table = Dialogs.Field<ListView>(info, "lvWeight").Items.Cast<ListViewItem>().Select(r => r.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray()).ToArray();
+            info.Close();
+            return table;
+        }
+
+        /// <summary>A row of the weight table as FormWeightInfo writes it: weight, length, LCG, TCG, VCG.</summary>
+        static string[] Row(string name, double weight, double length, double x, double y, double z) =>
+            new[] { name }.Concat(new[] { weight, length, x, y, z }.Select(v => v.ToString("F3"))).ToArray();
+
+        static void SetDensity(string material, double density)
+        {
+            using (var ctx = new pipingEntities())
+            {
+                ctx.HousingMaterial.Single(r => r.Name == material).Density = density;
+                ctx.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// A metre of the DN50 steel pipe (layer 60.3x2.9) weighs π/4·(60.3² − 54.5²) mm² × 7850 kg/m³; its CoG is the
+        /// centre of its curves' box. A block the library doesn't know is weighed in FormUnknownBlockWeights at its
+        /// box centre and added to the total.
+        /// </summary>
+        [Fact]
+        public void CalculatePipeWeightCenter_Pipe_WeighsRunsFromODWTAndDensity_WithTheUnknownBlocksTyped()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            SetDensity("ST", 7850);
+            Default.pipeWeightCalcType = "Pipe";
+            Default.pipeWeightAppendUnknownBlocks = "No";
+            var run = Pipe(null, "0,0,0", "1000,0,0", "1000,1000,0");
+            Session.Run("Box", "3000,0,0\n3200,200,200\n");
+            Session.Run("Block", "#" + Doc.Objects.Count() + "\n3000,0,0\nCrate\n");
+            Doc.Objects.UnselectAll();
+
+            var (table, cog) = Weigh("AppendUnknownBlocks\n" + Segment(run) + "\n", "100");
+
+            var pipe = Math.PI / 4 * (60.3 * 60.3 - 54.5 * 54.5) / 1e6 * 7850 * 2;
+            var total = pipe + 100;
+            var centre = new Point3d((pipe * 500 + 100 * 3100) / total, (pipe * 500 + 100 * 100) / total, 100 * 100 / total);
+            Assert.Equal(new[] { Row("Unknown Blocks", 100, 0, 3.1, 0.1, 0.1), Row(SystemName, pipe, 2, 0.5, 0.5, 0), Row("Total", total, 2, centre.X / 1000, centre.Y / 1000, centre.Z / 1000) }, table);
+            Assert.True(cog.DistanceTo(centre) < 1e-6, cog + " is not " + centre);
+            Assert.Equal("Yes", Default.pipeWeightAppendUnknownBlocks);
+        }
+
+        /// <summary>
+        /// Fluid: the bore π/4·54.5² mm² × the system's FluidDensity. Cable trays: the section of the layer's WidthxHeight
+        /// less the inside (2 mm walls) × the material density (Aluminium 2710 kg/m³).
+        /// </summary>
+        [Fact]
+        public void CalculatePipeWeightCenter_FluidFromTheSystemsDensity_ChannelsCabletraysFromTheirSection()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.PipeSystem.Single().FluidDensity = 1025;
+                ctx.HousingMaterial.Add(new HousingMaterial { ID = 4, Name = "Aluminium", AddedBy = 1, ShowTo = 1 });
+                ctx.Channel.Add(new Channel { Width = 300, Height = 100, MaterialID = 4, Type = "CableTray", Isolation = 0, Radius = 40, AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+            Default.pipeWeightCalcType = "Pipe";
+            Default.pipeWeightAppendUnknownBlocks = "No";
+            Default.pipeWeightWallThk = 2;
+            var run = Pipe(null, "0,0,0", "1000,0,0", "1000,1000,0");
+
+            var (table, cog) = Weigh("CalculationType\n" + Segment(run) + "\n");
+
+            var fluid = Math.PI / 4 * 54.5 * 54.5 / 1e6 * 1025 * 2;
+            Assert.Equal(new[] { Row(SystemName, fluid, 2, 0.5, 0.5, 0), Row("Total", fluid, 2, 0.5, 0.5, 0) }, table);
+            Assert.Equal(new Point3d(500, 500, 0), cog);
+
+            Session.Start();
+            Catalogue.Seed();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.HousingMaterial.Add(new HousingMaterial { ID = 4, Name = "Aluminium", AddedBy = 1, ShowTo = 1 });
+                ctx.Channel.Add(new Channel { Width = 300, Height = 100, MaterialID = 4, Type = "CableTray", Isolation = 0, Radius = 40, AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+            Session.Run("Polyline", "0,0,0\n2000,0,0\n\n");
+            var tray = Doc.Objects.Last().Id;
+            Doc.Objects.UnselectAll();
+            Session.Run("npMakeCableTray", tray + "\n", new Dialogs { OnForm = form =>
+            {
+                foreach (var box in new[] { "cbWidth", "cbHeight", "cbMaterial" })
+                    Dialogs.Field<ComboBox>(form, box).SelectedIndex = 0;
+                var system = Dialogs.Field<ComboBox>(form, "cbSystem");
+                system.SelectedIndex = system.FindStringExact(SystemName);
+                Dialogs.Field<ListView>(form, "lvChannel").Items[0].Selected = true;
+                Dialogs.Field<Button>(form, "btnSelect").PerformClick();
+            } });
+            Doc.Objects.UnselectAll();
+
+            (table, cog) = Weigh("CalculationType\n" + Segment(tray) + "\n");
+
+            var trays = (300 * 100 - 296 * 96) / 1e6 * 2710 * 2;
+            Assert.Equal(new[] { Row(SystemName, trays, 2, 1, 0, 0), Row("Total", trays, 2, 1, 0, 0) }, table);
+            Assert.Equal(new Point3d(1000, 0, 0), cog);
+            Assert.Equal("ChannelsCabletrays", Default.pipeWeightCalcType);
+        }
+
+        /// <summary>
+        /// Hoses picked by their centre lines: one of known weight (0.9 kg/m) adds its system's "-Hose" row, one of
+        /// unknown weight (the library's -1) is left out of the sums and left selected with a message.
+        /// </summary>
+        [Fact]
+        public void CalculatePipeWeightCenter_HoseOfKnownWeightAddsItsRow_HoseOfUnknownWeightIsSelected()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            SetDensity("ST", 7850);
+            using (var ctx = new pipingEntities())
+            {
+                ctx.HoseType.Add(new HoseType { ID = 1, Name = "Hydraulic", Code = "HYD", AddedBy = 1, ShowTo = 1 });
+                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 25, ExternalDiameter = 35, Weight = 0.9, MaxPressure = 250, BedingRadius = 150, AddedBy = -1, ShowTo = -1 });
+                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 32, ExternalDiameter = 44, Weight = -1, MaxPressure = 250, BedingRadius = 200, AddedBy = -1, ShowTo = -1 });
+                ctx.SaveChanges();
+            }
+            Default.pipeWeightCalcType = "Pipe";
+            Default.pipeWeightAppendUnknownBlocks = "No";
+            var run = Pipe(null, "0,1000,0", "1000,1000,0");
+            Guid Hose(string id, params string[] points)
+            {
+                Session.Run("Polyline", string.Join("\n", points) + "\n\n");
+                var curve = Doc.Objects.Last().Id;
+                Doc.Objects.UnselectAll();
+                Session.Run("npMakeHose", curve + "\n", new Dialogs { OnForm = form =>
+                {
+                    Dialogs.Field<ListView>(form, "lvHose").Items.Cast<ListViewItem>().First(r => r.SubItems[1].Text == id).Selected = true;
+                    Dialogs.Field<Button>(form, "btnSelect").PerformClick();
+                } });
+                return curve;
+            }
+            var known = Hose("25", "0,0,0", "1000,0,0");
+            var unknown = Hose("32", "0,500,0", "2000,500,0");
+            Doc.Objects.UnselectAll();
+
+            var dialogs = new Dialogs();
+            Assert.Equal(Result.Success, Session.Run("npCalculatePipeWeightCenter", Segment(run) + " " + known + " " + unknown + "\n", dialogs).result);
+
+            var table = WeightTable();
+            var pipe = Math.PI / 4 * (60.3 * 60.3 - 54.5 * 54.5) / 1e6 * 7850;
+            var total = pipe + 0.9;
+            Assert.Equal(new[] { Row(SystemName, pipe, 1, 0.5, 1, 0), Row(SystemName + "-Hose", 0.9, 1, 0.5, 0, 0), Row("Total", total, 2, 0.5, pipe / total, 0) }, table);
+            Assert.Equal(new[] { "Selected hose(s) weights are unknown!" }, dialogs.Messages);
+            Assert.Equal(new[] { unknown }, Doc.Objects.GetSelectedObjects(false, false).Select(o => o.Id));
         }
     }
 }

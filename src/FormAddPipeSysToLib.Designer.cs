@@ -42,6 +42,7 @@ namespace GarvaVan
             this.label5 = new System.Windows.Forms.Label();
             this.lbSubSystem = new System.Windows.Forms.ListBox();
             this.btnDeleteSub = new System.Windows.Forms.Button();
+            this.label6 = new System.Windows.Forms.Label();
             this.tbSubSystem = new System.Windows.Forms.TextBox();
             this.btnAddSub = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -170,6 +171,15 @@ namespace GarvaVan
             this.btnDeleteSub.UseVisualStyleBackColor = true;
             this.btnDeleteSub.Click += new System.EventHandler(this.btnDeleteSub_Click);
             // 
+            // label6
+            // 
+            this.label6.AutoSize = true;
+            this.label6.Location = new System.Drawing.Point(12, 335);
+            this.label6.Name = "label6";
+            this.label6.Size = new System.Drawing.Size(80, 13);
+            this.label6.TabIndex = 16;
+            this.label6.Text = "New Subsystem : ";
+            // 
             // tbSubSystem
             // 
             this.tbSubSystem.Location = new System.Drawing.Point(100, 332);
@@ -206,6 +216,7 @@ namespace GarvaVan
             this.Controls.Add(this.label5);
             this.Controls.Add(this.lbSubSystem);
             this.Controls.Add(this.btnDeleteSub);
+            this.Controls.Add(this.label6);
             this.Controls.Add(this.tbSubSystem);
             this.Controls.Add(this.btnAddSub);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -235,6 +246,7 @@ namespace GarvaVan
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.ListBox lbSubSystem;
         private System.Windows.Forms.Button btnDeleteSub;
+        private System.Windows.Forms.Label label6;
         private System.Windows.Forms.TextBox tbSubSystem;
         private System.Windows.Forms.Button btnAddSub;
     }

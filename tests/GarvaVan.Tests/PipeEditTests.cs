@@ -84,14 +84,7 @@ namespace GarvaVan.Tests
         {
             Session.Start();
             Catalogue.Seed();
-            using (var ctx = new pipingEntities())
-            {
-                ctx.Dimension.Add(new Dimension { ID = 4, Name = "DN20", AddedBy = 1, ShowTo = 1 });
-                ctx.HousingMaterial.Add(new HousingMaterial { ID = 4, Name = "PPR", AddedBy = 1, ShowTo = 1 });
-                ctx.Pipe.Add(new Pipe { ID = 4, LayerName = "DN20_PPR", OuterDiameter = 25, Thickness = 4.2, InnerDiameter = 16.6, Bend90Rad = 25, Bend45Rad = 25,
-                    ElbowType = 2, Standard = "EN 10220", DimensionID = 4, MaterialID = 4, ConnTypeID = 2, AddedBy = 1, ShowTo = 1 });
-                ctx.SaveChanges();
-            }
+            Catalogue.SeedPpr();
             var (curve, made) = Catalogue.MakePipe(Catalogue.PickPipe("DN20_PPR"), "0,0,0", "1000,0,0", "1000,1000,0");
             Assert.Equal(Result.Success, made);
             Doc.Objects.UnselectAll();

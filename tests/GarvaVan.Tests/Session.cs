@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using GarvaVan.Properties;
 using Rhino;
 using Rhino.Commands;
@@ -16,6 +19,8 @@ namespace GarvaVan.Tests
     {
         public static readonly string LoadFolder;
         public static readonly string PipingAtLoad;
+        /// <summary>The document event handlers attached when the load ended, by event name.</summary>
+        public static readonly Dictionary<string, Delegate[]> HandlersAtLoad;
 
         static Session()
         {
@@ -28,7 +33,12 @@ namespace GarvaVan.Tests
             csDbConfig.pipingBaseStr = null;
             Host.Load(typeof(GarvaVanPlugIn).Assembly);
             PipingAtLoad = csDbConfig.pipingBaseStr;
+            HandlersAtLoad = new[] { "AddRhinoObject", "ReplaceRhinoObject", "DeleteRhinoObject" }.ToDictionary(e => e, Subscribers);
         }
+
+        /// <summary>The handlers attached to a static event of RhinoDoc.</summary>
+        public static Delegate[] Subscribers(string eventName) =>
+            ((Delegate)typeof(RhinoDoc).GetField(eventName, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.GetInvocationList() ?? new Delegate[0];
 
         public static string Start()
         {

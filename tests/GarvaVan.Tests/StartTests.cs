@@ -16,9 +16,6 @@ namespace GarvaVan.Tests
     /// </summary>
     public class StartTests
     {
-        private static Delegate[] Subscribers(string eventName) =>
-            ((Delegate)typeof(RhinoDoc).GetField(eventName, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.GetInvocationList() ?? new Delegate[0];
-
         [Fact]
         public void Start_LoadsPlugIn_RegistersCommands_SetsConnections_AttachesHandlers_AndReportsNewVersion()
         {
@@ -28,8 +25,8 @@ namespace GarvaVan.Tests
             Assert.Contains(Host.Commands, c => c.EnglishName == "npSettings");
             Assert.Equal("Data Source=" + Path.Combine(Session.LoadFolder, "GarvaVanPiping.sqlite"), Session.PipingAtLoad);
             Assert.Equal(("99.1.0", "Faster pipes\nNew menus"), (GarvaVanPlugIn.version, GarvaVanPlugIn.versionInfo));
-            foreach (var e in new[] { "AddRhinoObject", "ReplaceRhinoObject", "DeleteRhinoObject" })
-                Assert.Single(Subscribers(e), d => d.Method.DeclaringType == typeof(csEventHandler));
+            foreach (var handlers in Session.HandlersAtLoad.Values)
+                Assert.Single(handlers, d => d.Method.DeclaringType == typeof(csEventHandler));
         }
 
         [Fact]
@@ -62,7 +59,7 @@ namespace GarvaVan.Tests
             csEventHandler.AddHandlers();
 
             foreach (var e in new[] { "AddRhinoObject", "ReplaceRhinoObject", "DeleteRhinoObject" })
-                Assert.Single(Subscribers(e), d => d.Method.DeclaringType == typeof(csEventHandler));
+                Assert.Single(Session.Subscribers(e), d => d.Method.DeclaringType == typeof(csEventHandler));
         }
 
         [Fact]

@@ -104,16 +104,11 @@ namespace RhinoHost
 
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
-            List<RhinoObject> objects;
-            using (var go = new GetObject())
-            {
-                go.SetCommandPrompt("Select objects to define block");
-                go.EnablePreSelect(false, true);
-                if (go.GetMultiple(1, 0) != GetResult.Object) return go.CommandResult();
-                objects = go.Objects().Select(r => r.Object()).Where(o => o != null).ToList();
-            }
+            var rc = DeleteCommand.Pick("Select objects to define block", out var ids);
+            if (rc != Result.Success) return rc;
+            var objects = ids.Select(doc.Objects.FindId).Where(o => o != null).ToList();
 
-            var rc = RhinoGet.GetPoint("Block base point", false, out Point3d basePoint);
+            rc = RhinoGet.GetPoint("Block base point", false, out Point3d basePoint);
             if (rc != Result.Success) return rc;
 
             string name;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using GarvaVan.View.Forms;
 using Rhino;
 using Rhino.Commands;
 
@@ -9,7 +10,7 @@ namespace GarvaVan.Tests
     /// <summary>
     /// The catalogue rows the pipe jobs read (no screen of the program adds them), and a pipe built the way a user
     /// builds one: a polyline drawn with the host's Polyline, then npMakePipe with FormPipeLayer driven through its
-    /// controls.
+    /// controls; likewise the library's trays, channels and hoses and the runs built of them.
     /// </summary>
     internal static class Catalogue
     {
@@ -76,15 +77,69 @@ namespace GarvaVan.Tests
         };
 
         /// <summary>
+        /// The pipe catalogue, Aluminium (material 4) trays 300x100 and 400x100, channels 200x80 plain and with 10 mm isolation, and
+        /// the company's Hydraulic hoses ID 25 (OD 35, bend radius 150, 0.9 kg/m) and ID 32 (OD 44, bend radius 200).
+        /// </summary>
+        public static void SeedTraysAndHoses()
+        {
+            Seed();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.HousingMaterial.Add(new HousingMaterial { Name = "Aluminium", AddedBy = 1, ShowTo = 1 });
+                foreach (var (w, h, type, iso) in new[] { (300, 100, "CableTray", 0), (400, 100, "CableTray", 0), (200, 80, "Channel", 0), (200, 80, "Channel", 10) })
+                    ctx.Channel.Add(new Channel { Width = w, Height = h, MaterialID = 4, Type = type, Isolation = iso, Radius = 40, AddedBy = 1, ShowTo = 1 });
+                ctx.HoseType.Add(new HoseType { Name = "Hydraulic", Code = "HYD", AddedBy = 1, ShowTo = 1 });
+                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 25, ExternalDiameter = 35, Weight = 0.9, MaxPressure = 250, BedingRadius = 150, AddedBy = -1, ShowTo = -1 });
+                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 32, ExternalDiameter = 44, Weight = 1.2, MaxPressure = 250, BedingRadius = 200, AddedBy = -1, ShowTo = -1 });
+                ctx.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// Answers FormCableTraySelection or FormChannelSelection (every size and material listed, system Ballast, the
+        /// named row) or FormSelectHose (the hose of this inner diameter), as a user does.
+        /// </summary>
+        public static Action<Form> PickTrayOrHose(string row) => form =>
+        {
+            if (form is FormSelectHose)
+            {
+                Dialogs.Field<ListView>(form, "lvHose").Items.Cast<ListViewItem>().First(r => r.SubItems[1].Text == row).Selected = true;
+                Dialogs.Field<Button>(form, "btnSelect").PerformClick();
+                return;
+            }
+            foreach (var name in new[] { "cbWidth", "cbHeight", "cbMaterial", "cbIsolation" }.Where(n => form.GetType().GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) != null))
+                Dialogs.Field<ComboBox>(form, name).SelectedIndex = 0;
+            var system = Dialogs.Field<ComboBox>(form, "cbSystem");
+            system.SelectedIndex = system.FindStringExact(SystemName);
+            Dialogs.Field<ListView>(form, "lvChannel").Items.Cast<ListViewItem>().First(r => r.Text == row).Selected = true;
+            Dialogs.Field<Button>(form, "btnSelect").PerformClick();
+        };
+
+        /// <summary>A polyline through the points, unselected; its id.</summary>
+        public static Guid Draw(params string[] points)
+        {
+            Session.Run("Polyline", string.Join("\n", points) + "\n\n");
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            return RhinoDoc.ActiveDoc.Objects.Last().Id;
+        }
+
+        /// <summary>Builds the polyline through the points with the command and the form row; the run is left unselected.</summary>
+        public static (Guid curve, Result result) MakeTrayOrHose(string command, string row, params string[] points)
+        {
+            var curve = Draw(points);
+            var (result, _) = Session.Run(command, curve + "\n", new Dialogs { OnForm = PickTrayOrHose(row) });
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            return (curve, result);
+        }
+
+        /// <summary>
         /// Draws a polyline through the points ("x,y,z" each) with the host's Polyline and builds its pipe with
         /// npMakePipe, answering FormPipeLayer with onForm (default: the steel pipe); returns the curve's id and the
         /// command's result. What an earlier build left selected is unselected first, else npMakePipe takes it.
         /// </summary>
         public static (Guid curve, Result result) MakePipe(Action<Form> onForm, params string[] points)
         {
-            Session.Run("Polyline", string.Join("\n", points) + "\n\n");
-            var curve = RhinoDoc.ActiveDoc.Objects.Last().Id;
-            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            var curve = Draw(points);
             var (result, _) = Session.Run("npMakePipe", curve + "\n", new Dialogs { OnForm = onForm ?? PickPipe() });
             return (curve, result);
         }

@@ -173,26 +173,8 @@ namespace GarvaVan.Tests
             Assert.Equal(new Point3d(500, 500, 0), cog);
 
             Session.Start();
-            Catalogue.Seed();
-            using (var ctx = new pipingEntities())
-            {
-                ctx.HousingMaterial.Add(new HousingMaterial { ID = 4, Name = "Aluminium", AddedBy = 1, ShowTo = 1 });
-                ctx.Channel.Add(new Channel { Width = 300, Height = 100, MaterialID = 4, Type = "CableTray", Isolation = 0, Radius = 40, AddedBy = 1, ShowTo = 1 });
-                ctx.SaveChanges();
-            }
-            Session.Run("Polyline", "0,0,0\n2000,0,0\n\n");
-            var tray = Doc.Objects.Last().Id;
-            Doc.Objects.UnselectAll();
-            Session.Run("npMakeCableTray", tray + "\n", new Dialogs { OnForm = form =>
-            {
-                foreach (var box in new[] { "cbWidth", "cbHeight", "cbMaterial" })
-                    Dialogs.Field<ComboBox>(form, box).SelectedIndex = 0;
-                var system = Dialogs.Field<ComboBox>(form, "cbSystem");
-                system.SelectedIndex = system.FindStringExact(SystemName);
-                Dialogs.Field<ListView>(form, "lvChannel").Items[0].Selected = true;
-                Dialogs.Field<Button>(form, "btnSelect").PerformClick();
-            } });
-            Doc.Objects.UnselectAll();
+            SeedTraysAndHoses();
+            var (tray, _) = MakeTrayOrHose("npMakeCableTray", "CABLETRAY_300x100_ALU", "0,0,0", "2000,0,0");
 
             (table, cog) = Weigh("CalculationType\n" + Segment(tray) + "\n");
 
@@ -210,32 +192,18 @@ namespace GarvaVan.Tests
         public void CalculatePipeWeightCenter_HoseOfKnownWeightAddsItsRow_HoseOfUnknownWeightIsSelected()
         {
             Session.Start();
-            Catalogue.Seed();
+            SeedTraysAndHoses();
             SetDensity("ST", 7850);
             using (var ctx = new pipingEntities())
             {
-                ctx.HoseType.Add(new HoseType { ID = 1, Name = "Hydraulic", Code = "HYD", AddedBy = 1, ShowTo = 1 });
-                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 25, ExternalDiameter = 35, Weight = 0.9, MaxPressure = 250, BedingRadius = 150, AddedBy = -1, ShowTo = -1 });
-                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 32, ExternalDiameter = 44, Weight = -1, MaxPressure = 250, BedingRadius = 200, AddedBy = -1, ShowTo = -1 });
+                ctx.Hose.Single(r => r.InternalDiameter == 32).Weight = -1;
                 ctx.SaveChanges();
             }
             Default.pipeWeightCalcType = "Pipe";
             Default.pipeWeightAppendUnknownBlocks = "No";
             var run = Pipe(null, "0,1000,0", "1000,1000,0");
-            Guid Hose(string id, params string[] points)
-            {
-                Session.Run("Polyline", string.Join("\n", points) + "\n\n");
-                var curve = Doc.Objects.Last().Id;
-                Doc.Objects.UnselectAll();
-                Session.Run("npMakeHose", curve + "\n", new Dialogs { OnForm = form =>
-                {
-                    Dialogs.Field<ListView>(form, "lvHose").Items.Cast<ListViewItem>().First(r => r.SubItems[1].Text == id).Selected = true;
-                    Dialogs.Field<Button>(form, "btnSelect").PerformClick();
-                } });
-                return curve;
-            }
-            var known = Hose("25", "0,0,0", "1000,0,0");
-            var unknown = Hose("32", "0,500,0", "2000,500,0");
+            var (known, _) = MakeTrayOrHose("npMakeHose", "25", "0,0,0", "1000,0,0");
+            var (unknown, _) = MakeTrayOrHose("npMakeHose", "32", "0,500,0", "2000,500,0");
             Doc.Objects.UnselectAll();
 
             var dialogs = new Dialogs();

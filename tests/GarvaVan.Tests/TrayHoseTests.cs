@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Windows.Forms;
-using GarvaVan.View.Forms;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;
@@ -18,62 +16,6 @@ namespace GarvaVan.Tests
     public class TrayHoseTests
     {
         const string Tray = "CABLETRAY_300x100_ALU", Channel = "CHANNEL_200x80_ALU", IsoChannel = "CHANNEL_200x80_ISOLATED_ALU", Hydraulic25 = "Hydraulic_HOSE_25x35";
-
-        /// <summary>
-        /// The pipe catalogue, Aluminium (material 4) trays 300x100 and 400x100, channels 200x80 plain and with 10 mm isolation, and
-        /// the company's Hydraulic hoses ID 25 (OD 35, bend radius 150, 0.9 kg/m) and ID 32 (OD 44, bend radius 200).
-        /// </summary>
-        static void Seed()
-        {
-            Catalogue.Seed();
-            using (var ctx = new pipingEntities())
-            {
-                ctx.HousingMaterial.Add(new HousingMaterial { Name = "Aluminium", AddedBy = 1, ShowTo = 1 });
-                foreach (var (w, h, type, iso) in new[] { (300, 100, "CableTray", 0), (400, 100, "CableTray", 0), (200, 80, "Channel", 0), (200, 80, "Channel", 10) })
-                    ctx.Channel.Add(new Channel { Width = w, Height = h, MaterialID = 4, Type = type, Isolation = iso, Radius = 40, AddedBy = 1, ShowTo = 1 });
-                ctx.HoseType.Add(new HoseType { Name = "Hydraulic", Code = "HYD", AddedBy = 1, ShowTo = 1 });
-                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 25, ExternalDiameter = 35, Weight = 0.9, MaxPressure = 250, BedingRadius = 150, AddedBy = -1, ShowTo = -1 });
-                ctx.Hose.Add(new Hose { TypeID = 1, InternalDiameter = 32, ExternalDiameter = 44, Weight = 1.2, MaxPressure = 250, BedingRadius = 200, AddedBy = -1, ShowTo = -1 });
-                ctx.SaveChanges();
-            }
-        }
-
-        /// <summary>
-        /// Answers FormCableTraySelection or FormChannelSelection (every size and material listed, system Ballast, the
-        /// named row) or FormSelectHose (the hose of this inner diameter), as a user does.
-        /// </summary>
-        static Action<Form> Pick(string row) => form =>
-        {
-            if (form is FormSelectHose)
-            {
-                Dialogs.Field<ListView>(form, "lvHose").Items.Cast<ListViewItem>().First(r => r.SubItems[1].Text == row).Selected = true;
-                Dialogs.Field<Button>(form, "btnSelect").PerformClick();
-                return;
-            }
-            foreach (var name in new[] { "cbWidth", "cbHeight", "cbMaterial", "cbIsolation" }.Where(n => form.GetType().GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) != null))
-                Dialogs.Field<ComboBox>(form, name).SelectedIndex = 0;
-            var system = Dialogs.Field<ComboBox>(form, "cbSystem");
-            system.SelectedIndex = system.FindStringExact(SystemName);
-            Dialogs.Field<ListView>(form, "lvChannel").Items.Cast<ListViewItem>().First(r => r.Text == row).Selected = true;
-            Dialogs.Field<Button>(form, "btnSelect").PerformClick();
-        };
-
-        /// <summary>A polyline through the points, unselected; its id.</summary>
-        static Guid Draw(params string[] points)
-        {
-            Session.Run("Polyline", string.Join("\n", points) + "\n\n");
-            RhinoDoc.ActiveDoc.Objects.UnselectAll();
-            return RhinoDoc.ActiveDoc.Objects.Last().Id;
-        }
-
-        /// <summary>Builds the polyline through the points with the command and the form row; the run is left unselected.</summary>
-        static (Guid curve, Result result) Make(string command, string row, params string[] points)
-        {
-            var curve = Draw(points);
-            var (result, _) = Session.Run(command, curve + "\n", new Dialogs { OnForm = Pick(row) });
-            RhinoDoc.ActiveDoc.Objects.UnselectAll();
-            return (curve, result);
-        }
 
         static RhinoObject Obj(Guid id) => RhinoDoc.ActiveDoc.Objects.FindId(id);
 
@@ -93,12 +35,12 @@ namespace GarvaVan.Tests
         public void MakeCableTray_CancelledFormEndsCommand_SelectBuildsBodiesAndElbowOnTrayLayer()
         {
             Session.Start();
-            Seed();
+            SeedTraysAndHoses();
             var curve = Draw("0,0,0", "2000,0,0", "2000,2000,0");
 
             var (cancelled, _) = Session.Run("npMakeCableTray", curve + "\n", new Dialogs { OnForm = f => f.Close() });
             Assert.Equal((Result.Failure, 1), (cancelled, RhinoDoc.ActiveDoc.Objects.Count()));
-            var (result, _) = Session.Run("npMakeCableTray", curve + "\n", new Dialogs { OnForm = Pick(Tray) });
+            var (result, _) = Session.Run("npMakeCableTray", curve + "\n", new Dialogs { OnForm = PickTrayOrHose(Tray) });
 
             Assert.Equal(Result.Success, result);
             var crv = Obj(curve);
@@ -118,9 +60,9 @@ namespace GarvaVan.Tests
         public void MakeChannel_IsolationWidensBodyAndNamesLayerAndElbow()
         {
             Session.Start();
-            Seed();
+            SeedTraysAndHoses();
 
-            var (curve, result) = Make("npMakeChannel", IsoChannel, "0,0,0", "2000,0,0", "2000,2000,0");
+            var (curve, result) = MakeTrayOrHose("npMakeChannel", IsoChannel, "0,0,0", "2000,0,0", "2000,2000,0");
 
             Assert.Equal(Result.Success, result);
             var crv = Obj(curve);
@@ -138,13 +80,13 @@ namespace GarvaVan.Tests
         public void EditCableTrayAndChannel_PickedPartsRebuiltOnChosenLayer()
         {
             Session.Start();
-            Seed();
-            var (tray, _) = Make("npMakeCableTray", Tray, "0,0,0", "2000,0,0", "2000,2000,0");
-            var (channel, _) = Make("npMakeChannel", Channel, "0,0,1000", "2000,0,1000");
+            SeedTraysAndHoses();
+            var (tray, _) = MakeTrayOrHose("npMakeCableTray", Tray, "0,0,0", "2000,0,0", "2000,2000,0");
+            var (channel, _) = MakeTrayOrHose("npMakeChannel", Channel, "0,0,1000", "2000,0,1000");
             var old = Parts(tray).Concat(Parts(channel)).Select(p => p.Id).ToList();
 
-            var (trayResult, _) = Session.Run("npEditCableTray", Parts(tray)[0].Id + "\n", new Dialogs { OnForm = Pick("CABLETRAY_400x100_ALU") });
-            var (channelResult, _) = Session.Run("npEditChannel", Parts(channel)[0].Id + "\n", new Dialogs { OnForm = Pick(IsoChannel) });
+            var (trayResult, _) = Session.Run("npEditCableTray", Parts(tray)[0].Id + "\n", new Dialogs { OnForm = PickTrayOrHose("CABLETRAY_400x100_ALU") });
+            var (channelResult, _) = Session.Run("npEditChannel", Parts(channel)[0].Id + "\n", new Dialogs { OnForm = PickTrayOrHose(IsoChannel) });
 
             Assert.Equal((Result.Success, Result.Success), (trayResult, channelResult));
             Assert.Equal(("PIPING MODEL::Ballast::CABLETRAY_400x100_ALU", "400"), (LayerOf(Obj(tray)), Obj(tray).Attributes.GetUserString("NPChannelWidth")));
@@ -158,8 +100,8 @@ namespace GarvaVan.Tests
         public void FlipChannelTray_SwapsWidthAndHeight_OnTheHxWLayer_AndBackAgain()
         {
             Session.Start();
-            Seed();
-            var (tray, _) = Make("npMakeCableTray", Tray, "0,0,0", "2000,0,0", "2000,2000,0");
+            SeedTraysAndHoses();
+            var (tray, _) = MakeTrayOrHose("npMakeCableTray", Tray, "0,0,0", "2000,0,0", "2000,2000,0");
             string AllParts() => string.Join(" ", Parts(tray).Select(p => p.Id)) + "\n";
 
             var (result, _) = Session.Run("npFlipChannelTray", AllParts());
@@ -181,9 +123,9 @@ namespace GarvaVan.Tests
         public void ConnectChannel_LoftsTheGapBetweenPickedEndsIntoAConnectorBlock()
         {
             Session.Start();
-            Seed();
-            var (first, _) = Make("npMakeChannel", Channel, "0,0,0", "1000,0,0");
-            var (second, _) = Make("npMakeChannel", Channel, "1500,0,0", "2500,0,0");
+            SeedTraysAndHoses();
+            var (first, _) = MakeTrayOrHose("npMakeChannel", Channel, "0,0,0", "1000,0,0");
+            var (second, _) = MakeTrayOrHose("npMakeChannel", Channel, "1500,0,0", "2500,0,0");
 
             var (result, _) = Session.Run("npConnectChannel", first + "@990,0,0\n" + second + "@1510,0,0\n");
 
@@ -198,12 +140,12 @@ namespace GarvaVan.Tests
         public void MakeHose_CancelledFormEndsCommand_SelectSweepsHoseOnHoseLayer_DeletedCurveTakesItsBody()
         {
             Session.Start();
-            Seed();
+            SeedTraysAndHoses();
             var curve = Draw("0,0,0", "1000,0,0", "1000,1000,0");
 
             var (cancelled, _) = Session.Run("npMakeHose", curve + "\n", new Dialogs { OnForm = f => f.Close() });
             Assert.Equal((Result.Cancel, 1), (cancelled, RhinoDoc.ActiveDoc.Objects.Count()));
-            var (result, _) = Session.Run("npMakeHose", curve + "\n", new Dialogs { OnForm = Pick("25") });
+            var (result, _) = Session.Run("npMakeHose", curve + "\n", new Dialogs { OnForm = PickTrayOrHose("25") });
 
             Assert.Equal(Result.Success, result);
             var hose = HoseParts(curve);
@@ -235,15 +177,15 @@ namespace GarvaVan.Tests
         public void EditHose_CancelRebuildsFromItsOwnValues_SelectRebuildsAsChosenHose()
         {
             Session.Start();
-            Seed();
-            var (curve, _) = Make("npMakeHose", "25", "0,0,0", "1000,0,0", "1000,1000,0");
+            SeedTraysAndHoses();
+            var (curve, _) = MakeTrayOrHose("npMakeHose", "25", "0,0,0", "1000,0,0", "1000,1000,0");
             var body = HoseParts(curve).Single().Id;
 
             var (kept, _) = Session.Run("npEditHose", body + "\n", new Dialogs { OnForm = f => f.Close() });
             var rebuilt = HoseParts(curve).Single();
             Assert.Equal((Result.Success, "35", "PIPING MODEL::Ballast::" + Hydraulic25), (kept, rebuilt.Attributes.GetUserString("NPOuterDiameter"), LayerOf(rebuilt)));
             Assert.NotEqual(body, rebuilt.Id);
-            var (result, _) = Session.Run("npEditHose", rebuilt.Id + "\n", new Dialogs { OnForm = Pick("32") });
+            var (result, _) = Session.Run("npEditHose", rebuilt.Id + "\n", new Dialogs { OnForm = PickTrayOrHose("32") });
 
             Assert.Equal(Result.Success, result);
             var hose = HoseParts(curve).Single();
@@ -256,9 +198,9 @@ namespace GarvaVan.Tests
         public void ConnectHose_BlendsTheFacingEnds_AndRebuildsOneHose()
         {
             Session.Start();
-            Seed();
-            var (first, _) = Make("npMakeHose", "25", "0,0,0", "1000,0,0");
-            var (second, _) = Make("npMakeHose", "25", "1500,500,0", "2500,500,0");
+            SeedTraysAndHoses();
+            var (first, _) = MakeTrayOrHose("npMakeHose", "25", "0,0,0", "1000,0,0");
+            var (second, _) = MakeTrayOrHose("npMakeHose", "25", "1500,500,0", "2500,500,0");
 
             var (result, _) = Session.Run("npConnectHose", first + " " + second + "\n");
 
@@ -286,10 +228,10 @@ namespace GarvaVan.Tests
         public void SplitPipe_PipeChannelAndHoseEachSplitInTwo_PiecesKeepTheirUserStringsAndAreRebuilt()
         {
             Session.Start();
-            Seed();
+            SeedTraysAndHoses();
             var (pipe, _) = MakePipe("0,0,0", "1000,0,0", "1000,1000,0");
-            var (channel, _) = Make("npMakeChannel", IsoChannel, "0,0,1000", "1000,0,1000", "1000,1000,1000");
-            var (hose, _) = Make("npMakeHose", "25", "0,0,2000", "1000,0,2000", "1000,1000,2000");
+            var (channel, _) = MakeTrayOrHose("npMakeChannel", IsoChannel, "0,0,1000", "1000,0,1000", "1000,1000,1000");
+            var (hose, _) = MakeTrayOrHose("npMakeHose", "25", "0,0,2000", "1000,0,2000", "1000,1000,2000");
             var before = new[] { pipe, channel, hose }.Select(id => Strings(Obj(id))).ToList();
             var layers = new[] { pipe, channel, hose }.Select(id => RhinoDoc.ActiveDoc.Layers[Obj(id).Attributes.LayerIndex].Name).ToList();
 
@@ -320,9 +262,9 @@ namespace GarvaVan.Tests
         public void MultiSplit_SplitsEachRunAtEveryPoint_AndRemovesTheNumberedPoints()
         {
             Session.Start();
-            Seed();
-            var (tray, _) = Make("npMakeCableTray", Tray, "0,0,0", "3000,0,0");
-            var (channel, _) = Make("npMakeChannel", Channel, "0,1000,0", "3000,1000,0");
+            SeedTraysAndHoses();
+            var (tray, _) = MakeTrayOrHose("npMakeCableTray", Tray, "0,0,0", "3000,0,0");
+            var (channel, _) = MakeTrayOrHose("npMakeChannel", Channel, "0,1000,0", "3000,1000,0");
 
             var (result, _) = Session.Run("npMultiSplit", Parts(tray)[0].Id + " " + channel + "\n1000,0,0\n2000,0,0\n\n");
 

@@ -33,6 +33,16 @@ namespace GarvaVan.Tests
         public static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(form);
 
+        /// <summary>Types each text into the form's box of that name.</summary>
+        public static void Type(Form form, params (string box, string text)[] fields)
+        {
+            foreach (var (box, text) in fields)
+                Field<Control>(form, box).Text = text;
+        }
+
+        /// <summary>Clicks the form's button of that name.</summary>
+        public static void Click(Form form, string button) => Field<Button>(form, button).PerformClick();
+
         private void Answer_Open()
         {
             foreach (var form in Application.OpenForms.Cast<Form>().ToList())

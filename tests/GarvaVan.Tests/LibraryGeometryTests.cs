@@ -6,6 +6,7 @@ using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Xunit;
+using static GarvaVan.Tests.Dialogs;
 
 namespace GarvaVan.Tests
 {
@@ -43,27 +44,6 @@ namespace GarvaVan.Tests
             return (InstanceObject)RhinoDoc.ActiveDoc.Objects.Last();
         }
 
-        /// <summary>
-        /// Runs a library command with these command-line answers and drives its form with act, whether the command
-        /// shows it modally or leaves it open; answers the message boxes and returns their texts. The form is closed
-        /// if act leaves it open.
-        /// </summary>
-        private static List<string> Drive(string command, string formName, string answers, Action<Form> act)
-        {
-            var dialogs = new Dialogs { OnForm = form => { act(form); if (form.Visible) form.Close(); } };
-            Session.Run(command, answers, dialogs);
-            var open = Application.OpenForms[formName];
-            if (open != null)
-            {
-                var modeless = new Dialogs();
-                modeless.Run(() => { act(open); if (open.Visible) open.Close(); });
-                dialogs.Messages.AddRange(modeless.Messages);
-            }
-            return dialogs.Messages;
-        }
-
-        private static void Click(Form form, string button) => Dialogs.Field<Button>(form, button).PerformClick();
-
         private static (Point3d, Point3d) Corners(GeometryBase geometry)
         {
             var box = geometry.GetBoundingBox(true);
@@ -82,7 +62,7 @@ namespace GarvaVan.Tests
             CmdAddValveToLibrary.addedValveNumber = 50;
             try
             {
-                var messages = Drive("npAddValveToLibrary", "FormAddValveToLibrary", instance.Id + "\n", form =>
+                var messages = Session.Drive("npAddValveToLibrary", instance.Id + "\n", form =>
                 {
                     Dialogs.Field<TextBox>(form, "tbModel").Text = "BV-100";
                     Click(form, "btnAdd");
@@ -90,8 +70,8 @@ namespace GarvaVan.Tests
                     foreach (var (list, id) in new[] { ("cbConnType", 2), ("cbBodyMaterial", 2), ("cbSeatMaterial", 3), ("cbDimension", 2) })
                         Dialogs.Field<ComboBox>(form, list).SelectedValue = id;
                     Click(form, "btnAdd");
-                });
-                var refused = Drive("npAddValveToLibrary", "FormAddValveToLibrary", "", form => { });
+                }).messages;
+                var refused = Session.Drive("npAddValveToLibrary", "", form => { }).messages;
 
                 Assert.Equal(new[] { "Check field 'Name' !", "Valve 'BV_DN50' added to database!" }, messages);
                 Assert.Equal(new[] { "You have reached the limit!" }, refused);
@@ -122,8 +102,8 @@ namespace GarvaVan.Tests
                 Click(form, "btnAdd");
             };
 
-            var messages = Drive("npAddComponentToLibrary", "FormAddComponentToLibrary", instance.Id + "\n", add);
-            messages.AddRange(Drive("npAddComponentToLibrary", "FormAddComponentToLibrary", instance.Id + "\n", add));
+            var messages = Session.Drive("npAddComponentToLibrary", instance.Id + "\n", add).messages;
+            messages.AddRange(Session.Drive("npAddComponentToLibrary", instance.Id + "\n", add).messages);
 
             Assert.Equal(new[] { "Fitting 'CPL_DN50' added to database!", "Fitting 'CPL_DN50' already exists" }, messages);
             Assert.Equal(1, CmdAddComponentToLibrary.addedComponentNumber);
@@ -153,7 +133,7 @@ namespace GarvaVan.Tests
             Seed();
             var messages = new List<string>();
             foreach (var kind in new[] { "Normal", "Thru-hull", "ShoreConnection", "Square", "Inner Flange" })
-                messages.AddRange(Drive("npAddFlangeTypeToLibrary", "FormAddFlangeTypeToLibrary", "", form =>
+                messages.AddRange(Session.Drive("npAddFlangeTypeToLibrary", "", form =>
                 {
                     Dialogs.Field<ComboBox>(form, "cbType").SelectedItem = kind;
                     Dialogs.Field<ComboBox>(form, "cbDimension").SelectedValue = 2;
@@ -169,9 +149,9 @@ namespace GarvaVan.Tests
                         boxes[2].Text = "30";
                     }
                     Click(form, "btnAdd");
-                }));
+                }).messages);
             string[] listed = null;
-            messages.AddRange(Drive("npAddFlangeTypeToLibrary", "FormAddFlangeTypeToLibrary", "", form =>
+            messages.AddRange(Session.Drive("npAddFlangeTypeToLibrary", "", form =>
             {
                 var items = Dialogs.Field<ListView>(form, "lvFlange").Items.Cast<ListViewItem>().ToList();
                 listed = items.Select(r => r.SubItems[1].Text + ":" + r.Tag).ToArray();
@@ -179,7 +159,7 @@ namespace GarvaVan.Tests
                 Click(form, "btnDelete");
                 items.ForEach(r => r.Selected = (int)r.Tag == -1);
                 Click(form, "btnDelete");
-            }));
+            }).messages);
 
             Assert.Equal(new[] { "Flange 'Normal DN50' added to database!", "Check field 'C' !", "Flange 'Thru-hull DN50' added to database!",
                 "Flange 'ShoreConnection DN50' added to database!", "Flange 'Square DN50' added to database!", "Flange 'Inner Flange DN50' added to database!",
@@ -213,7 +193,7 @@ namespace GarvaVan.Tests
             string updatedModel = null, updatedName = null;
             string[] fittings = null;
 
-            var messages = Drive("npAddValveToLibrary", "FormAddValveToLibrary", "", form =>
+            var messages = Session.Drive("npAddValveToLibrary", "", form =>
             {
                 var list = Dialogs.Field<ListView>(form, "lvValve");
                 ComponentTests.Pick(form, "lvValve", "BV_DN50_3000");
@@ -225,8 +205,8 @@ namespace GarvaVan.Tests
                 updatedModel = DataAccessLayer.repoValve.GetRecord(int.Parse(list.Items.Cast<ListViewItem>().Single(r => r.SubItems[1].Text == "OWN_BV").Text)).Model;
                 ComponentTests.Pick(form, "lvValve", "OWN_BV");
                 Click(form, "btnDelete");
-            });
-            messages.AddRange(Drive("npAddComponentToLibrary", "FormAddComponentToLibrary", "", form =>
+            }).messages;
+            messages.AddRange(Session.Drive("npAddComponentToLibrary", "", form =>
             {
                 var list = Dialogs.Field<ListView>(form, "lvComponent");
                 fittings = list.Items.Cast<ListViewItem>().Select(r => r.SubItems[1].Text).ToArray();
@@ -236,7 +216,7 @@ namespace GarvaVan.Tests
                 updatedName = list.Items[0].SubItems[1].Text;
                 ComponentTests.Pick(form, "lvComponent", "OWN_CPL2");
                 Click(form, "btnDelete");
-            }));
+            }).messages);
 
             Assert.Equal(new[] { "You don't have authorization to update valve 'BV_DN50_3000'", "You don't have authorization to delete valve 'BV_DN50_3000'",
                 "Valve 'OWN_BV' updated!", "Are you sure to delete valve 'OWN_BV' from database?", "Valve 'OWN_BV' is deleted from the database!",

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using GarvaVan.View.Forms;
 using Rhino;
 using Xunit;
+using static GarvaVan.Tests.Dialogs;
 
 namespace GarvaVan.Tests
 {
@@ -33,12 +34,6 @@ namespace GarvaVan.Tests
                 manager.Close();
             });
             return dialogs;
-        }
-
-        private static void Type(Form form, params (string box, string text)[] fields)
-        {
-            foreach (var (box, text) in fields)
-                Dialogs.Field<TextBox>(form, box).Text = text;
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using GarvaVan.DataAccessLayer;
 using Rhino.Commands;
 using Xunit;
+using static GarvaVan.Tests.Dialogs;
 
 namespace GarvaVan.Tests
 {
@@ -15,31 +16,6 @@ namespace GarvaVan.Tests
     /// </summary>
     public class LibraryTests
     {
-        /// <summary>
-        /// Runs the command and answers the form it opens with fill, then closes it. A form the command shows
-        /// modelessly (brands, channels, trays) is still open when the command returns and is answered there.
-        /// Returns the command's result and the messages shown.
-        /// </summary>
-        private static (Result result, List<string> messages) Run(string command, Action<Form> fill)
-        {
-            var done = new HashSet<Form>();
-            Action<Form> once = form => { if (done.Add(form)) { fill(form); if (form.Visible) form.Close(); } };
-            var before = Application.OpenForms.Cast<Form>().ToList();
-            var dialogs = new Dialogs { OnForm = once };
-            var (result, _) = Session.Run(command, "", dialogs);
-            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).Except(before).ToList())
-                dialogs.Run(() => once(form));
-            return (result, dialogs.Messages);
-        }
-
-        private static void Type(Form form, params (string box, string text)[] fields)
-        {
-            foreach (var (box, text) in fields)
-                Dialogs.Field<Control>(form, box).Text = text;
-        }
-
-        private static void Click(Form form, string button) => Dialogs.Field<Button>(form, button).PerformClick();
-
         [Fact]
         public void AddBrand_AddsCompanyRow_NamesEmptyField_RefusesSameName_AndTheCommandStopsPast50()
         {
@@ -48,8 +24,8 @@ namespace GarvaVan.Tests
             CmdAddBrandToLibrary.addedBrandNumber = 0;
             Action<Form> add = form => { Type(form, ("tbName", "")); Click(form, "btnAdd"); Type(form, ("tbName", "Danfoss")); Click(form, "btnAdd"); };
 
-            var (result, messages) = Run("npAddBrandToLibrary", add);
-            messages.AddRange(Run("npAddBrandToLibrary", form => { Type(form, ("tbName", "Danfoss")); Click(form, "btnAdd"); }).messages);
+            var (result, messages) = Session.Drive("npAddBrandToLibrary", "", add);
+            messages.AddRange(Session.Drive("npAddBrandToLibrary", "", form => { Type(form, ("tbName", "Danfoss")); Click(form, "btnAdd"); }).messages);
 
             Assert.Equal(Result.Success, result);
             Assert.Equal(new[] { "Check field 'Name' !", "Brand 'Danfoss' added to database!", "Brand 'Danfoss' already exists" }, messages);
@@ -61,8 +37,8 @@ namespace GarvaVan.Tests
             Assert.Equal(1, CmdAddBrandToLibrary.addedBrandNumber);
 
             CmdAddBrandToLibrary.addedBrandNumber = 50;
-            Run("npAddBrandToLibrary", form => { Type(form, ("tbName", "KSB")); Click(form, "btnAdd"); });
-            var (refused, limit) = Run("npAddBrandToLibrary", form => { });
+            Session.Drive("npAddBrandToLibrary", "", form => { Type(form, ("tbName", "KSB")); Click(form, "btnAdd"); });
+            var (refused, limit) = Session.Drive("npAddBrandToLibrary", "", form => { });
             CmdAddBrandToLibrary.addedBrandNumber = 0;
 
             Assert.Equal((Result.Failure, "You have reached the limit! Re-open Rhino and try again"), (refused, limit.Single()));
@@ -75,7 +51,7 @@ namespace GarvaVan.Tests
             Catalogue.Seed();
             int added = CmdAddPNToLibrary.addedPNNumber;
 
-            var (_, messages) = Run("npAddPNToLibrary", form =>
+            var (_, messages) = Session.Drive("npAddPNToLibrary", "", form =>
             {
                 foreach (var name in new[] { "", "PN16", "PN16" })
                 {
@@ -89,7 +65,7 @@ namespace GarvaVan.Tests
                 Assert.Equal(-1, ctx.PressureNominale.Single(r => r.Name == "PN16").ShowTo);
             Assert.Equal(added + 1, CmdAddPNToLibrary.addedPNNumber);
             Assert.Equal("Pressure Nominale 'PN16' already exists",
-                Run("npAddPNToLibrary", form => { Type(form, ("tbName", "PN16")); Click(form, "btnAdd"); }).messages.Single());
+                Session.Drive("npAddPNToLibrary", "", form => { Type(form, ("tbName", "PN16")); Click(form, "btnAdd"); }).messages.Single());
         }
 
         [Fact]
@@ -100,7 +76,7 @@ namespace GarvaVan.Tests
             int added = CmdAddStandardToLibrary.addedStandardNumber;
             var listed = new List<string>();
 
-            var (_, messages) = Run("npAddStandardToLibrary", form =>
+            var (_, messages) = Session.Drive("npAddStandardToLibrary", "", form =>
             {
                 var list = Dialogs.Field<ListBox>(form, "lbStandard");
                 foreach (var name in new[] { "", "EN 10220", "ISO 1127" })
@@ -130,7 +106,7 @@ namespace GarvaVan.Tests
             Catalogue.Seed();
             int added = CmdAddPipeSystemToLibrary.addedPSystemNumber;
 
-            var (_, messages) = Run("npAddPipeSystemToLibrary", form =>
+            var (_, messages) = Session.Drive("npAddPipeSystemToLibrary", "", form =>
             {
                 Type(form, ("tbName", "Fuel Oil"), ("tbFluidDensity", ""), ("tbSpoolCode", "FO"));
                 Click(form, "btnAdd");
@@ -170,7 +146,7 @@ namespace GarvaVan.Tests
             }
             var subsystems = new List<string>();
 
-            var (_, messages) = Run("npAddPipeSystemToLibrary", form =>
+            var (_, messages) = Session.Drive("npAddPipeSystemToLibrary", "", form =>
             {
                 var system = Dialogs.Field<ComboBox>(form, "cbSystem");
                 foreach (var name in new[] { "Ballast", "Bilge" })
@@ -202,7 +178,7 @@ namespace GarvaVan.Tests
             int added = CmdAddPenetrationToLibrary.addedPenNumber;
             var listed = new List<string>();
 
-            var (_, messages) = Run("npAddPenetrationToLibrary", form =>
+            var (_, messages) = Session.Drive("npAddPenetrationToLibrary", "", form =>
             {
                 Type(form, ("tbWidth", "110"), ("tbHeight", "110"), ("tbThickness", "10"), ("tbLength", "500"), ("tbRadius", ""));
                 Dialogs.Field<ComboBox>(form, "cbMaterial").SelectedItem = "ALU";
@@ -238,8 +214,8 @@ namespace GarvaVan.Tests
                 Click(form, "btnAdd");
             };
 
-            var (result, messages) = Run("npAddChannelToLibrary", fill);
-            messages.AddRange(Run("npAddChannelToLibrary", fill).messages);
+            var (result, messages) = Session.Drive("npAddChannelToLibrary", "", fill);
+            messages.AddRange(Session.Drive("npAddChannelToLibrary", "", fill).messages);
 
             Assert.Equal(Result.Success, result);
             Assert.Equal(new[] { "Check field 'Height' !", "Channel 300x100 ST added to database!", "Check field 'Height' !", "Channel 300x100 ST already exists" }, messages);
@@ -263,8 +239,8 @@ namespace GarvaVan.Tests
                 Click(form, "btnAdd");
             };
 
-            var (result, messages) = Run("npAddCableTrayToLibray", fill);
-            messages.AddRange(Run("npAddCableTrayToLibray", fill).messages);
+            var (result, messages) = Session.Drive("npAddCableTrayToLibray", "", fill);
+            messages.AddRange(Session.Drive("npAddCableTrayToLibray", "", fill).messages);
 
             Assert.Equal(Result.Success, result);
             Assert.Equal(new[] { "Cable tray 200x60 CU added to database!", "Cable tray 200x60 CU already exists" }, messages);

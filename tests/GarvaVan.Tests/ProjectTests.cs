@@ -6,6 +6,7 @@ using GarvaVan.Properties;
 using GarvaVan.View.Forms;
 using Rhino.Geometry;
 using Xunit;
+using static GarvaVan.Tests.Dialogs;
 
 namespace GarvaVan.Tests
 {
@@ -18,12 +19,6 @@ namespace GarvaVan.Tests
         /// <summary>Clicks a button of an open form, answering the message boxes it shows.</summary>
         private static void Click(Form form, string button, Dialogs dialogs) =>
             dialogs.Run(() => Dialogs.Field<Button>(form, button).PerformClick());
-
-        private static void Type(Form form, params (string box, string text)[] fields)
-        {
-            foreach (var (box, text) in fields)
-                Dialogs.Field<TextBox>(form, box).Text = text;
-        }
 
         [Fact]
         public void CreateProject_NamesEmptyField_AddsProjectAndFramesOfEachSequence()

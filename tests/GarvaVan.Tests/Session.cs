@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using GarvaVan.Properties;
 using Rhino;
 using Rhino.Commands;
@@ -57,6 +58,23 @@ namespace GarvaVan.Tests
             try { (dialogs ?? new Dialogs()).Run(() => result = Host.Run(command)); }
             finally { Console.SetOut(console); }
             return (result, output.ToString());
+        }
+
+        /// <summary>
+        /// Runs the command with these answers and answers the form it opens with fill, then closes it. A form the
+        /// command shows modelessly is still open when the command returns and is answered there. Returns the
+        /// command's result and the messages shown.
+        /// </summary>
+        public static (Result result, List<string> messages) Drive(string command, string answers, Action<Form> fill)
+        {
+            var done = new HashSet<Form>();
+            Action<Form> once = form => { if (done.Add(form)) { fill(form); if (form.Visible) form.Close(); } };
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            var dialogs = new Dialogs { OnForm = once };
+            var (result, _) = Run(command, answers, dialogs);
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).Except(before).ToList())
+                dialogs.Run(() => once(form));
+            return (result, dialogs.Messages);
         }
     }
 }

@@ -144,6 +144,17 @@ namespace GarvaVan.Tests
             return (curve, result);
         }
 
+        /// <summary>
+        /// A box drawn with the host's Box between the corners made a block named name with the host's Block, its base
+        /// point (where its instance stands) at basePoint; returns the instance.
+        /// </summary>
+        public static Guid MakeBlock(string name, string corner, string otherCorner, string basePoint)
+        {
+            Session.Run("Box", corner + "\n" + otherCorner + "\n");
+            Session.Run("Block", RhinoDoc.ActiveDoc.Objects.Last().Id + "\n" + basePoint + "\n" + name + "\n");
+            return RhinoDoc.ActiveDoc.Objects.Last().Id;
+        }
+
         /// <summary>The steel pipe through the points, as <see cref="MakePipe(Action{Form}, string[])"/>.</summary>
         public static (Guid curve, Result result) MakePipe(params string[] points) => MakePipe(null, points);
 

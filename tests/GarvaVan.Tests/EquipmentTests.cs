@@ -51,9 +51,7 @@ namespace GarvaVan.Tests
         /// </summary>
         static Dialogs DefinePump(Form form)
         {
-            Session.Run("Box", "-300,-200,0\n300,200,500\n");
-            Session.Run("Block", Doc.Objects.Last().Id + "\n0,0,0\nPUMP\n");
-            var pump = Doc.Objects.Last().Id;
+            var pump = Catalogue.MakeBlock("PUMP", "-300,-200,0", "300,200,500", "0,0,0");
             Session.Run("Point", "10,0,200\n");
             var cog = Doc.Objects.Last().Id;
 

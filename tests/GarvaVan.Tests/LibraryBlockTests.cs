@@ -28,17 +28,6 @@ namespace GarvaVan.Tests
             return box;
         }
 
-        /// <summary>
-        /// A block named as a library row, made with the host's Block from a box between the corners around its base
-        /// point (where its instance stands), as a user redraws a library block; returns the instance.
-        /// </summary>
-        static Guid EditedBlock(string name, string corner, string otherCorner, string basePoint)
-        {
-            Session.Run("Box", corner + "\n" + otherCorner + "\n");
-            Session.Run("Block", Doc.Objects.Last().Id + "\n" + basePoint + "\n" + name + "\n");
-            return Doc.Objects.Last().Id;
-        }
-
         static byte[] BlockData(string name) { using (var ctx = new pipingEntities()) return ctx.Block.Single(r => r.Name == name).Data; }
 
         static byte[] ValveData(string name) { using (var ctx = new pipingEntities()) return ctx.Valve.Single(r => r.Name == name).Data; }
@@ -77,8 +66,8 @@ namespace GarvaVan.Tests
                 ctx.SaveChanges();
             }
             var stored = BlockData("YARD_CAP");
-            var block = EditedBlock("YARD_CAP", "490,-10,0", "510,10,300", "500,0,0");
-            var shared = EditedBlock("DN50_ST_CAP", "-5,-5,0", "5,5,5", "0,0,0");
+            var block = Catalogue.MakeBlock("YARD_CAP", "490,-10,0", "510,10,300", "500,0,0");
+            var shared = Catalogue.MakeBlock("DN50_ST_CAP", "-5,-5,0", "5,5,5", "0,0,0");
             var refused = new Dialogs();
 
             Assert.Equal(Result.Failure, Session.Run("npUpdateGeometryInLibrary", block + "\n", refused).result);
@@ -100,8 +89,8 @@ namespace GarvaVan.Tests
         {
             Session.Start();
             SeedComponents();
-            var cap = EditedBlock("DN50_ST_CAP", "-30,-30,0", "30,30,10", "0,0,0");
-            var valve = EditedBlock("BV_DN50_3000", "960,-20,-100", "1040,20,100", "1000,0,0");
+            var cap = Catalogue.MakeBlock("DN50_ST_CAP", "-30,-30,0", "30,30,10", "0,0,0");
+            var valve = Catalogue.MakeBlock("BV_DN50_3000", "960,-20,-100", "1040,20,100", "1000,0,0");
             Doc.Objects.Transform(valve, Transform.Rotation(Math.PI / 2, Vector3d.ZAxis, new Point3d(1000, 0, 0)), true);
             csDbConfig.companyCodeID = 0;
 

@@ -33,17 +33,6 @@ namespace GarvaVan.Tests
             }
         }
 
-        /// <summary>
-        /// A 100 x 50 x 30 box from the origin made a block named name with the host's Block command, its base point at
-        /// the box's bottom centre (50,25,0); returns the instance.
-        /// </summary>
-        private static InstanceObject MakeBlock(string name)
-        {
-            Session.Run("Box", "0,0,0\n100,50,30\n");
-            Session.Run("Block", RhinoDoc.ActiveDoc.Objects.Last().Id + "\n50,25,0\n" + name + "\n");
-            return (InstanceObject)RhinoDoc.ActiveDoc.Objects.Last();
-        }
-
         private static (Point3d, Point3d) Corners(GeometryBase geometry)
         {
             var box = geometry.GetBoundingBox(true);
@@ -58,11 +47,11 @@ namespace GarvaVan.Tests
         public void AddValve_StoresPickedBlockWithItsValues_NamesEmptyField_AndTheCommandStopsAfter51Adds()
         {
             Seed();
-            var instance = MakeBlock("BV_DN50");
+            var instance = Catalogue.MakeBlock("BV_DN50", "0,0,0", "100,50,30", "50,25,0");
             CmdAddValveToLibrary.addedValveNumber = 50;
             try
             {
-                var messages = Session.Drive("npAddValveToLibrary", instance.Id + "\n", form =>
+                var messages = Session.Drive("npAddValveToLibrary", instance + "\n", form =>
                 {
                     Dialogs.Field<TextBox>(form, "tbModel").Text = "BV-100";
                     Click(form, "btnAdd");
@@ -85,14 +74,14 @@ namespace GarvaVan.Tests
                      valve.Dimension1.Name, valve.Standard.Name, valve.PressureNominale.Name, valve.AddedBy, valve.ShowTo));
                 Assert.Equal((new Point3d(-50, -25, 0), new Point3d(50, 25, 30)), Corners(Stored(valve.Data)));
             }
-            Assert.Equal((new Point3d(0, 0, 0), new Point3d(100, 50, 30)), Corners(RhinoDoc.ActiveDoc.Objects.FindId(instance.Id).Geometry));
+            Assert.Equal((new Point3d(0, 0, 0), new Point3d(100, 50, 30)), Corners(RhinoDoc.ActiveDoc.Objects.FindId(instance).Geometry));
         }
 
         [Fact]
         public void AddComponent_StoresPickedBlockAsFitting_RefusesSameName_AndNpAddFittingPlacesTheStoredGeometry()
         {
             Seed();
-            var instance = MakeBlock("CPL_DN50");
+            var instance = Catalogue.MakeBlock("CPL_DN50", "0,0,0", "100,50,30", "50,25,0");
             CmdAddComponentToLibrary.addedComponentNumber = 0;
             Action<Form> add = form =>
             {
@@ -102,8 +91,8 @@ namespace GarvaVan.Tests
                 Click(form, "btnAdd");
             };
 
-            var messages = Session.Drive("npAddComponentToLibrary", instance.Id + "\n", add).messages;
-            messages.AddRange(Session.Drive("npAddComponentToLibrary", instance.Id + "\n", add).messages);
+            var messages = Session.Drive("npAddComponentToLibrary", instance + "\n", add).messages;
+            messages.AddRange(Session.Drive("npAddComponentToLibrary", instance + "\n", add).messages);
 
             Assert.Equal(new[] { "Fitting 'CPL_DN50' added to database!", "Fitting 'CPL_DN50' already exists" }, messages);
             Assert.Equal(1, CmdAddComponentToLibrary.addedComponentNumber);

@@ -378,9 +378,7 @@ namespace GarvaVan.Tests
         {
             Session.Start();
             Catalogue.Seed();
-            Session.Run("Box", "1000,0,0\n1120,60,60\n");
-            Session.Run("Block", "#1\n1000,0,0\nRX60\n");
-            var block = RhinoDoc.ActiveDoc.Objects.Last().Id;
+            var block = Catalogue.MakeBlock("RX60", "1000,0,0", "1120,60,60", "1000,0,0");
             using (var ctx = new pipingEntities())
             {
                 ctx.RoxtecPenetration.Add(new RoxtecPenetration { Name = "RS-Shared", Size = "120", ModuleSpace = "60", MaterialID = 2, AddedBy = 1, ShowTo = 1 });

@@ -131,8 +131,7 @@ namespace GarvaVan.Tests
             Default.pipeWeightCalcType = "Pipe";
             Default.pipeWeightAppendUnknownBlocks = "No";
             var run = Pipe(null, "0,0,0", "1000,0,0", "1000,1000,0");
-            Session.Run("Box", "3000,0,0\n3200,200,200\n");
-            Session.Run("Block", "#" + Doc.Objects.Count() + "\n3000,0,0\nCrate\n");
+            MakeBlock("Crate", "3000,0,0", "3200,200,200", "3000,0,0");
             Doc.Objects.UnselectAll();
 
             var (table, cog) = Weigh("AppendUnknownBlocks\n" + Segment(run) + "\n", "100");

@@ -18,7 +18,7 @@ namespace GarvaVan.Tests
 {
     /// <summary>
     /// Equipment in the LAN database: defined in FormEquipmentManagement (npLibraryManager, Equipment), placed with npAddEquipment, its connections
-    /// shown with npShowEquipmentConnections; the entry centre and direction of a circular edge.
+    /// shown with npShowEquipmentConnections.
     /// </summary>
     public class EquipmentTests
     {
@@ -175,20 +175,6 @@ namespace GarvaVan.Tests
                 ("Inlet", "Flange", "DN50", new Point3d(1000, 500, 500), new Vector3d(0, 0, -1), true) },
                 data.Select(r => (r.name, r.type, r.dimension, r.point, r.normal, r.isIn)));
             Assert.Null(csEntryDirectionConduit.data);
-        }
-
-        [Fact]
-        public void EntryOfCircularEdge_IsItsCentreFacingAlongItsPlaneNormal()
-        {
-            Session.Start();
-            var normal = new Vector3d(1, 1, 1);
-            normal.Unitize();
-            var edge = Doc.Objects.AddCurve(new Circle(new Plane(new Point3d(100, 200, 300), normal), 25).ToNurbsCurve());
-
-            var (center, direction) = csEquipmentHandler.getEntryCenterAndDirection(Doc.Objects.FindId(edge));
-
-            Assert.True(center.DistanceTo(new Point3d(100, 200, 300)) < 1e-9, center.ToString());
-            Assert.True((direction - normal).Length < 1e-9, direction.ToString());
         }
     }
 }

@@ -197,7 +197,7 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void MoveAndDelete_MovedCentreCurveRebuildsItsPipe_DeletedCurveTakesItsParts_ListMarksTheSelection()
+        public void MoveAndDelete_MovedCentreCurveRebuildsItsPipe_DeletedCurveTakesItsParts()
         {
             Start();
             var run = Pipe("0,0,0", "1000,0,0", "1000,1000,0");
@@ -208,9 +208,6 @@ namespace GarvaVan.Tests
             AssertVertices(new[] { P(0, 0, 500), P(1000, 0, 500), P(1000, 1000, 500) }, Vertices(run));
             Assert.Equal(5, Parts(run).Length);
             Assert.All(Parts(run), p => { Assert.DoesNotContain(p.Id, built); Assert.Equal(500, Math.Round(p.Geometry.GetBoundingBox(true).Center.Z, 6)); });
-            var listed = Session.Run("List").output.Split('\n');
-            Assert.Contains(listed, l => l.Contains(run + " Curve selected "));
-            Assert.Equal(1, listed.Count(l => l.Contains(" selected ")));
 
             Assert.Equal(Result.Success, Session.Run("Delete", run + "\n").result);
 

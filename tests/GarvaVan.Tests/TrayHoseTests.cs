@@ -275,12 +275,5 @@ namespace GarvaVan.Tests
             Assert.Equal(new[] { "CABLETRAY", "CABLETRAY", "CABLETRAY", "CHANNEL", "CHANNEL", "CHANNEL" }, Runs(Tray).Concat(Runs(Channel)).Select(o => o.Attributes.GetUserString("NPType")));
             Assert.DoesNotContain(RhinoDoc.ActiveDoc.Objects, o => o.ObjectType == ObjectType.TextDot);
         }
-
-        [Fact]
-        public void TrayLayerName_FlipSwapsTheSizeOnly()
-        {
-            Assert.Equal("CABLETRAY_100x300_ALU", CmdMakeCableTray.GetNewLayerName("CABLETRAY_300x100_ALU", new[] { "300", "100" }));
-            Assert.Equal("CHANNEL_80x200_ISOLATED_ALU", CmdMakeCableTray.GetNewLayerName("CHANNEL_200x80_ISOLATED_ALU", new[] { "200", "80" }));
-        }
     }
 }

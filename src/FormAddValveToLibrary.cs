@@ -50,23 +50,8 @@ namespace GarvaVan
         private void loadList()
         {
             lvValve.Items.Clear();
-            using (pipingEntities db = new pipingEntities())
-            {
-                var valves = db.Valve.Where(r => new[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo)).OrderBy(r => r.Name)
-                    .Select(r => new csValve()
-                    {
-                        ID = r.ID,
-                        Name = r.Name,
-                        Model = r.Model,
-                        ValveTypeName = r.ValveType.Name,
-                        BrandName = r.Brand1.Name,
-                        ConnTypeName = r.ConnectionType1.Name,
-                        BodyMaterialName = r.HousingMaterial.Name,
-                        DimensionName = r.Dimension1.Name
-                    }).ToList();
-                foreach (var v in valves)
-                    lvValve.Items.Add(new ListViewItem(new[] { v.ID.ToString(), v.Name, v.Model, v.ValveTypeName, v.BrandName, v.ConnTypeName, v.BodyMaterialName, v.DimensionName }));
-            }
+            foreach (var v in FormAddValve.getValves(r => true))
+                lvValve.Items.Add(new ListViewItem(new[] { v.ID.ToString(), v.Name, v.Model, v.ValveTypeName, v.BrandName, v.ConnTypeName, v.BodyMaterialName, v.DimensionName }));
         }
 
         private void btnSelectBlock_Click(object sender, EventArgs e)

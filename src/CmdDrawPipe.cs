@@ -33,8 +33,7 @@ namespace GarvaVan
         }
 
         /// <summary>
-        /// Event handlers stay detached for the whole drawing loop and are reattached only on the
-        /// normal exit path.
+        /// Event handlers stay detached for the whole drawing loop and are reattached when it ends.
         /// </summary>
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
@@ -57,9 +56,9 @@ namespace GarvaVan
             fm.TopMost = true;
             fm.BringToFront();
             fm.ShowDialog();
-            // Closing the layer form without Add ends the command here, before the handlers are
-            // reattached.
-            if (!FormPipeLayer.addClicked) return Result.Failure;
+            // Closing the layer form without Add ends the command: the temporary point goes and the
+            // handlers are reattached.
+            if (!FormPipeLayer.addClicked) { doc.Objects.Delete(centerPointObject, true, true); csEventHandler.AddHandlers(); return Result.Failure; }
 
             Point3d lastpt = Point3d.Unset;
 

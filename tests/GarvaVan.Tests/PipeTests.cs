@@ -88,6 +88,20 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
+        public void DrawPipe_ClosedFormEndsCommand_WithoutItsPoint_HandlersOn()
+        {
+            Session.Start();
+            Catalogue.Seed();
+
+            var (result, _) = Session.Run("npDrawPipe", "", new Dialogs { OnForm = form => form.Close() });
+
+            Assert.Equal(Result.Failure, result);
+            Assert.Empty(RhinoDoc.ActiveDoc.Objects);
+            foreach (var e in new[] { "AddRhinoObject", "ReplaceRhinoObject", "DeleteRhinoObject" })
+                Assert.Single(Session.Subscribers(e), d => d.Method.DeclaringType == typeof(csEventHandler));
+        }
+
+        [Fact]
         public void DrawPipe_BuildsPipeAsDrawn_AndRemovesTheTemporaryCurve()
         {
             Session.Start();

@@ -151,9 +151,9 @@ namespace GarvaVan
 
             try
             {
-                // The centreline is deleted when drawing ends, and any failure during deletion is
-                // ignored. It is found again by id, as each build replaced the object read above.
-                doc.Objects.Delete(doc.Objects.FindId(centerPoint), true, true);
+                // Only the temporary point is deleted when nothing was drawn: once a build has replaced
+                // the object read above, that object is no longer deleted and the centreline stays.
+                doc.Objects.Delete(centerPointObject, true, true);
             }
             catch { }
 

@@ -102,16 +102,19 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void DrawPipe_BuildsPipeAsDrawn_AndRemovesTheTemporaryCurve()
+        public void DrawPipe_BuildsPipeAsDrawn_OnItsCentreCurve()
         {
             Session.Start();
             Catalogue.Seed();
 
             var (result, _) = Session.Run("npDrawPipe", "0,0,0\n1000,0,0\n1000,1000,0\n1000,1000,800\n\n", new Dialogs { OnForm = Catalogue.PickPipe() });
 
-            var parts = RhinoDoc.ActiveDoc.Objects.ToArray();
+            var curve = RhinoDoc.ActiveDoc.Objects.Single(o => o.ObjectType == ObjectType.Curve);
+            var parts = Parts(curve.Id);
             Assert.Equal(Result.Success, result);
-            Assert.DoesNotContain(parts, o => o.ObjectType == ObjectType.Curve || o.ObjectType == ObjectType.Point);
+            Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(1000, 1000, 0), new Point3d(1000, 1000, 800) }, ((PolylineCurve)curve.Geometry).ToPolyline());
+            Assert.Equal(RhinoDoc.ActiveDoc.Objects.Count() - 1, parts.Length);
+            Assert.DoesNotContain(RhinoDoc.ActiveDoc.Objects, o => o.ObjectType == ObjectType.Point);
             Assert.Equal(new[] { 724.0, 848.0, 924.0 }, Segments(parts));
             Assert.Equal(new[] { "DN50_ST_60.3x2.9_90ELBOW:90' Elbow", "DN50_ST_60.3x2.9_90ELBOW:90' Elbow" }, Elbows(parts));
             Assert.All(parts, p => Assert.Equal("PIPING MODEL::Ballast::DN50_ST::DN50_ST_60.3x2.9", LayerOf(p)));

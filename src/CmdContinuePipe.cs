@@ -136,8 +136,10 @@ protected override Result RunCommand(RhinoDoc doc, RunMode mode)
             }
             else
             {
+                if (switchSeg) lstContuousPt.Add(startPt);
                 if (startCommonPt.DistanceTo(ptStart) >= ignoreTol) lstContuousPt.Add(ptStart);
                 if (startCommonPt.DistanceTo(ptEnd) >= ignoreTol) lstContuousPt.Add(ptEnd);
+                if (!switchSeg) lstContuousPt.Add(startPt);
             }
             // After reversal the new segments drawn below are appended at the end that is being
             // extended.

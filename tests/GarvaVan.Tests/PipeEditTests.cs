@@ -12,7 +12,7 @@ namespace GarvaVan.Tests
 {
     /// <summary>
     /// The jobs that change built pipes: npEditPipe (re-spec through FormPipeLayer), npMatchPipe (a reference pipe's
-    /// spec) and npContinuePipe (a run extended from its end, plain and with the Two45Elbow option).
+    /// spec) and npContinuePipe (a run extended from its end, plain and with the Two45Elbow option, and a split tray piece).
     /// </summary>
     public class PipeEditTests
     {
@@ -105,6 +105,23 @@ namespace GarvaVan.Tests
             Assert.True(pline[pline.Count - 1].DistanceTo(new Point3d(2500, 1000, z)) < 1e-6);
             AssertPipe(curve, layer, "DN20", "PPR", "25", 13);
             Assert.Equal((3, 2), (Elbows(curve, "90' Elbow"), Elbows(curve, "45' Elbow")));
+        }
+
+        /// <summary>A piece split off a tray is one straight span, not a polyline (SplitChannel makes it with Line.ToNurbsCurve).</summary>
+        [Fact]
+        public void ContinuePipe_SplitTrayPieceKeepsItsCornerAndGetsAnElbow()
+        {
+            Session.Start();
+            Catalogue.SeedTraysAndHoses();
+            var (tray, _) = Catalogue.MakeTrayOrHose("npMakeCableTray", "CABLETRAY_300x100_ALU", "0,0,0", "2000,0,0");
+            Session.Run("npSplitPipe", Parts(tray)[0].Id + "\n1000,0,0\n");
+            var piece = Doc.Objects.Single(o => o.ObjectType == ObjectType.Curve && ((Curve)o.Geometry).PointAtEnd.X == 2000).Id;
+            Doc.Objects.UnselectAll();
+
+            Assert.Equal(Result.Success, Session.Run("npContinuePipe", piece + "@2000,0,0\n2000,0,0\n2000,1000,0\n\n").result);
+
+            Assert.Equal(new[] { new Point3d(1000, 0, 0), new Point3d(2000, 0, 0), new Point3d(2000, 1000, 0) }, Centreline(piece));
+            Assert.Equal(new[] { "CABLETRAY_300x100_ALU_90ELBOW_H" }, Parts(piece).OfType<InstanceObject>().Select(o => o.InstanceDefinition.Name));
         }
     }
 }

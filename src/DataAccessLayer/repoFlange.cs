@@ -120,8 +120,8 @@ namespace GarvaVan.DataAccessLayer
         }
 
         /// <summary>
-        /// Throws after showing a message when the ID is missing. Dimension and recID are not
-        /// filled here, unlike the name-based lookup.
+        /// Throws after showing a message when the ID is missing. recID is not filled here, as in
+        /// the name-based lookup.
         /// </summary>
         internal static csFlange GetObject(int flangeID)
         {
@@ -150,6 +150,7 @@ namespace GarvaVan.DataAccessLayer
                     PressureNominale = flange.PressureNominale.Name,
                     Material = flange.HousingMaterial.Name,
                     ConnectionType = flange.ConnectionType.Name,
+                    Dimension = flange.Dimension.Name
                 };
 
             }

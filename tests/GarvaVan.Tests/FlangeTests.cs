@@ -98,6 +98,21 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
+        public void AddFlange_NoRowFound_FlangePickedInWindowPlacedWithItsInnerFlange()
+        {
+            Session.Start();
+            SeedFlanges();
+            (Properties.Settings.Default.flangeStandard, Properties.Settings.Default.flangePressureNominale) = ("DIN 85387", "PN10");
+            var (curve, _) = MakePipe("0,0,0", "1000,0,0");
+            Doc.Objects.UnselectAll();
+            var dialogs = new Dialogs { Answer = DialogResult.Yes, OnForm = form => { Dialogs.Field<ComboBox>(form, "cbStandard").Text = "DIN 85387"; Dialogs.Field<ListView>(form, "lvFlange").Items[0].Selected = true; Dialogs.Click(form, "btnAdd"); } };
+
+            Session.Run("npAddFlange", curve + "\n500,0,0\n\nEsc\n", dialogs);
+
+            Assert.Equal(new[] { "FL_DN50_PN16_DIN 85387_ST_Welded", "IFL_DN50_PN16_DIN 85387_ST_Pressed" }, Flanges().Select(r => r.InstanceDefinition.Name));
+        }
+
+        [Fact]
         public void AddFlange_WithoutPipe_PlacesListedFlangeAtPickedPoint()
         {
             Session.Start();

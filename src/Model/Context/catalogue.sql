@@ -35,13 +35,14 @@ CREATE TABLE IF NOT EXISTS "npFeedback" ("ID" INTEGER PRIMARY KEY AUTOINCREMENT,
 CREATE TABLE IF NOT EXISTS "Penetration" ("ID" INTEGER PRIMARY KEY AUTOINCREMENT, "Width" float NOT NULL, "Height" float NOT NULL, "Thickness" float NOT NULL, "PenLength" float NOT NULL, "Material" nvarchar NULL, "Radius" float NOT NULL, "PenType" nvarchar NULL, "AddedBy" int NOT NULL, "ShowTo" int NOT NULL);
 CREATE TABLE IF NOT EXISTS "PurchaseCode" ("ID" INTEGER PRIMARY KEY AUTOINCREMENT, "ObjectName" nvarchar NULL, "Code" nvarchar NULL, "CompanyID" int NOT NULL);
 -- Catalogue rows for the pipe jobs (npMakePipe, npDrawPipe, npEditPipe, ...).
--- ShowTo/AddedBy 1 = the shared catalogue, seen by every company.
+-- ShowTo/AddedBy 1 = the shared catalogue, seen by every company. Densities in kg/m3 (npCalculatePipeWeightCenter;
+-- Ballast's fluid is sea water).
 INSERT INTO CompanyCode (ID, Name) VALUES (1, 'Shared');
-INSERT INTO PipeSystem (ID, Name, AddedBy, ShowTo) VALUES (1, 'Ballast', 1, 1);
+INSERT INTO PipeSystem (ID, Name, AddedBy, ShowTo, FluidDensity) VALUES (1, 'Ballast', 1, 1, 1025);
 INSERT INTO Standard (ID, Name, AddedBy, ShowTo) VALUES (1, 'EN 10220', 1, 1);
 -- The forms' lists start with a 'Not Defined' row (repoDimension.GetObjects needs it).
 INSERT INTO Dimension (ID, Name, AddedBy, ShowTo) VALUES (1, 'Not Defined', 1, 1), (2, 'DN50', 1, 1), (3, 'DN65', 1, 1);
-INSERT INTO HousingMaterial (ID, Name, AddedBy, ShowTo) VALUES (1, 'Not Defined', 1, 1), (2, 'ST', 1, 1), (3, 'CU', 1, 1);
+INSERT INTO HousingMaterial (ID, Name, AddedBy, ShowTo, Density) VALUES (1, 'Not Defined', 1, 1, NULL), (2, 'ST', 1, 1, 7850), (3, 'CU', 1, 1, 8940);
 INSERT INTO ConnectionType (ID, Name, AddedBy, ShowTo) VALUES (1, 'Not Defined', 1, 1), (2, 'Welded', 1, 1), (3, 'Flanged', 1, 1);
 -- Pipe layer names are DIM_MAT; the program names the layer DIM_MAT_ODxWT (e.g. DN50_ST_60.3x2.9).
 INSERT INTO Pipe (ID, LayerName, OuterDiameter, Thickness, InnerDiameter, InsulationThickness, Bend90Rad, Bend45Rad, ElbowType, Standard, DimensionID, MaterialID, ConnTypeID, AddedBy, ShowTo)
@@ -51,7 +52,7 @@ VALUES (1, 'DN50_ST', 60.3, 2.9, 54.5, 0, 76, 76, 1, 'EN 10220', 2, 2, 2, 1, 1),
 -- ElbowType 1 the offset is 0 and the option fails), so a run for it needs such a pipe, e.g. DN20 PPR (OD 25,
 -- bend radius 25):
 INSERT INTO Dimension (ID, Name, AddedBy, ShowTo) VALUES (4, 'DN20', 1, 1);
-INSERT INTO HousingMaterial (ID, Name, AddedBy, ShowTo) VALUES (4, 'PPR', 1, 1);
+INSERT INTO HousingMaterial (ID, Name, AddedBy, ShowTo, Density) VALUES (4, 'PPR', 1, 1, 909);
 INSERT INTO Pipe (ID, LayerName, OuterDiameter, Thickness, InnerDiameter, InsulationThickness, Bend90Rad, Bend45Rad, ElbowType, Standard, DimensionID, MaterialID, ConnTypeID, AddedBy, ShowTo)
 VALUES (4, 'DN20_PPR', 25, 4.2, 16.6, 0, 25, 25, 2, 'EN 10220', 4, 4, 2, 1, 1);
 -- No screen adds valve types or fitting (block) types either; the library's valves and fittings refer to them

@@ -132,7 +132,7 @@ namespace RhinoHost
             if (commands.Count > 0) return;
             commands.AddRange(new Command[]
             {
-                new LineCommand(), new PolylineCommand(), new PointCommand(), new BoxCommand(), new BlockCommand(), new MoveCommand(), new DeleteCommand(), new ListCommand(), new ExitCommand(), new ExplodeCommand(),
+                new LineCommand(), new PolylineCommand(), new PointCommand(), new BoxCommand(), new BlockCommand(), new MoveCommand(), new MoveVertexCommand(), new DeleteCommand(), new ListCommand(), new ExitCommand(), new ExplodeCommand(),
             });
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Rhino host program (a CAD system, not rebuilt here): the few Rhino commands a user of the plug-in
-// needs to make its input (Line, Polyline, Point, Box, Block, Move, Delete, List, Exit). Their prompts read the same command line.
+// needs to make its input (Line, Polyline, Point, Box, Block, Move, MoveVertex, Delete, List, Exit). Their prompts read the same command line.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -152,6 +152,35 @@ namespace RhinoHost
             foreach (var id in ids.Where(i => doc.Objects.FindId(i) != null))
                 doc.Objects.Transform(id, xform, true);
             return Result.Success;
+        }
+    }
+
+    /// <summary>MoveVertex: a polyline curve, a point and a point to move to; the curve's vertex nearest the first point
+    /// moves to the second and the curve is replaced in the document (raising ReplaceRhinoObject), as a dragged control
+    /// point in Rhino.</summary>
+    sealed class MoveVertexCommand : Command
+    {
+        public override string EnglishName => "MoveVertex";
+
+        protected override Result RunCommand(RhinoDoc doc, RunMode mode)
+        {
+            Polyline polyline;
+            Guid id;
+            using (var go = new GetObject())
+            {
+                go.SetCommandPrompt("Select curve");
+                go.EnablePreSelect(false, true);
+                go.GeometryFilter = ObjectType.Curve;
+                if (go.Get() != GetResult.Object) return go.CommandResult();
+                id = go.Object(0).ObjectId;
+                if (!go.Object(0).Curve().TryGetPolyline(out polyline)) { RhinoApp.WriteLine("The curve is no polyline."); return Result.Failure; }
+            }
+            var rc = RhinoGet.GetPoint("Vertex to move", false, out Point3d from);
+            if (rc != Result.Success) return rc;
+            rc = RhinoGet.GetPoint("Point to move to", false, out Point3d to);
+            if (rc != Result.Success) return rc;
+            polyline[Enumerable.Range(0, polyline.Count).OrderBy(i => polyline[i].DistanceTo(from)).First()] = to;
+            return doc.Objects.Replace(id, polyline) ? Result.Success : Result.Failure;
         }
     }
 

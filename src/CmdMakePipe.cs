@@ -405,10 +405,15 @@ namespace GarvaVan
             // Removes axis-aligned collinear points and writes the cleaned polyline back to the
             // document before anything else reads it.
             pline = SegInterPtControl(id, pline);
-            // Chamfering runs only for fresh builds, not when the curve is being moved.
+            // Chamfering runs only for fresh builds. A moved curve is kept on the 45° grid instead, when its kind is
+            // preserved.
             if(!isCurveMovement)
             {
                 pline = doChamferControl(id, pline);
+            }
+            else if (controlPreserveStates(id))
+            {
+                pline = do45Control(id, pline, prePline);
             }
 
             var layerNames = RhinoDoc.ActiveDoc.Layers[layerIndex].FullPath.Split(new string[] { "::" }, StringSplitOptions.None);
@@ -1092,6 +1097,26 @@ namespace GarvaVan
             return plyln;
         }
 
+        /// <summary>
+        /// Realigns the curve's segments to the 45° grid from the last to the first (FixEndToEnd) and writes the
+        /// result back to the document. A three-segment curve whose end segments don't meet (or meet with both
+        /// corners off the grid) and whose result is still off the grid falls back to its previous polyline.
+        /// </summary>
+        private static Polyline do45Control(Guid id, Polyline pline, Polyline prePline)
+        {
+            var segments = getSegments(id);
+            var alignedSegments = new List<Curve>();
+            Curve changeNextSegWith = null;
+            FixEndToEnd(segments, ref alignedSegments, ref changeNextSegWith);
+            // The aligned segments come from the last to the first; joined from the first, the curve keeps its direction.
+            alignedSegments.Reverse();
+            Curve.JoinCurves(alignedSegments, 0.1)[0].TryGetPolyline(out Polyline resPline);
+            if (!EndSegsIntersects(segments) && Is3Seg45ConnFailedPline(resPline))
+                resPline = prePline ?? pline;
+            RhinoDoc.ActiveDoc.Objects.Replace(id, resPline);
+            return resPline;
+        }
+
         private static Polyline chamferPlyln(Guid id, Polyline pline)
         {
             var doc = RhinoDoc.ActiveDoc;
@@ -1447,14 +1472,15 @@ namespace GarvaVan
                                                     new Line(segments[j - 1].PointAtStart, segments[j - 1].PointAtEnd).Direction);
 
                 // Segments already on the 45° grid, within 1°, are kept. Others are realigned
-                // towards the nearest of 45°, 90° and 135°.
+                // towards the nearest turn of 45°, 90° and 135°. getAlignedSegment measures the
+                // angle between the two legs at the corner, which is 180° less the turn.
                 if (!((Math.PI / 180) < Math.Abs(angle) % (Math.PI / 4) && Math.Abs(angle) % (Math.PI / 4) < (44 * Math.PI / 180)))
                 {
                     alignedSegments.Add(recentSegment);
                 }
                 else
                 {
-                    double goalAngle = angleCloserTo(Math.Abs(angle));
+                    double goalAngle = Math.PI - angleCloserTo(Math.Abs(angle));
                     csLogger.log("Goal angle is " + goalAngle.ToString());
 
                     var (fromPt, toPt) = getNewSegmentInitials(recentSegment, segments[j - 1]);

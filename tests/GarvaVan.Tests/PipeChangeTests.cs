@@ -12,7 +12,7 @@ namespace GarvaVan.Tests
 {
     /// <summary>
     /// The jobs that change built pipes: npConnectPipes (each type and branch option), npJumpPipes, np90to45 and
-    /// np45to90, npSetDistance, and the document events of the host's Move and Delete.
+    /// np45to90, npSetDistance, npToggleFix45, and the document events of the host's Move, MoveVertex and Delete.
     /// </summary>
     public class PipeChangeTests
     {
@@ -194,6 +194,33 @@ namespace GarvaVan.Tests
             var y = pieces.Select(id => Doc.Objects.FindId(id).Geometry.GetBoundingBox(true).Center.Y).ToArray();
             Assert.Equal(new[] { -160.3, 160.3, 320.6 }, y.Select(v => Math.Round(v, 6)));
             Assert.Equal(100, Default.cmdSetDistanceValue);
+        }
+
+        /// <summary>
+        /// The corner of a flanged (not welded) pipe moved off 90°: with npToggleFix45 activated the curve is realigned
+        /// to the 45° grid (each corner turned to the nearest of 45°, 90° and 135°, the last segment's line kept);
+        /// deactivated it stays where it moved.
+        /// </summary>
+        [Fact]
+        public void ToggleFix45_MovedVertexIsRealignedWhenActivated_StaysWhenDeactivated()
+        {
+            Start();
+            Default.preserveNotWldPipes = false;
+            var run = Pipe(PickPipe(Copper), "0,0,0", "1500,0,0", "1500,1500,0");
+
+            Session.Run("npToggleFix45");
+            Assert.Equal(Result.Success, Session.Run("MoveVertex", run + "\n1500,0,0\n1500,200,0\n").result);
+            AssertVertices(new[] { P(0, 0), P(1500, 0), P(1500, 1500) }, Vertices(run));
+            Assert.Equal(new[] { "90' Elbow" }, Elbows(run));
+            // a 45° offset turns 45° again, not back on itself
+            var offset = Pipe(PickPipe(Copper), "0,3000,0", "1000,3000,0", "1500,3500,0", "2500,3500,0");
+            Session.Run("MoveVertex", offset + "\n1500,3500,0\n1600,3500,0\n");
+            AssertVertices(new[] { P(0, 3000), P(1000, 3000), P(1500, 3500), P(2500, 3500) }, Vertices(offset));
+
+            Session.Run("npToggleFix45");
+            Assert.Equal(Result.Success, Session.Run("MoveVertex", run + "\n1500,0,0\n1500,200,0\n").result);
+            AssertVertices(new[] { P(0, 0), P(1500, 200), P(1500, 1500) }, Vertices(run));
+            Assert.Equal(new[] { "75' Elbow" }, Elbows(run));
         }
 
         [Fact]

@@ -325,7 +325,6 @@ namespace GarvaVan
 
         private void btnSelect_Click(object sender, EventArgs e)
         {
-            addClicked = true;
             if (lvChannel.SelectedItems.Count == 0)
             {
                 csLogger.msgBox("Please select a channel first!");
@@ -421,6 +420,7 @@ namespace GarvaVan
                 // CommitChanges.
                 crv.CommitChanges();
             }
+            addClicked = true;
             this.Close();
         }
 

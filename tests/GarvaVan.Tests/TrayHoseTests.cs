@@ -38,8 +38,10 @@ namespace GarvaVan.Tests
             SeedTraysAndHoses();
             var curve = Draw("0,0,0", "2000,0,0", "2000,2000,0");
 
-            var (cancelled, _) = Session.Run("npMakeCableTray", curve + "\n", new Dialogs { OnForm = f => f.Close() });
-            Assert.Equal((Result.Failure, 1), (cancelled, RhinoDoc.ActiveDoc.Objects.Count()));
+            var noRow = new Dialogs { OnForm = f => { Dialogs.Click(f, "btnSelect"); f.Close(); } };
+            var (cancelled, _) = Session.Run("npMakeCableTray", curve + "\n", noRow);
+            Assert.Equal((Result.Failure, 1, "Please select a channel first!"), (cancelled, RhinoDoc.ActiveDoc.Objects.Count(), noRow.Messages.Single()));
+            Assert.Null(RhinoHost.Host.LastException);
             var (result, _) = Session.Run("npMakeCableTray", curve + "\n", new Dialogs { OnForm = PickTrayOrHose(Tray) });
 
             Assert.Equal(Result.Success, result);

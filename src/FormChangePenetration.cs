@@ -208,10 +208,6 @@ namespace GarvaVan
 
           private void btnChange_Click(object sender, EventArgs e)
           {
-              // changeClicked is set even when nothing is selected, so it shows the button was
-              // pressed, not that values were stored. The caller has to tell those two cases
-              // apart.
-              changeClicked = true;
               if (lvPen.SelectedItems.Count == 0)
               {
               csLogger.msgBox("Please select a penetration!");
@@ -228,6 +224,7 @@ namespace GarvaVan
                   material = lvPen.SelectedItems[0].SubItems[4].Text;
                   radius = Convert.ToDouble(lvPen.SelectedItems[0].SubItems[5].Text);
                   type = lvPen.SelectedItems[0].SubItems[6].Text;
+                  changeClicked = true;
                   this.Close();
               }
           }

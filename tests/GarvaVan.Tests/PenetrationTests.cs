@@ -163,6 +163,9 @@ namespace GarvaVan.Tests
         public void ChangePenetration_RebuildsInPlaceFromPickedLibraryRowOrFromParameters()
         {
             var pen = Placed();
+            var noRow = new Dialogs { OnForm = f => { Dialogs.Click(f, "btnChange"); f.Close(); } };
+            Assert.Equal(Result.Cancel, Run("npChangePenetration", pen.Id + "\n\n", noRow));
+            Assert.Equal((pen.Id, "Please select a penetration!"), (Penetrations().Single().Id, noRow.Messages.Single()));
             var dialogs = new Dialogs
             {
                 OnForm = form =>

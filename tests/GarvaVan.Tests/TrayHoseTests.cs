@@ -181,9 +181,11 @@ namespace GarvaVan.Tests
             Session.Start();
             SeedTraysAndHoses();
             var (curve, _) = MakeTrayOrHose("npMakeHose", "25", "0,0,0", "1000,0,0", "1000,1000,0");
+            var (other, _) = MakeTrayOrHose("npMakeHose", "32", "0,2000,0", "1000,2000,0");
             var body = HoseParts(curve).Single().Id;
 
-            var (kept, _) = Session.Run("npEditHose", body + "\n", new Dialogs { OnForm = f => f.Close() });
+            var (kept, _) = Session.Run("npEditHose", body + " " + HoseParts(other).Single().Id + "\n", new Dialogs { OnForm = f => f.Close() });
+            Assert.Equal(("25", "32"), (Obj(curve).Attributes.GetUserString("NPDimension"), Obj(other).Attributes.GetUserString("NPDimension")));
             var rebuilt = HoseParts(curve).Single();
             Assert.Equal((Result.Success, "35", "PIPING MODEL::Ballast::" + Hydraulic25), (kept, rebuilt.Attributes.GetUserString("NPOuterDiameter"), LayerOf(rebuilt)));
             Assert.NotEqual(body, rebuilt.Id);

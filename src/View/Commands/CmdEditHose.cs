@@ -77,7 +77,7 @@ namespace GarvaVan.View.Commands
                 //Filling the dictionary
                 diameterDict.Add(objClean.Id, new csHose()
                 {
-                    Dimension = exHose.Attributes.GetUserString("NPDimension"),
+                    Dimension = objClean.Attributes.GetUserString("NPDimension"),
                     ExternalDiameter = parsedDia,
                     TypeName = hoseType,
                     BendingRadius = bendingRadius,

@@ -248,7 +248,7 @@ namespace GarvaVan
 
                 for (int i = 0; i < cbDimension.Items.Count; i++)
                 {
-                    if ((cbDimension.Items[i] as Dimension).ID == pipeType.DimensionID)
+                    if ((cbDimension.Items[i] as Logic.Objects.csDimension).ID == pipeType.DimensionID)
                     {
                         cbDimension.SelectedIndex = i;
                         break;

@@ -287,5 +287,25 @@ namespace GarvaVan.Tests
             using (var ctx = new pipingEntities())
                 Assert.Equal(new[] { "DN50_ST", "DN50_ST_SHARED", "DN65_CU" }, ctx.Pipe.Select(r => r.LayerName).OrderBy(r => r).ToArray());
         }
+
+        [Fact]
+        public void EditPipeInLibrary_BringFromFillsTheFormWithThePipePickedInPipeLayer()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            string[] brought = null;
+
+            Session.Drive("npEditPipeInLibrary", "", form =>
+            {
+                Catalogue.PickPipe(Catalogue.Copper)(form);
+                if (!(form is FormPipeLibrary))
+                    return;
+                try { Click(form, "btnBringFrom"); }
+                finally { form.Close(); }
+                brought = new[] { "cbDimension", "cbMaterial", "tbOutDiameter", "tbThickness", "tbBend90Rad", "cbConnType" }.Select(n => Field<Control>(form, n).Text).ToArray();
+            });
+
+            Assert.Equal(new[] { "DN65", "CU", "76.1", "2", "95", "Flanged" }, brought);
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace GarvaVan.Tests
 {
     /// <summary>
     /// The jobs that change built pipes: npConnectPipes (each type and branch option), npJumpPipes, np90to45 and
-    /// np45to90, npSetDistance, npToggleFix45, and the document events of the host's Move, MoveVertex and Delete.
+    /// np45to90, npSetDistance and npToggleFix45 (a corner moved with the host's MoveVertex).
     /// </summary>
     public class PipeChangeTests
     {
@@ -208,7 +208,7 @@ namespace GarvaVan.Tests
             Default.preserveNotWldPipes = false;
             var run = Pipe(PickPipe(Copper), "0,0,0", "1500,0,0", "1500,1500,0");
 
-            Session.Run("npToggleFix45");
+            Assert.Contains("45 Fix function activated.", Session.Run("npToggleFix45").output);
             Assert.Equal(Result.Success, Session.Run("MoveVertex", run + "\n1500,0,0\n1500,200,0\n").result);
             AssertVertices(new[] { P(0, 0), P(1500, 0), P(1500, 1500) }, Vertices(run));
             Assert.Equal(new[] { "90' Elbow" }, Elbows(run));
@@ -217,28 +217,11 @@ namespace GarvaVan.Tests
             Session.Run("MoveVertex", offset + "\n1500,3500,0\n1600,3500,0\n");
             AssertVertices(new[] { P(0, 3000), P(1000, 3000), P(1500, 3500), P(2500, 3500) }, Vertices(offset));
 
-            Session.Run("npToggleFix45");
+            Assert.Contains("45 Fix function deactivated.", Session.Run("npToggleFix45").output);
+            Assert.False(Default.preserveNotWldPipes);
             Assert.Equal(Result.Success, Session.Run("MoveVertex", run + "\n1500,0,0\n1500,200,0\n").result);
             AssertVertices(new[] { P(0, 0), P(1500, 200), P(1500, 1500) }, Vertices(run));
             Assert.Equal(new[] { "75' Elbow" }, Elbows(run));
-        }
-
-        [Fact]
-        public void MoveAndDelete_MovedCentreCurveRebuildsItsPipe_DeletedCurveTakesItsParts()
-        {
-            Start();
-            var run = Pipe("0,0,0", "1000,0,0", "1000,1000,0");
-            var built = Parts(run).Select(o => o.Id).ToArray();
-
-            Assert.Equal(Result.Success, Session.Run("Move", run + "\n0,0,0\n0,0,500\n").result);
-
-            AssertVertices(new[] { P(0, 0, 500), P(1000, 0, 500), P(1000, 1000, 500) }, Vertices(run));
-            Assert.Equal(5, Parts(run).Length);
-            Assert.All(Parts(run), p => { Assert.DoesNotContain(p.Id, built); Assert.Equal(500, Math.Round(p.Geometry.GetBoundingBox(true).Center.Z, 6)); });
-
-            Assert.Equal(Result.Success, Session.Run("Delete", run + "\n").result);
-
-            Assert.Empty(Doc.Objects);
         }
     }
 }

@@ -63,20 +63,6 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void ToggleFix45_FlipsPreservingNotWeldedPipesAndSaysSo()
-        {
-            Session.Start();
-            Settings.Default.preserveNotWldPipes = false;
-
-            var first = Session.Run("npToggleFix45");
-            var second = Session.Run("npToggleFix45");
-
-            Assert.Contains("45 Fix function activated.", first.output);
-            Assert.Contains("45 Fix function deactivated.", second.output);
-            Assert.False(Settings.Default.preserveNotWldPipes);
-        }
-
-        [Fact]
         public void Settings_AddsAndRemovesChamferSystem_SetsLanPath_AndResolvesCompanyOnClose()
         {
             var folder = Session.Start();

@@ -159,26 +159,38 @@ namespace GarvaVan
                 // objects do not trigger the event handlers again, then reattached.
                 RhinoDoc.ReplaceRhinoObject -= csEventHandler.onReplaceObjects;
                 RhinoDoc.AddRhinoObject -= csEventHandler.onAddObjects;
-                RhinoDoc.ActiveDoc.Objects.Replace(crvRef.ObjectId, newCrv);
-                var newObjectRef = new ObjRef(crvRef.ObjectId);
-                var newObject = newObjectRef.Object();
-                // NPChannelIsolation must hold an integer string or Convert.ToInt32 throws.
-                CmdMakeCableTray.makeTray(newObjectRef, newObject.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[newObject.Attributes.LayerIndex].Name
-                    , newObject.Attributes.GetUserString("NPMaterial"), false, Convert.ToInt32(newObject.Attributes.GetUserString("NPChannelIsolation")), false);
-                RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
-                RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                try
+                {
+                    RhinoDoc.ActiveDoc.Objects.Replace(crvRef.ObjectId, newCrv);
+                    var newObjectRef = new ObjRef(crvRef.ObjectId);
+                    var newObject = newObjectRef.Object();
+                    // NPChannelIsolation must hold an integer string or Convert.ToInt32 throws.
+                    CmdMakeCableTray.makeTray(newObjectRef, newObject.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[newObject.Attributes.LayerIndex].Name
+                        , newObject.Attributes.GetUserString("NPMaterial"), false, Convert.ToInt32(newObject.Attributes.GetUserString("NPChannelIsolation")), false);
+                }
+                finally
+                {
+                    RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
+                    RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                }
             }
             else if (RhinoDoc.ActiveDoc.Layers[segRef.Object().Attributes.LayerIndex].Name.Contains("CHANNEL"))
             {
                 RhinoDoc.ReplaceRhinoObject -= csEventHandler.onReplaceObjects;
                 RhinoDoc.AddRhinoObject -= csEventHandler.onAddObjects;
-                RhinoDoc.ActiveDoc.Objects.Replace(crvRef.ObjectId, newCrv);
-                var newObjectRef = new ObjRef(crvRef.ObjectId);
-                var newObject = newObjectRef.Object();
-                CmdMakeCableTray.makeTray(newObjectRef, newObject.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[newObject.Attributes.LayerIndex].Name
-                    , newObject.Attributes.GetUserString("NPMaterial"), true, Convert.ToInt32(newObject.Attributes.GetUserString("NPChannelIsolation")), false);
-                RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
-                RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                try
+                {
+                    RhinoDoc.ActiveDoc.Objects.Replace(crvRef.ObjectId, newCrv);
+                    var newObjectRef = new ObjRef(crvRef.ObjectId);
+                    var newObject = newObjectRef.Object();
+                    CmdMakeCableTray.makeTray(newObjectRef, newObject.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[newObject.Attributes.LayerIndex].Name
+                        , newObject.Attributes.GetUserString("NPMaterial"), true, Convert.ToInt32(newObject.Attributes.GetUserString("NPChannelIsolation")), false);
+                }
+                finally
+                {
+                    RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
+                    RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                }
 
             }
             else

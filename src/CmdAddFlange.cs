@@ -198,7 +198,7 @@ namespace GarvaVan
                             flangeObj.Standard,
                             flangeObj.Material);
                         flangeInsDef = BuildFlangeGeometry(flangeObj, pipeType);
-                        innerFlangeInsDef = BuildInnerFlangeGeo(addInnerFlange, flangeObj.Dimension, flangeObj.Standard, flangeObj.Material, innerFlangeObj);
+                        innerFlangeInsDef = BuildInnerFlangeGeo(addInnerFlange && innerFlangeObj != null, flangeObj.Dimension, flangeObj.Standard, flangeObj.Material, innerFlangeObj);
                         // The pressure is taken from the inner catalogue record when one exists;
                         // otherwise the inner flange is tagged with an empty string.
                         if (innerFlangeObj != null) innerFlangePressureNominale = innerFlangeObj.PressureNominale;
@@ -633,6 +633,7 @@ namespace GarvaVan
             if (Properties.Settings.Default.flangeType == "Thru-hull") flangeName = "Thru-hull Flange, " + flangeInsDef.Name.Split("_".ToCharArray())[2] + ", " + flange.Standard + ", " + (thruhullFlange is null ? flange.ConnectionType : thruhullFlange.ConnectionType);
             else if (Properties.Settings.Default.flangeType == "ShoreConnection") flangeName = "ShoreConnection Flange, " + flangeInsDef.Name.Split("_".ToCharArray())[2] + ", " + flange.Standard + ", " + flange.ConnectionType;
             else if (Properties.Settings.Default.flangeType == "Normal") flangeName = "Flange, " + flangeInsDef.Name.Split("_".ToCharArray())[2] + ", " + flange.Standard + ", " + flange.ConnectionType;
+            else if (Properties.Settings.Default.flangeType == "Square") flangeName = "Square Flange, " + flangeInsDef.Name.Split("_".ToCharArray())[2] + ", " + flange.Standard + ", " + flange.ConnectionType;
             else flangeName = "Doubler Flange, " + flangeInsDef.Name.Split("_".ToCharArray())[2] + ", " + flange.Standard + ", " + flange.ConnectionType;
             if (Properties.Settings.Default.flangeType != "Thru-hull" && Properties.Settings.Default.flangeBlind == "Yes") flangeName += ", Blind";
             flangeObj.Attributes.SetUserString("NPType", flangeName);

@@ -73,7 +73,7 @@ namespace GarvaVan.Tests
             Assert.Equal(new[] { new Vector3d(165, 165, 18), new Vector3d(165, 165, 30), new Vector3d(110, 110, 120), new Vector3d(150, 150, 20), new Vector3d(100, 100, 16) },
                 flanges.Select(Size));
             Assert.Equal(new[] { "Flange, PN16, EN 1092-1, Welded", "Doubler Flange, PN16, EN 1092-1, Welded", "Thru-hull Flange, PN16, EN 1092-1, Welded",
-                "ShoreConnection Flange, PN16, EN 1092-1, Welded", "Doubler Flange, PN16, EN 1092-1, Welded" }, flanges.Select(r => r.Attributes.GetUserString("NPType")));
+                "ShoreConnection Flange, PN16, EN 1092-1, Welded", "Square Flange, PN16, EN 1092-1, Welded" }, flanges.Select(r => r.Attributes.GetUserString("NPType")));
             Assert.Equal(new[] { "1000", "800", "600", "400", "200" }, flanges.Select(r => r.Attributes.GetUserString("SegPointParam")));
             Assert.All(flanges, r => Assert.Equal(new[] { "true", curve.ToString(), "DN50", "ST" }, new[] { "isNPBlock", "onPipe", "NPDimension", "NPMaterial" }.Select(r.Attributes.GetUserString)));
         }
@@ -95,6 +95,12 @@ namespace GarvaVan.Tests
             Assert.Equal((flange.Id.ToString(), "Inner Flange, PN16", "500"), (inner.Attributes.GetUserString("NPLinkedFlangeGuid"), inner.Attributes.GetUserString("NPType"), inner.Attributes.GetUserString("SegPointParam")));
             Assert.Equal(new[] { -Vector3d.XAxis, -Vector3d.XAxis }, new[] { flange, inner }.Select(Axis));
             Assert.Equal(new Point3d(500, 0, 0), flange.InsertionPoint);
+
+            using (var ctx = new pipingEntities()) { ctx.InnerFlange.RemoveRange(ctx.InnerFlange); ctx.SaveChanges(); }
+            Doc.Objects.UnselectAll();
+            Assert.Equal(Result.Cancel, Session.Run("npAddFlange", curve + "\n800,0,0\n\nEsc\n").result);
+            Assert.Equal(new[] { "FL_DN50_PN16_DIN 85387_ST_Welded", "FL_DN50_PN16_DIN 85387_ST_Welded", "IFL_DN50_PN16_DIN 85387_ST_Pressed" },
+                Flanges().Select(r => r.InstanceDefinition.Name).OrderBy(r => r));
         }
 
         [Fact]

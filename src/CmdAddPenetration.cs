@@ -209,9 +209,9 @@ namespace GarvaVan
                     }
                     double param1;
                     // A single intersection curve means the structure was hit on only one face.
-                    // With no intersections at all, the count is zero and indexing [1] below
-                    // throws.
-                    if (penStructureFaceToPipes.Count == 1)
+                    // With no intersections at all, the count is zero and the same warning is
+                    // shown.
+                    if (penStructureFaceToPipes.Count < 2)
                     {
                         csLogger.msgBox("Selected structure must have thickness!");
                         doc.Objects.UnselectAll();
@@ -241,10 +241,15 @@ namespace GarvaVan
                         doc.Views.Redraw();
                         // The crossing direction comes from the first selected object's
                         // NPCurveGuid user string. If that is blank, the HosePLK string is used
-                        // instead. getPenetrationPlane throws if neither one is a valid GUID.
+                        // instead. If neither one is a valid GUID, the command stops with a message.
                         string curveGuid = structureRefs[0].Object().Attributes.GetUserString("NPCurveGuid");
                         if (string.IsNullOrWhiteSpace(curveGuid))
                             curveGuid = structureRefs[0].Object().Attributes.GetUserString("HosePLK");
+                        if (!Guid.TryParse(curveGuid, out _))
+                        {
+                            csLogger.msgBox("Selected object has no valid curve reference!");
+                            return Result.Failure;
+                        }
                         var penetrationPlane = getPenetrationPlane(curveGuid, doc, bbox2);
                         // Corners 0-1 and 0-3 of a plane-aligned box span its X and Y sides. Z is
                         // the wall depth and is ignored here.
@@ -289,9 +294,9 @@ namespace GarvaVan
         void AddRoxtecToStructure(ObjRef[] structureRefs)
         {
             var structureFaces = structureRefs[0].Brep().Faces;
-            // The faces are sorted ascending by perimeter, so the first face taken has the
-            // smallest perimeter, not the largest.
-            var largestSurfaces = structureFaces.OrderBy(r => r.DuplicateFace(true).Edges.Select(e => e.GetLength()).Sum()).Take(2).ToList();
+            // The faces are sorted descending by perimeter, so the first face taken has the
+            // largest perimeter.
+            var largestSurfaces = structureFaces.OrderByDescending(r => r.DuplicateFace(true).Edges.Select(e => e.GetLength()).Sum()).Take(2).ToList();
             var surface = largestSurfaces[0];
             Point3d selectedPt;
             while (true)
@@ -305,6 +310,8 @@ namespace GarvaVan
                     selectedPt = getPt.Point();
                     break;
                 }
+                else if (getr == GetResult.Cancel)
+                    return;
             }
 
             List<(BrepFace, double)> dist = new List<(BrepFace, double)>();

@@ -92,10 +92,11 @@ namespace GarvaVan.Tests
             Assert.Equal("350,-40,-40 650,40,40", Box(pen));
 
             var dialogs = new Dialogs();
+            Run("npAddPenetration", Pipe("0,600,0", "1000,600,0") + "\n" + wall + "\n", dialogs);
             Run("npAddPenetration", pipe + "\nMaterial=ALU\n" + wall + "\n", dialogs);
 
             Assert.Single(Penetrations());
-            Assert.Equal(new[] { "There is no available penetration for selected area with Type:ROUND, Length:300, Material:ALU ! Use npLibraryManager command to add penetration to library." }, dialogs.Messages);
+            Assert.Equal(new[] { "Selected structure must have thickness!", "There is no available penetration for selected area with Type:ROUND, Length:300, Material:ALU ! Use npLibraryManager command to add penetration to library." }, dialogs.Messages);
         }
 
         [Fact]

@@ -296,7 +296,7 @@ namespace GarvaVan
 
         /// <summary>
         /// Turns size strings into integers by stripping Ø, DN, D or inch marks; a string matching
-        /// none stays -1, and a missing size throws on Contains.
+        /// none stays -1, and a missing size gives -1 for both pipes.
         /// </summary>
         private static (int, int) getPipeCaps(ObjRef pipe1Ref, ObjRef pipe2Ref)
         {
@@ -305,22 +305,36 @@ namespace GarvaVan
 
             string pipe2Cap = pipe2Ref.Object().Attributes.GetUserString("NPDimension");
             if (pipe2Cap == null) pipe2Cap = pipe2Ref.Object().Attributes.GetUserString("CAP");
+            if (pipe1Cap == null || pipe2Cap == null) return (-1, -1);
 
             int pipe1CapNo = -1;
             int pipe2CapNo = -1;
-            // DN is tested before D so "DN50" is not left as "N50"; inch sizes drop quote, dash
-            // and slash, so "1-1/2\"" becomes 112.
-            if (pipe1Cap.Contains("Ø")) pipe1CapNo = Convert.ToInt32(pipe1Cap.Replace("Ø", ""));
+            // DN is tested before D so "DN50" is not left as "N50"; inch sizes such as "1-1/2\""
+            // are read as whole and fractional inches and given in millimetres.
+            if (pipe1Cap.Contains("Ø")) pipe1CapNo = Convert.ToInt32(double.Parse(pipe1Cap.Replace("Ø", ""), CultureInfo.InvariantCulture));
             else if (pipe1Cap.Contains("DN")) pipe1CapNo = Convert.ToInt32(pipe1Cap.Replace("DN", ""));
             else if (pipe1Cap.Contains("D")) pipe1CapNo = Convert.ToInt32(pipe1Cap.Replace("D", ""));
-            else if (pipe1Cap.Contains("\"")) pipe1CapNo = Convert.ToInt32(pipe1Cap.Replace("\"", "").Replace("-", "").Replace("/", ""));
+            else if (pipe1Cap.Contains("\"")) pipe1CapNo = getInchCapMm(pipe1Cap);
 
-            if (pipe2Cap.Contains("Ø")) pipe2CapNo = Convert.ToInt32(pipe2Cap.Replace("Ø", ""));
+            if (pipe2Cap.Contains("Ø")) pipe2CapNo = Convert.ToInt32(double.Parse(pipe2Cap.Replace("Ø", ""), CultureInfo.InvariantCulture));
             else if (pipe2Cap.Contains("DN")) pipe2CapNo = Convert.ToInt32(pipe2Cap.Replace("DN", ""));
             else if (pipe2Cap.Contains("D")) pipe2CapNo = Convert.ToInt32(pipe2Cap.Replace("D", ""));
-            else if (pipe2Cap.Contains("\"")) pipe2CapNo = Convert.ToInt32(pipe2Cap.Replace("\"", "").Replace("-", "").Replace("/", ""));
+            else if (pipe2Cap.Contains("\"")) pipe2CapNo = getInchCapMm(pipe2Cap);
 
             return (pipe1CapNo, pipe2CapNo);
+        }
+
+        private static int getInchCapMm(string cap)
+        {
+            double inches = 0;
+            foreach (string part in cap.Replace("\"", "").Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] frac = part.Split('/');
+                inches += frac.Length == 2
+                    ? double.Parse(frac[0], CultureInfo.InvariantCulture) / double.Parse(frac[1], CultureInfo.InvariantCulture)
+                    : double.Parse(part, CultureInfo.InvariantCulture);
+            }
+            return Convert.ToInt32(inches * 25.4);
         }
 
         internal static bool pipesAreGood(ObjRef pipe1Ref, ObjRef pipe2Ref, RhinoDoc doc)

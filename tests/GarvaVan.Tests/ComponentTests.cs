@@ -250,6 +250,12 @@ namespace GarvaVan.Tests
             Assert.Equal(new[] { "true", "Reducer", "DN65-DN50", "CU", copper.ToString(), steel.ToString(), "76.1x2_60.3x2.9" },
                 Strings(reducer, "isNPBlock", "NPType", "NPDimension", "NPMaterial", "NPCurveGuid", "NPLinkedCurveGuid", "NPDiaThk"));
             Assert.Single(Doc.Objects.OfType<InstanceObject>(), r => r.Attributes.GetUserString("NPType") == "Reducer");
+
+            // a plain line across the pipe has no size: nothing is placed
+            Session.Run("Line", "500,-100,0\n500,100,0\n");
+            var line = Doc.Objects.Last().Id;
+            Doc.Objects.UnselectAll();
+            Assert.Equal(Result.Cancel, Session.Run("npAddReducer", copper + "\n" + line + "\n").result);
         }
     }
 }

@@ -71,6 +71,11 @@ namespace GarvaVan
                     doc.Objects.UnselectAll();
                     realPipe = doc.Objects.FindId(new System.Guid(guid));
                 }
+                if (realPipe == null)
+                {
+                    csLogger.log("PLEASE SELECT PIPE PART!");
+                    return Result.Cancel;
+                }
 
                 Curve crv = realPipe.Geometry as Curve;
 
@@ -89,6 +94,11 @@ namespace GarvaVan
             // the form.
             var pipeDim = pipeRef[0].Object().Attributes.GetUserString("NPDimension");
             if (pipeDim == null) pipeDim = pipeRef[0].Object().Attributes.GetUserString("CAP");
+            if (pipeDim == null)
+            {
+                csLogger.log("PLEASE SELECT PIPE PART!");
+                return Result.Cancel;
+            }
             if (pipeDim.StartsWith("ID")) pipeDim = pipeDim.Replace("ID", "DN");
             FormAddValve frmAddValve = new FormAddValve(pipeDim, crvAndIdDict, layerIx, false);
             frmAddValve.TopMost = true;

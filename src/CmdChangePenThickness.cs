@@ -116,7 +116,7 @@ namespace GarvaVan
 
                     // A pipe that crosses only one face gives one curve. That penetration is
                     // skipped without being changed.
-                    if (structureCurves.Count == 1)
+                    if (structureCurves.Count < 2)
                     {
                         csLogger.msgBox("Selected structure must have thickness!");
                         doc.Objects.UnselectAll();

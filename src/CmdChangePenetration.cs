@@ -222,7 +222,7 @@ namespace GarvaVan
                     // A single intersection curve means the pipe crosses one face only, so the
                     // structure has no thickness to measure. That penetration is skipped and left
                     // unchanged.
-                    if (structureCurves.Count == 1)
+                    if (structureCurves.Count < 2)
                     {
                         csLogger.msgBox("Selected structure must have thickness!");
                         doc.Objects.UnselectAll();
@@ -230,7 +230,7 @@ namespace GarvaVan
                     }
 
                     // Both curves are read from index 0 and 1, which needs at least two curves.
-                    // Zero curves is not handled here.
+                    // Fewer than two curves were skipped above.
                     structureCurves[1].ClosestPoint(structureCurves[0].PointAtStart, out double outPt);
                     Vector3d planeXaxV = new Vector3d(Point3d.Subtract(structureCurves[0].PointAtStart, structureCurves[1].PointAt(outPt)));
 

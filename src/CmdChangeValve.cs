@@ -65,7 +65,10 @@ namespace GarvaVan
 
             FormAddValve pipevalve = new FormAddValve(valveDim, routingPipes, -1, true);
             pipevalve.BringToFront();
+            FormAddValve.changedValveObj = null;
             pipevalve.ShowDialog();
+            if (FormAddValve.changedValveObj == null)
+                return Result.Cancel;
 
             foreach (ObjRef item in objRef)
             {
@@ -84,7 +87,7 @@ namespace GarvaVan
                 // perpendicular frame there, then rotated by the stored angle about the pipe
                 // tangent.
                 Curve onPipe = doc.Objects.FindId(new System.Guid(onPipeGuid)).Geometry as Curve;
-                double plPoint = System.Convert.ToDouble(curveParam);
+                double plPoint = System.Convert.ToDouble(curveParam, CultureInfo.InvariantCulture);
                 Plane pl;
                 onPipe.PerpendicularFrameAt(plPoint, out pl);
                 System.Guid guid = Rhino.RhinoDoc.ActiveDoc.Objects.AddInstanceObject(FormAddValve.valveInstanceId,

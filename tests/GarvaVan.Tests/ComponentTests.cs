@@ -230,6 +230,11 @@ namespace GarvaVan.Tests
             Assert.Equal((new Point3d(300, 0, 0), Vector3d.XAxis), (swapped.InsertionPoint, Axis(swapped)));
             Assert.Equal(new[] { steel.ToString(), "300", "2025", "Ball Valve, Genebre, 2025", "DN50" }, Strings(swapped, "onPipe", "SegPointParam", "NPModel", "NPType", "NPDimension"));
             Assert.Single(Blocks("BV_DN65_3000"));
+
+            Doc.Objects.UnselectAll();
+            var closed = new Dialogs { OnForm = form => form.Close() };
+            Assert.Equal(Result.Cancel, Session.Run("npChangeValve", copperValve.Id + "\n", closed).result);
+            Assert.Single(Blocks("BV_DN65_3000"));
         }
 
         [Fact]

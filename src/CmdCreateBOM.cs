@@ -55,6 +55,8 @@ namespace GarvaVan
             if (Properties.Settings.Default.CategorizeBOMwrtSystems)
             {
                 var openPipingSystems = csLayerHandler.GetExistingOpenSystemLayers(doc);
+                try
+                {
                 foreach (var mainLayer in openPipingSystems)
                 {
                     // Per-system pass: only the current system layer is visible, so the visibility
@@ -78,8 +80,12 @@ namespace GarvaVan
                         bomData.Remove(mainLayer.Name);
                     }
                 }
+                }
+                finally
+                {
                 // Restores every system layer, including those hidden during the loop.
                 foreach (var l in openPipingSystems) l.IsVisible = true;
+                }
             }
             else
             {
@@ -493,9 +499,9 @@ namespace GarvaVan
                     else if (layerName.Contains("_INS")) type = "INS" + layerName.Split(new string[] { "_INS" }, StringSplitOptions.RemoveEmptyEntries).Last() + " Insulation";
                     else continue;
                 }
-                // Insulation rows are keyed by type and dimension only, without system, so with
-                // per-system mode they add up across passes.
-                var key = type + "__" + cap;
+                // Insulation rows are keyed by type and dimension, plus the system name in
+                // per-system mode so each system keeps its own rows.
+                var key = type + "__" + cap + (Properties.Settings.Default.CategorizeBOMwrtSystems ? "__" + systemName : "");
                 if (bomData.ContainsKey(key)) bomData[key].length += crvLength;
                 else bomData.Add(key, new BOMInstance
                 {

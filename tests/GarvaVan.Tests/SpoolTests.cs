@@ -133,6 +133,36 @@ namespace GarvaVan.Tests
             finally { CloseBOM(); }
         }
 
+        [Fact]
+        public void BOM_BySystemKeepsEachSystemsInsulation()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.PipeSystem.Add(new PipeSystem { ID = 2, Name = "Bilge", AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+            Catalogue.MakePipe(Catalogue.PickPipe(insulation: "25"), "0,0,0", "1000,0,0");
+            Catalogue.MakePipe(Catalogue.PickPipe(insulation: "25", systemName: "Bilge"), "0,0,2000", "2000,0,2000");
+            Func<string[]> bom = () =>
+            {
+                Session.Run("npCreateBOM");
+                var form = Application.OpenForms.OfType<FormBOM>().Single();
+                var rows = Rows(form).Select(r => r[0] + " " + r[2] + " " + r[r.Length - 2]).ToArray();
+                form.Dispose();
+                return rows;
+            };
+            try
+            {
+                BomSettings();
+                var bySystem = bom();
+
+                Assert.Equal(new[] { "Ballast  ", "INS25 Insulation DN50 1", "PIPE DN50 1", "Bilge  ", "INS25 Insulation DN50 2", "PIPE DN50 2" }, bySystem);
+            }
+            finally { CloseBOM(); }
+        }
+
         private static System.Collections.Generic.List<System.Collections.Generic.List<Guid>> GroupMembers(RhinoDoc doc) =>
             (System.Collections.Generic.List<System.Collections.Generic.List<Guid>>)doc.Groups.GetType()
                 .GetField("Members", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(doc.Groups);

@@ -58,8 +58,14 @@ namespace GarvaVan
                 } else if (res == GetResult.String)
                 {
                     string str = gp.StringResult();
-                    Properties.Settings.Default.cmdJumpPipesSize = Convert.ToDouble(str);
-                    Properties.Settings.Default.Save();
+                    if (double.TryParse(str, out double size))
+                    {
+                        Properties.Settings.Default.cmdJumpPipesSize = size;
+                        Properties.Settings.Default.Save();
+                    }
+                } else if (res != GetResult.Option)
+                {
+                    return Result.Cancel;
                 }
             }
 

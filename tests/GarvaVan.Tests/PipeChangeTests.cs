@@ -145,6 +145,8 @@ namespace GarvaVan.Tests
         {
             Start();
             var run = Pipe("0,0,0", "3000,0,0");
+            // text that is no number asks again, and Escape at the jump start ends the command
+            Assert.Equal(Result.Cancel, Session.Run("npJumpPipes", Segment(run) + "\nhigh\nEsc\n").result);
 
             Assert.Equal(Result.Success, Session.Run("npJumpPipes", Segment(run) + "\n200\n1000,0,0\n2000,0,0\n").result);
 

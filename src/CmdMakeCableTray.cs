@@ -320,7 +320,7 @@ namespace GarvaVan
       obj.Attributes.SetUserString("NPDimension", layerName.Split("_".ToArray())[1]);
 
       // Channel fields are copied only when the curve already carries "NPChannelWidth"; otherwise
-      // the attribute changes above are not committed here.
+      // only the attribute changes above are committed.
       csChannel ch = GetChannelObj(crvRef);
 
       if (ch.IsValid)
@@ -335,6 +335,8 @@ namespace GarvaVan
         obj.Attributes.LayerIndex = layerIndex;
         obj.CommitChanges();
       }
+      else
+        obj.CommitChanges();
     }
 
     static csChannel GetChannelObj(ObjRef crvRef)

@@ -484,9 +484,9 @@ namespace GarvaVan
                 }
             }            
 
-            // The tee check uses the second-to-last layer level. The pipe record uses the last
-            // level.
-            checkTee(pts_start_end, pline, layerNames[layerNames.Count() - 2], layerIndex, id);
+            // The tee check uses the second-to-last layer level, or the only level when there is
+            // no parent. The pipe record uses the last level.
+            checkTee(pts_start_end, pline, layerNames.Count() < 2 ? layerNames[0] : layerNames[layerNames.Count() - 2], layerIndex, id);
 
             checkReducePts(pline, layerIndex, id);
 
@@ -1044,14 +1044,14 @@ namespace GarvaVan
                 var pt1 = pline[i - 1];
                 var pt2 = pline[i];
                 var pt3 = pline[i + 1];
-                // Skips the middle point when its neighbours differ in only one axis, within 0.1
+                // Skips the middle point when all three points differ in only one axis, within 0.1
                 // on the other two. For example, (0,0,0), (5,0,0), (10,0,0) drops (5,0,0).
                 // Diagonal collinear points are kept.
-                if (Math.Abs(pt1.X - pt3.X) < 0.1 && Math.Abs(pt1.Y - pt3.Y) < 0.1)
+                if (Math.Abs(pt1.X - pt3.X) < 0.1 && Math.Abs(pt1.Y - pt3.Y) < 0.1 && Math.Abs(pt1.X - pt2.X) < 0.1 && Math.Abs(pt1.Y - pt2.Y) < 0.1)
                     continue;
-                if (Math.Abs(pt1.X - pt3.X) < 0.1 && Math.Abs(pt1.Z - pt3.Z) < 0.1)
+                if (Math.Abs(pt1.X - pt3.X) < 0.1 && Math.Abs(pt1.Z - pt3.Z) < 0.1 && Math.Abs(pt1.X - pt2.X) < 0.1 && Math.Abs(pt1.Z - pt2.Z) < 0.1)
                     continue;
-                if (Math.Abs(pt1.Y - pt3.Y) < 0.1 && Math.Abs(pt1.Z - pt3.Z) < 0.1)
+                if (Math.Abs(pt1.Y - pt3.Y) < 0.1 && Math.Abs(pt1.Z - pt3.Z) < 0.1 && Math.Abs(pt1.Y - pt2.Y) < 0.1 && Math.Abs(pt1.Z - pt2.Z) < 0.1)
                     continue;
                 segInterPts.Add(pline[i]);
             }
@@ -1776,19 +1776,19 @@ namespace GarvaVan
                     if (dimension2 == null)
                         dimension2 = new ObjRef(id).Object().Attributes.GetUserString("CAP");
 
-                    int dn1 = -1, dn2 = -1;
+                    double dn1 = -1, dn2 = -1;
                     // An "ID" size on either side ends the whole check, including for curves not
                     // yet visited.
                     if (dimension1.StartsWith("ID") || dimension2.StartsWith("ID"))
                         return;
 
                     // Strips size markers and separators before parsing. "DN100" becomes 100, and
-                    // "1/2\"" becomes 12. Stripping "D" also removes the D of "DN", so both forms
+                    // "1/2\"" becomes 0.5. Stripping "D" also removes the D of "DN", so both forms
                     // give the same digits.
                     if (dimension2.Contains("DN") || dimension2.Contains("D") || dimension2.Contains("Ø") || dimension2.Contains("\""))
-                        dn2 = Convert.ToInt32(dimension2.Replace("DN", "").Replace("D", "").Replace("Ø", "").Replace("\"", "").Replace("-", "").Replace("/", ""));
+                        dn2 = parseNominalSize(dimension2);
                     if (dimension1.Contains("DN") || dimension1.Contains("D") || dimension1.Contains("Ø") || dimension1.Contains("\""))
-                        dn1 = Convert.ToInt32(dimension1.Replace("DN", "").Replace("D", "").Replace("Ø", "").Replace("\"", "").Replace("-", "").Replace("/", ""));
+                        dn1 = parseNominalSize(dimension1);
 
                     // The larger nominal size is always passed first. On a tie the current curve
                     // goes first.
@@ -1798,6 +1798,17 @@ namespace GarvaVan
                         CmdAddReducer.PlaceReducer(new ObjRef(id), new ObjRef(rhinoObj.Id), doc);
                 }
             }
+        }
+
+        private static double parseNominalSize(string dimension)
+        {
+            var size = dimension.Replace("DN", "").Replace("D", "").Replace("Ø", "").Replace("\"", "");
+            if (!size.Contains("/"))
+                return Convert.ToInt32(size.Replace("-", ""));
+            var parts = size.Split('-');
+            var fraction = parts.Last().Split('/');
+            double whole = parts.Length > 1 ? Convert.ToInt32(parts[0]) : 0;
+            return whole + Convert.ToDouble(fraction[0], CultureInfo.InvariantCulture) / Convert.ToDouble(fraction[1], CultureInfo.InvariantCulture);
         }
 
         ///<param name="pts">Startpoint and Endpoint of fillets</param>
@@ -1907,6 +1918,7 @@ namespace GarvaVan
             csLogger.log("Adding YEE block: " + yeeBlockName);
 
             var block = doc.InstanceDefinitions.Find(yeeBlockName);
+            var definitionName = yeeBlockName;
 
             string pressureNominale;
             string standard;
@@ -1975,12 +1987,11 @@ namespace GarvaVan
                             geometry.Scale(sc);
                     }
                    
-                    // The definition is added under the catalogue block name, and the lookup that
-                    // follows uses yeeBlockName. These are the same string once the "-INS"
-                    // fallback has renamed it.
-                    doc.InstanceDefinitions.Add(dbBlock.Name, "", Point3d.Origin, geometryList, lst);
+                    // The definition is added and looked up under the name searched first, so an
+                    // insulated yee keeps its own scaled definition.
+                    doc.InstanceDefinitions.Add(definitionName, "", Point3d.Origin, geometryList, lst);
 
-                    block = doc.InstanceDefinitions.Find(yeeBlockName);
+                    block = doc.InstanceDefinitions.Find(definitionName);
                 }
             }
             // YEE MOVING TO THE CENTERLINE

@@ -88,6 +88,19 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
+        public void MakePipe_DropsPointOnAxisRun_KeepsCornerWhoseNeighboursShareTwoAxes()
+        {
+            Session.Start();
+            Catalogue.Seed();
+
+            var (curve, _) = Catalogue.MakePipe("0,0,0", "500,0,0", "1000,0,0", "2000,1000,0", "3000,0,0");
+
+            Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(2000, 1000, 0), new Point3d(3000, 0, 0) },
+                ((PolylineCurve)RhinoDoc.ActiveDoc.Objects.FindId(curve).Geometry).ToPolyline());
+            Assert.Equal(new[] { "DN50_ST_60.3x2.9_45ELBOW:45' Elbow", "DN50_ST_60.3x2.9_90ELBOW:90' Elbow" }, Elbows(Parts(curve)));
+        }
+
+        [Fact]
         public void DrawPipe_ClosedFormEndsCommand_WithoutItsPoint_HandlersOn()
         {
             Session.Start();

@@ -118,13 +118,17 @@ namespace GarvaVan
             RhinoDoc doc = RhinoDoc.ActiveDoc;
 
             //STEP 2 - find all members and delete it...
+            pipeCurve.ClosestPoint(point3d, out double splitT);
+            var splitCheck = pipeCurve.Split(splitT);
+            if (splitCheck == null || splitCheck.Length != 2)
+                return (guid, guid);
             csEventHandler.cleanHose(guid.ToString(), doc);
 
             //STEP 3 - split pipe members...
             var pt = pipeCurve.ClosestPoint(point3d, out double t);
             
-            // Split at the closest-point parameter; indexing the result as two halves assumes the
-            // point is interior, not at an end.
+            // Split at the closest-point parameter; the check above leaves an interior point, so
+            // the result has two halves.
             var cs = pipeCurve.Split(t);
             var splittedHose = new List<ObjRef>();
             foreach (var crv in cs)

@@ -239,6 +239,9 @@ namespace GarvaVan.Tests
             var before = new[] { pipe, channel, hose }.Select(id => Strings(Obj(id))).ToList();
             var layers = new[] { pipe, channel, hose }.Select(id => RhinoDoc.ActiveDoc.Layers[Obj(id).Attributes.LayerIndex].Name).ToList();
 
+            // a point at an end of a pipe or hose splits nothing and leaves it as it was
+            Assert.All(new[] { (pipe, 0), (hose, 2000) }, r => Assert.Equal((Result.Success, 1), (Session.Run("npSplitPipe", r.Item1 + "\n0,0," + r.Item2 + "\n").result, Runs(layers[r.Item2 / 1000]).Length)));
+
             var results = new[] { (pipe, 0), (channel, 1000), (hose, 2000) }.Select(r =>
             {
                 RhinoDoc.ActiveDoc.Objects.UnselectAll();

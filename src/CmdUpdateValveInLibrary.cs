@@ -56,18 +56,20 @@ namespace GarvaVan
                 // saved in its base position.
                 doc.Objects.Transform(rhiObj.Id, Transform.PlaneToPlane(pln, Plane.WorldXY), true);
 
-                // Exact name match against the Valve table; if no row matches, the reference has
-                // still been moved in the document.
+                // Exact name match against the Valve table; if no row matches, the reference is
+                // moved back to its placement before returning.
                 Valve bl = ctx.Valve.Where(block => block.Name == insDefObj.Name).FirstOrDefault();
                 
                 if (bl == null)
                 {
+                    doc.Objects.Transform(rhiObj.Id, Transform.PlaneToPlane(Plane.WorldXY, pln), true);
                     csLogger.msgBox("Failed to find selected block in database!");
                     return Result.Failure;
                 }
                 // Reads the object again after the transform so the saved bytes hold its new
                 // position.
                 bl.Data = csMethods.Serialize(RhinoDoc.ActiveDoc.Objects.FindId(rhiObj.Id));
+                doc.Objects.Transform(rhiObj.Id, Transform.PlaneToPlane(Plane.WorldXY, pln), true);
                 ctx.SaveChanges();
 
                 csLogger.log($"Valve {insDefObj.Name} updated in database!");

@@ -97,6 +97,7 @@ namespace GarvaVan.Tests
             Assert.Equal(Result.Success, Session.Run("npUpdateBlock", cap + "\n").result);
             Doc.Objects.UnselectAll();
             Assert.Equal(Result.Success, Session.Run("npUpdateValveInLibrary", valve + "\n").result);
+            Assert.Equal(new Point3d(1000, 0, 0), ((InstanceObject)Doc.Objects.FindId(valve)).InsertionPoint);
 
             var capBox = StoredBox(BlockData("DN50_ST_CAP"));
             Assert.Equal((new Point3d(-30, -30, 0), new Point3d(30, 30, 10)), (capBox.Min, capBox.Max));

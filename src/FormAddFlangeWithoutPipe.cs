@@ -195,12 +195,12 @@ namespace GarvaVan
                 // matching company code.
                 Expression<Func<Flange, bool>> expression6 = r => new int[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo);
 
-                // The failure-mode name match is reached only when the dimension combo is not on
-                // "Not Defined".
-                if (this.cbDimension.Text == "Not Defined")
-                    expression1 = r => true;
-                else if (fromFailure)
+                // Failure mode always matches by the pipe's dimension name, whatever the hidden
+                // dimension combo holds.
+                if (fromFailure)
                     expression1 = r => r.Dimension.Name == dimension;
+                else if (this.cbDimension.Text == "Not Defined")
+                    expression1 = r => true;
 
                 if (this.cbMaterial.Text == "Not Defined")
                     expression2 = r => true;
@@ -244,6 +244,7 @@ namespace GarvaVan
             // Parsed with the invariant culture. ToStr must therefore write the ID in a form this
             // parse accepts.
             int flangeID = int.Parse(this.lvFlange.SelectedItems[0].SubItems[0].Text, CultureInfo.InvariantCulture);
+            ListViewItem selectedItem = this.lvFlange.SelectedItems[0];
             csFlange flange = repoFlange.GetObject(flangeID);
             // Stores the picked flange's properties in user settings before either branch runs, so
             // they persist even if placement is cancelled.
@@ -288,8 +289,8 @@ namespace GarvaVan
                             return;
                         }
                         Point3d location = point.Point();
-                        string dimension = this.cbDimension.Text;
-                        string material = this.cbMaterial.Text;
+                        string dimension = selectedItem.SubItems[1].Text;
+                        string material = selectedItem.SubItems[2].Text;
                         string standard = this.cbStandard.Text;
                         string pn = this.cbPN.Text;
                         // The flange is placed in a world-XY-aligned plane at the picked point,

@@ -137,7 +137,7 @@ namespace GarvaVan.Tests
             finally { form.Close(); }
 
             var flange = Flanges().Single();
-            Assert.Equal(("FL_Not Defined_PN16_DIN 85387_ST_Welded", new Point3d(300, 200, 0), Vector3d.ZAxis), (flange.InstanceDefinition.Name, flange.InsertionPoint, Axis(flange)));
+            Assert.Equal(("FL_DN50_PN16_DIN 85387_ST_Welded", new Point3d(300, 200, 0), Vector3d.ZAxis), (flange.InstanceDefinition.Name, flange.InsertionPoint, Axis(flange)));
             Assert.Equal(new Vector3d(165, 165, 20), Size(flange));
             Assert.Equal(("Doubler", "DIN 85387"), (Properties.Settings.Default.flangeType, Properties.Settings.Default.flangeStandard));
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -78,13 +79,13 @@ namespace GarvaVan
                     LayerName = tbLayerName.Text,
                     DimensionID = Convert.ToInt32(cbDimension.SelectedValue),
                     MaterialID = Convert.ToInt32(cbMaterial.SelectedValue),
-                    OuterDiameter = Convert.ToDouble(tbOutDiameter.Text.Replace(",", ".")),
-                    Thickness = Convert.ToDouble(tbThickness.Text.Replace(",", ".")),
-                    InnerDiameter = Convert.ToDouble(tbInnerDiameter.Text.Replace(",", ".")),
-                    InsulationThickness = Convert.ToDouble(tbInsThickness.Text.Replace(",", ".")),
-                    Bend90Rad = Convert.ToDouble(tbBend90Rad.Text.Replace(",", ".")),
-                    Bend45Rad = Convert.ToDouble(tbBend45Rad.Text.Replace(",", ".")),
-                    Weight = Convert.ToDouble(tbWeight.Text.Replace(",", ".")),
+                    OuterDiameter = Convert.ToDouble(tbOutDiameter.Text.Replace(",", "."), CultureInfo.InvariantCulture),
+                    Thickness = Convert.ToDouble(tbThickness.Text.Replace(",", "."), CultureInfo.InvariantCulture),
+                    InnerDiameter = Convert.ToDouble(tbInnerDiameter.Text.Replace(",", "."), CultureInfo.InvariantCulture),
+                    InsulationThickness = Convert.ToDouble(tbInsThickness.Text.Replace(",", "."), CultureInfo.InvariantCulture),
+                    Bend90Rad = Convert.ToDouble(tbBend90Rad.Text.Replace(",", "."), CultureInfo.InvariantCulture),
+                    Bend45Rad = Convert.ToDouble(tbBend45Rad.Text.Replace(",", "."), CultureInfo.InvariantCulture),
+                    Weight = Convert.ToDouble(tbWeight.Text.Replace(",", "."), CultureInfo.InvariantCulture),
                     Standard = cbStandard.Text,
                     ElbowType = getElbowTypeInt(),
                     AddedBy = csDbConfig.companyCodeID,
@@ -116,8 +117,8 @@ namespace GarvaVan
         }
 
         /// <summary>
-        /// Fields are checked in order and only the first empty one is reported. Only emptiness is
-        /// tested; text that is not a number passes here.
+        /// Fields are checked in order and only the first empty one is reported. Numeric fields
+        /// must also hold a number.
         /// </summary>
         private (bool Status,string FieldName) ControlFields() {
 
@@ -127,24 +128,29 @@ namespace GarvaVan
                 return (false, "Pipe");
             else if (cbMaterial.Text == "")
                 return (false, "Material");
-            else if (tbOutDiameter.Text == "")
+            else if (!isNumber(tbOutDiameter.Text))
                 return (false, "OutDiameter");
-            else if (tbInnerDiameter.Text == "" )
+            else if (!isNumber(tbInnerDiameter.Text))
                 return (false, "InnerDiameter");
-            else if (tbThickness.Text == "")
+            else if (!isNumber(tbThickness.Text))
                 return (false, "Thickness");
-            else if (tbInsThickness.Text == "")
+            else if (!isNumber(tbInsThickness.Text))
                 return (false, "InsulationThickness");
-            else if (tbBend45Rad.Text == "")
+            else if (!isNumber(tbBend45Rad.Text))
                 return (false,"Bend45Rad");
-            else if (tbBend90Rad.Text == "")
+            else if (!isNumber(tbBend90Rad.Text))
                 return (false,"Bend90Rad");
             else if (cbElbowType.Text == "")
                 return (false, "Elbow Type");
-            else if (tbWeight.Text == "" )
+            else if (!isNumber(tbWeight.Text))
                 return (false, "Weight");
 
             return (true, "");
+        }
+
+        private static bool isNumber(string text)
+        {
+            return double.TryParse(text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out _);
         }
 
         private void tbBend45Rad_TextChanged(object sender, EventArgs e)
@@ -162,10 +168,12 @@ namespace GarvaVan
         {
             double dia = 0;
             if (this.tbOutDiameter.Text!="")
-                dia = Convert.ToDouble(this.tbOutDiameter.Text.Replace(",", "."));
+                if (!double.TryParse(this.tbOutDiameter.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out dia))
+                    return;
             double thck = 0;
             if (this.tbThickness.Text != "")
-                thck = Convert.ToDouble(this.tbThickness.Text.Replace(",", "."));
+                if (!double.TryParse(this.tbThickness.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out thck))
+                    return;
             // Outer diameter minus the wall on both sides, e.g. 60.3 - 2 * 3.6 = 53.1. An empty
             // box counts as 0, so with only the outer diameter typed the inner diameter equals it.
             this.tbInnerDiameter.Text = (dia - (2 * thck)).ToString();

@@ -50,9 +50,9 @@ namespace GarvaVan
                     List<KeyValuePair<string, BOMInstance>> subBom1 = bomData.Where(r => r.Value.system == System.Key && r.Key != System.Key).ToList();
                     // Sorts by type, then material, then the leading number of the dimension: text
                     // before the first 'x' and the first '-', with the DN/D/ID/Ø/inch-mark
-                    // prefixes stripped. For example "DN50x2-3" sorts as 50. If nothing is left
+                    // prefixes stripped. For example "DN50x2-3" sorts as 50. If no number is left
                     // after stripping, it sorts as 0.
-                    foreach(var el in subBom1.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => Convert.ToDouble(r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("D", "").Replace("ID", "").Replace("Ø", "").Replace("\"", "") == "" ? "0" : r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("ID", "").Replace("D", "").Replace("Ø", "").Replace("\"", ""))))
+                    foreach(var el in subBom1.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => DimensionSortKey(r.Value.dimension)))
                         {
                             dgv.Rows.Add(GetRow(el));
                         }
@@ -71,7 +71,7 @@ namespace GarvaVan
             }
             else
             {
-                foreach (var el in bomData.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => Convert.ToDouble(r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("D", "").Replace("ID", "").Replace("Ø", "").Replace("\"", "") == "" ? "0" : r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("ID", "").Replace("D", "").Replace("Ø", "").Replace("\"", ""))))
+                foreach (var el in bomData.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => DimensionSortKey(r.Value.dimension)))
                 {
                     dgv.Rows.Add(GetRow(el));
                 }
@@ -86,6 +86,13 @@ namespace GarvaVan
             }
             this.Size = new Size(width + 65 + 38, this.Size.Height);
             dgv.Size = new Size(width + 65, dgv.Size.Height);
+        }
+
+        private static double DimensionSortKey(string dimension)
+        {
+            string s = dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("ID", "").Replace("D", "").Replace("Ø", "").Replace("\"", "");
+            double value;
+            return double.TryParse(s, out value) ? value : 0;
         }
 
         private DataGridViewRow GetRow(KeyValuePair<string, BOMInstance> el, bool isLayerRow = false)
@@ -188,7 +195,7 @@ namespace GarvaVan
                     (yOffset, tableLinesList) = AddTableRow(columnNames, GetColumnValues(System, columnNames), yOffset, tableLinesList);
 
                     List<KeyValuePair<string, BOMInstance>> subBom1 = bomData.Where(r => r.Value.system == System.Key && r.Key != System.Key).ToList();
-                    foreach (var el in subBom1.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => Convert.ToDouble(r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("D", "").Replace("ID", "").Replace("Ø", "").Replace("\"", "") == "" ? "0" : r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("ID", "").Replace("D", "").Replace("Ø", "").Replace("\"", ""))))
+                    foreach (var el in subBom1.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => DimensionSortKey(r.Value.dimension)))
                     {
                         (yOffset, tableLinesList) = AddTableRow(columnNames, GetColumnValues(el, columnNames), yOffset, tableLinesList);
                     }
@@ -196,7 +203,7 @@ namespace GarvaVan
             }
             else
             {
-                foreach (var el in bomData.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => Convert.ToDouble(r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("D", "").Replace("ID", "").Replace("Ø", "").Replace("\"", "") == "" ? "0" : r.Value.dimension.Split('x')[0].Split('-')[0].Replace("DN", "").Replace("ID", "").Replace("D", "").Replace("Ø", "").Replace("\"", ""))))
+                foreach (var el in bomData.OrderBy(r => r.Value.type).ThenBy(r => r.Value.material).ThenBy(r => DimensionSortKey(r.Value.dimension)))
                 {
                     (yOffset, tableLinesList) = AddTableRow(columnNames, GetColumnValues(el, columnNames), yOffset, tableLinesList);
                 }

@@ -134,7 +134,7 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void BOM_BySystemKeepsEachSystemsInsulation()
+        public void BOM_BySystemKeepsEachSystemsInsulation_InchDimensionSortsFirst()
         {
             Session.Start();
             Catalogue.Seed();
@@ -144,7 +144,7 @@ namespace GarvaVan.Tests
                 ctx.SaveChanges();
             }
             Catalogue.MakePipe(Catalogue.PickPipe(insulation: "25"), "0,0,0", "1000,0,0");
-            Catalogue.MakePipe(Catalogue.PickPipe(insulation: "25", systemName: "Bilge"), "0,0,2000", "2000,0,2000");
+            var (bilge, _) = Catalogue.MakePipe(Catalogue.PickPipe(insulation: "25", systemName: "Bilge"), "0,0,2000", "2000,0,2000");
             Func<string[]> bom = () =>
             {
                 Session.Run("npCreateBOM");
@@ -157,8 +157,14 @@ namespace GarvaVan.Tests
             {
                 BomSettings();
                 var bySystem = bom();
+                var inch = RhinoDoc.ActiveDoc.Objects.FindId(bilge);
+                inch.Attributes.SetUserString("NPDimension", "1/2\"");
+                inch.CommitChanges();
+                BomSettings(bySystem: false);
+                var withInch = bom();
 
                 Assert.Equal(new[] { "Ballast  ", "INS25 Insulation DN50 1", "PIPE DN50 1", "Bilge  ", "INS25 Insulation DN50 2", "PIPE DN50 2" }, bySystem);
+                Assert.Equal(new[] { "INS25 Insulation 1/2\" 2", "INS25 Insulation DN50 1", "PIPE 1/2\" 2", "PIPE DN50 1" }, withInch);
             }
             finally { CloseBOM(); }
         }

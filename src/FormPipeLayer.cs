@@ -258,8 +258,10 @@ namespace GarvaVan
             // and Select is clicked automatically. The dialog then closes without user input.
             if(!fromEditPipe && foundSelPipeProps && foundSelPipeSystem)
             {
+                string insSuffix = (!string.IsNullOrWhiteSpace(tbInsulation.Text) && tbInsulation.Text != "0") ? "-INS" + tbInsulation.Text : "";
                 for (int i = 0; i < lvPipe.Items.Count; i++)
-                    if (lvPipe.Items[i].SubItems[0].Text == layerName)
+                    if (lvPipe.Items[i].SubItems[0].Text == layerName ||
+                        lvPipe.Items[i].SubItems[0].Text + insSuffix + "_" + lvPipe.Items[i].SubItems[7].Text == layerName)
                         lvPipe.Items[i].Selected = true;
                 this.lvPipe.Select();
                 btnSelect.PerformClick();
@@ -283,7 +285,6 @@ namespace GarvaVan
                 }
             }
 
-            addClicked = true;
             // List sub-items are positional. 0 is the layer name, 3 the connection type, 4 the
             // record ID, 5 the outer diameter and 6 the thickness. This must match the column
             // order used when items are added.
@@ -298,10 +299,13 @@ namespace GarvaVan
             Properties.PipeSettings.Default.pipeFormElbowType = cbElbowType.Text;
             Properties.PipeSettings.Default.Save();
             Properties.Settings.Default.pipeFormSubSystem = subSystemText;
-            // getSelectedInsOption throws after its message when the insulation text is not
+            // getSelectedInsOption returns null after its message when the insulation text is not
             // numeric. Select then aborts here, after the dimension, material and system settings
             // have been assigned but before this settings save.
-            Properties.Settings.Default.pipeFormInsOption = getSelectedInsOption();
+            var insOption = getSelectedInsOption();
+            if (insOption == null)
+                return;
+            Properties.Settings.Default.pipeFormInsOption = insOption;
             Properties.Settings.Default.Save();
 
             var doc = RhinoDoc.ActiveDoc;
@@ -343,6 +347,7 @@ namespace GarvaVan
             // selPipeRecId is reset after use, while pipeLibrarySelRecID keeps the chosen ID for
             // callers.
             selPipeRecId = -1;
+            addClicked = true;
             this.Close();
         }
 
@@ -373,7 +378,7 @@ namespace GarvaVan
                 catch
                 {
                     csLogger.msgBox("Please enter numeric value for insulation!");
-                    throw new Exception();
+                    return null;
                 }
                 return "INS" + tbInsulation.Text;
             }

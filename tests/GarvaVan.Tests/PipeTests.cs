@@ -112,6 +112,11 @@ namespace GarvaVan.Tests
             Assert.Empty(RhinoDoc.ActiveDoc.Objects);
             foreach (var e in new[] { "AddRhinoObject", "ReplaceRhinoObject", "DeleteRhinoObject" })
                 Assert.Single(Session.Subscribers(e), d => d.Method.DeclaringType == typeof(csEventHandler));
+
+            var insulationText = new Dialogs { OnForm = form => { Catalogue.PickPipe(insulation: "abc")(form); form.Close(); } };
+            Assert.Equal(Result.Failure, Session.Run("npDrawPipe", "", insulationText).result);
+            Assert.Equal(new[] { "Please enter numeric value for insulation!" }, insulationText.Messages);
+            Assert.Empty(RhinoDoc.ActiveDoc.Objects);
         }
 
         [Fact]

@@ -186,7 +186,8 @@ namespace GarvaVan
             cbSystem.SelectedIndexChanged += new System.EventHandler(this.cbSystem_SelectedIndexChanged);
             // The handler is reattached before the index is set. It is also called directly,
             // because setting SelectedIndex to a value it already holds raises no event. This way
-            // the sub-system and colour rows are always filled on load.
+            // the sub-system and colour rows are filled on load whenever a system exists.
+            if (list2.Count == 0) return;
             cbSystem.SelectedIndex = 0;
             cbSystem_SelectedIndexChanged(null, null);
         }
@@ -320,7 +321,7 @@ namespace GarvaVan
             bool foundC = false;
 
             for (int i = 0; i < colors.Count; i++)
-                if (colors[i].Contains(sysName))
+                if (colors[i].StartsWith(sysName + "_"))
                 {
                     // Only the part before the first underscore is kept, so the key is unchanged
                     // and only the colour is replaced.
@@ -437,9 +438,9 @@ namespace GarvaVan
 
                 if (result == DialogResult.OK && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
                 {
-                    // Paths on drives C: or D: are stored exactly as chosen. Any other path is
+                    // Paths on a drive letter are stored exactly as chosen. Any other path is
                     // normalised as a network share.
-                    if (fbd.SelectedPath.Contains("C:\\") | fbd.SelectedPath.Contains("D:\\"))
+                    if (fbd.SelectedPath.Length > 1 && fbd.SelectedPath[1] == ':')
                     {
                         Settings.Default.LANDbPath = fbd.SelectedPath;
                         Settings.Default.Save();
@@ -448,8 +449,7 @@ namespace GarvaVan
                     {
                         // A leading "\\" is stripped first, then added back below with every
                         // backslash turned into "/". For example, \\srv\share\db becomes
-                        // srv\share\db, then //srv/share/db. A mapped path such as Z:\db becomes
-                        // //Z:/db.
+                        // srv\share\db, then //srv/share/db.
                         if (fbd.SelectedPath.StartsWith(@"\\")) Settings.Default.LANDbPath = fbd.SelectedPath.Substring(2);
                         else Settings.Default.LANDbPath = fbd.SelectedPath;
                         if (!Settings.Default.LANDbPath.StartsWith(@"\")) Settings.Default.LANDbPath = (@"\\" + Settings.Default.LANDbPath).Replace("\\", "/");

@@ -68,6 +68,8 @@ namespace GarvaVan.Tests
             var folder = Session.Start();
             var lanFolder = Directory.CreateDirectory(Path.Combine(folder, "LAN")).FullName;
             csDbConfig.companyCodeID = 5;
+            Assert.Equal(Result.Success, Session.Drive("npSettings", "", form => { }).result);
+            csDbConfig.companyCodeID = 5;
             using (var ctx = new pipingEntities())
             {
                 ctx.PipeSystem.Add(new PipeSystem { Name = "Ballast", AddedBy = 1, ShowTo = 1 });

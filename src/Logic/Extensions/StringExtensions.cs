@@ -48,9 +48,8 @@ namespace GarvaVan.Logic.Extensions
                     var parts = cleanInput.Split('-');
                     if (parts.Length == 2)
                     {
-                        // TryParse here uses the current culture, unlike the invariant parses
-                        // above.
-                        if (double.TryParse(parts[0], out double wholeNumber))
+                        // TryParse here uses the invariant culture, like the parses above.
+                        if (double.TryParse(parts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double wholeNumber))
                         {
                             result += wholeNumber;
                         }
@@ -63,7 +62,7 @@ namespace GarvaVan.Logic.Extensions
                 }
                 else
                 {
-                    if (double.TryParse(cleanInput, out double wholeNumber))
+                    if (double.TryParse(cleanInput, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double wholeNumber))
                     {
                         result = wholeNumber;
                     }
@@ -87,8 +86,8 @@ namespace GarvaVan.Logic.Extensions
             var parts = fraction.Split('/');
             if (parts.Length == 2)
             {
-                if (double.TryParse(parts[0], out double numerator) &&
-                    double.TryParse(parts[1], out double denominator) &&
+                if (double.TryParse(parts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double numerator) &&
+                    double.TryParse(parts[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double denominator) &&
                     denominator != 0)
                 {
                     return numerator / denominator;

@@ -43,6 +43,9 @@ namespace GarvaVan.Tests
             Session.Start();
             Catalogue.Seed();
             BomSettings();
+            // a document with no piping layer yet gives an empty BOM
+            Assert.Equal(Result.Success, Session.Run("npCreateBOM").result);
+            Application.OpenForms.OfType<FormBOM>().Single().Dispose();
             Catalogue.MakePipe("0,0,0", "1000,0,0", "1000,1000,0", "2000,1000,0");
             Catalogue.MakePipe(Catalogue.PickPipe(Catalogue.Copper), "0,0,2000", "2000,0,2000");
             var doc = RhinoDoc.ActiveDoc;

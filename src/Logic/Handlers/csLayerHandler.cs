@@ -157,12 +157,13 @@ namespace GarvaVan.Logic.Handlers
         }
 
         /// <summary>
-        /// Returns only visible direct children of "PIPING MODEL"; it needs that layer to exist, as
-        /// -2 is not a valid index.
+        /// Returns only visible direct children of "PIPING MODEL"; an empty list is returned when
+        /// that layer does not exist.
         /// </summary>
         internal static List<Layer> GetExistingOpenSystemLayers(RhinoDoc doc)
         {
             var mainLayerI = doc.Layers.FindByFullPath("PIPING MODEL", -2);
+            if (mainLayerI == -2) return new List<Layer>();
             var mainLayerGuid = doc.Layers[mainLayerI].Id;
             var systemLayers = doc.Layers.Where(r => r.ParentLayerId == mainLayerGuid & r.IsVisible).ToList();
             return systemLayers;

@@ -138,6 +138,9 @@ namespace GarvaVan.Tests
             (route, _) = Connect("BranchYE", "90DegreeElbow", "With45Elbow", new[] { "1000,1000,0", "1000,2000,0" }, new[] { "0,0,0", "4000,0,0" }, 2000);
             var entry = 2000 - 300 / Math.Sqrt(2);
             AssertVertices(new[] { P(1000, 2000), P(1000, 1000), P(entry, 1000), P(entry, 300 / Math.Sqrt(2)), P(2000, 0) }, route);
+            // the main pipe drawn the other way (its tangent along -x): the entry still turns 45° in the plane
+            (route, _) = Connect("BranchYE", "90DegreeElbow", "With45Elbow", new[] { "1000,1000,0", "1000,2000,0" }, new[] { "4000,0,0", "0,0,0" }, 2000);
+            AssertVertices(new[] { P(1000, 2000), P(1000, 1000), P(2000 - 150 / Math.Sqrt(2), 1000), P(2000 - 150 / Math.Sqrt(2), 150 / Math.Sqrt(2)), P(2000, 0) }, route);
         }
 
         [Fact]

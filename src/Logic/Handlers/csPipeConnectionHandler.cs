@@ -76,10 +76,11 @@ namespace GarvaVan.Logic.Handlers
                 segments.Add(new Line(new Point3d(pt2.X, pt2.Y, pt1.Z), pt2).ToNurbsCurve());
             }
 
-            // Joins within 0.1 and uses only the first joined curve. The cast relies on the joined
-            // result being a polyline.
+            // Joins within 0.1 and uses only the first joined curve. The conversion relies on the
+            // joined result being made of straight pieces.
             Curve[] joinedCrvs = Curve.JoinCurves(segments, 0.1);
-            PolylineCurve pln = joinedCrvs[0] as PolylineCurve;
+            joinedCrvs[0].TryGetPolyline(out Polyline joinedPln);
+            PolylineCurve pln = new PolylineCurve(joinedPln);
             for (int i = 0; i < pln.PointCount; i++)
                 polyline.Add(pln.Point(i));
             // Reversed so the point order is flipped from the joined curve.
@@ -185,14 +186,14 @@ namespace GarvaVan.Logic.Handlers
         }
 
         /// <summary>
-        /// Returns two world axes to turn about. The comparison is against the positive X and Y
-        /// axes only.
+        /// Returns two world axes to turn about. The comparison is against the X and Y axes in
+        /// either direction.
         /// </summary>
         private static (Vector3d, Vector3d) GetTurnAxes(Vector3d closestAxis)
         {
-            if (closestAxis == Vector3d.XAxis)
+            if (closestAxis.IsParallelTo(Vector3d.XAxis) != 0)
                 return (Vector3d.ZAxis, Vector3d.YAxis);
-            else if (closestAxis == Vector3d.YAxis)
+            else if (closestAxis.IsParallelTo(Vector3d.YAxis) != 0)
                 return (Vector3d.ZAxis, Vector3d.XAxis);
             else
                 return (Vector3d.XAxis, Vector3d.YAxis);

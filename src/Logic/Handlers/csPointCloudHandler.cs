@@ -170,7 +170,7 @@ namespace GarvaVan.Logic.Handlers
             };
             foreach (var obj in doc.Objects.GetObjectList(enumSettings))
             {
-                doc.Objects.Delete(obj, true);
+                doc.Objects.Delete(obj, true, true);
             }
         }
 

@@ -57,17 +57,17 @@ namespace GarvaVan.Logic.Handlers
                 if (pipeLayer.Contains("Chilled Insulation")) //if its insulation then the length is inlined for all.
                 {
                     // The size token is everything before the first space, for example "50 Chilled
-                    // Insulation" gives "50". Matching uses Contains, so "50" would also match a
-                    // layer containing "150".
+                    // Insulation" gives "50". Matching compares it with the same token of each
+                    // layer name, so "DN10" does not match a "DN100" layer.
                     string dim = pipeLayer.Split(' ')[0];
-                    pipeLength = spool.MainPipeGuids.Where(r => doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Contains("-Chilled") & doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Contains(dim)).Select(r => new ObjRef(r).Curve().GetLength()).Sum().ToString("F1");
+                    pipeLength = spool.MainPipeGuids.Where(r => doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Contains("-Chilled") & doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Split('_')[0].Split(' ')[0] == dim).Select(r => new ObjRef(r).Curve().GetLength()).Sum().ToString("F1");
                 }
                 // Not an else branch: a name containing both insulation phrases would end up with
                 // the hot total.
                 if (pipeLayer.Contains("Hot Insulation"))
                 {
                     string dim = pipeLayer.Split(' ')[0];
-                    pipeLength = spool.MainPipeGuids.Where(r => doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Contains("-Hot") & doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Contains(dim)).Select(r => new ObjRef(r).Curve().GetLength()).Sum().ToString("F1");
+                    pipeLength = spool.MainPipeGuids.Where(r => doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Contains("-Hot") & doc.Layers[new ObjRef(r).Object().Attributes.LayerIndex].Name.Split('_')[0].Split(' ')[0] == dim).Select(r => new ObjRef(r).Curve().GetLength()).Sum().ToString("F1");
                 }
 
                 var ref2 = AddTableRow(Convert.ToString(jj.Value), "Pipe "+ pipeLayer.Replace("-WLD", ""), "", pipeLength, xOffset, yOffset, tableGuids,layout);

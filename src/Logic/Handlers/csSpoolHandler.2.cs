@@ -96,9 +96,10 @@ namespace GarvaVan.Logic.Handlers
                     detail.DetailGeometry.SetScale(drawScale, doc.ModelUnitSystem, 1, doc.PageUnitSystem);
                     detail.CommitViewportChanges();
                     detail.CommitChanges();
-                    // Zooming after SetScale recentres the view on the piping; the scale and zoom
-                    // are each committed separately so the second step starts from the first.
+                    // Zooming after SetScale recentres the view on the piping, and the scale is set
+                    // again afterwards because the zoom changes it; each step is committed separately.
                     fit = detail.Viewport.ZoomBoundingBox(box);
+                    detail.DetailGeometry.SetScale(drawScale, doc.ModelUnitSystem, 1, doc.PageUnitSystem);
                     success = detail.CommitViewportChanges();
                     commit = detail.CommitChanges();
 

@@ -183,10 +183,15 @@ namespace GarvaVan.Logic.Handlers
 
             List<Guid> iso3dguidsSpoolLayout = new List<Guid>();
             List<Guid> iso3dguidss = new List<Guid>();
+            bool penCopied = false;
             foreach (Guid mainPipe in spools.SelectMany(r => r.MainPipeGuids).Distinct().ToList())
             {
                 var resp = AddPenIso3DObjects(mainPipe, penRefs, doc, destiationPt);
-                iso3dguidsSpoolLayout.AddRange(resp.Item1);
+                if (penCopied)
+                    doc.Objects.Delete(resp.Item1, true);
+                else
+                    iso3dguidsSpoolLayout.AddRange(resp.Item1);
+                penCopied = true;
                 iso3dguidss.AddRange(resp.Item2);
             }
             // Penetration geometry copies go with the 3D list, and their label points go with the
@@ -296,6 +301,8 @@ namespace GarvaVan.Logic.Handlers
                 // remainder is 1850 % 600 = 50, giving "FR3+50".
                 int frameno = Convert.ToInt32(Math.Floor(pt.X / Properties.Settings.Default.showDimFrameSpace));
                 hek = Convert.ToInt32(pt.X) % Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
+                if (hek < 0)
+                    hek += Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
                 lk = "FR" + frameno.ToString() + "+" + Convert.ToInt32(hek).ToString();
             }
             else

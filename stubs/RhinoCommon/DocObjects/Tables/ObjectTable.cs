@@ -218,6 +218,7 @@ namespace Rhino.DocObjects.Tables
         public bool Delete(RhinoObject obj) => Delete(obj, true, false);
         public bool Delete(RhinoObject obj, bool quiet) => Delete(obj, quiet, false);
         public bool Delete(Guid objectId, bool quiet) => Delete(FindLive(objectId), quiet, false);
+        public int Delete(IEnumerable<Guid> objectIds, bool quiet) => objectIds.Count(id => Delete(id, quiet));
         public bool Delete(ObjRef objref, bool quiet, bool ignoreModes) => objref != null && Delete(FindLive(objref.ObjectId), quiet, ignoreModes);
 
         public bool Delete(RhinoObject obj, bool quiet, bool ignoreModes)

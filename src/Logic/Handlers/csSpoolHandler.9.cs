@@ -236,7 +236,7 @@ namespace GarvaVan.Logic.Handlers
             var projectName = Settings.Default.projectName;
             var xOffset = 230;
             var yOffset = 841;
-            yOffset = AddLegendTableRow(spool.Code, yOffset, xOffset, false, false);
+            yOffset = AddLegendTableRow(spool.Code, xOffset, yOffset, false, false);
         }
 
         /// <summary>

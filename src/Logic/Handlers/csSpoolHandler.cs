@@ -47,7 +47,7 @@ namespace GarvaVan.Logic.Handlers
             // Only codes of the form classCode followed by digits count toward the next number.
             // Other codes with the same prefix are ignored, so they cannot break Convert.ToInt32.
             existingCrvCodes = existingCrvCodes.Where(r => r.StartsWith(classCode))
-                .Where(r => r.Replace(classCode, "").All(char.IsDigit)).ToList();
+                .Where(r => r.Replace(classCode, "").Length > 0 && r.Replace(classCode, "").All(char.IsDigit)).ToList();
 
             int numCounter;
 

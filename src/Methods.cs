@@ -364,7 +364,7 @@ namespace GarvaVan
                     var linetype = csMethods.DeserializeFromBytes(lt.Data) as Linetype;
                     linetype.Name = lt.Name;
 
-                    var linetypeIndex = Rhino.RhinoDoc.ActiveDoc.Linetypes.FindName(lt.Name).Index;
+                    var linetypeIndex = Rhino.RhinoDoc.ActiveDoc.Linetypes.FindName(lt.Name)?.Index ?? -1;
                     if (linetypeIndex != -1) continue;
 
                     linetype.ClearId();

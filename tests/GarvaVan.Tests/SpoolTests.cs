@@ -176,7 +176,7 @@ namespace GarvaVan.Tests
             (System.Collections.Generic.List<System.Collections.Generic.List<Guid>>)doc.Groups.GetType()
                 .GetField("Members", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(doc.Groups);
     
-        /// <summary>A drafting standard of one paper size (A3): a frame and a title block with its named texts.</summary>
+        /// <summary>A drafting standard of one paper size (A3): a frame and a title block with its named texts, a line type the document lacks.</summary>
         private static void SeedDrafting()
         {
             var legend = new System.Collections.Generic.Dictionary<GeometryBase, ObjectAttributes>
@@ -197,6 +197,7 @@ namespace GarvaVan.Tests
             {
                 db.Serialized.Add(new Serialized { Standard = "Valvivel", Type = "Legend", Name = "A3-YATAY", Data = Serialize(legend) });
                 db.Serialized.Add(new Serialized { Standard = "Valvivel", Type = "DimensionStyle", Name = style.Name, Data = Serialize(style) });
+                db.Serialized.Add(new Serialized { Standard = "Valvivel", Type = "LineType", Name = "NTL-DASHED", Data = Serialize(doc.Linetypes.FindName("Dashed")) });
                 db.SaveChanges();
             }
         }
@@ -273,6 +274,7 @@ namespace GarvaVan.Tests
             Assert.Equal(new[] { "ModelView", "AxisView", "Spool3DView" }, onPage.OfType<DetailViewObject>().Select(d => d.Attributes.Name));
             Assert.Equal(new[] { "No", "Description", "Quantity", "Length(mm)", "1", "Pipe DN50_ST_60.3x2.9", " ", "2000.0", "2", "DN50, ST, 60.3x2.9, 90ELBOW", "1", " " },
                 onPage.OfType<TextObject>().Where(t => t.Attributes.Name == null || t.Attributes.Name == "").Select(t => t.TextGeometry.Text));
+            Assert.NotNull(doc.Linetypes.FindName("NTL-DASHED"));
             Assert.Contains(doc.Objects.OfType<DetailViewObject>(), d => d.Attributes.Name == "SpoolIsoView" && d.Attributes.ViewportId == pages[1].ActiveViewportID);
             Assert.Contains(doc.Objects.OfType<TextObject>(), t => t.TextGeometry.Text == "Spool Number: BA10_1");
             Assert.Contains(doc.Objects.OfType<LeaderObject>(), l => l.LeaderGeometry.Text.StartsWith("FR1+400"));

@@ -112,7 +112,7 @@ namespace GarvaVan.View.Commands
                     // A single intersection curve means the structure is a surface with no
                     // thickness, so no second face exists to measure across and the block is
                     // skipped.
-                    if (curvesList.Count == 1)
+                    if (curvesList.Count < 2)
                     {
                         csLogger.msgBox("Selected structure must have thickness!");
                         doc.Objects.UnselectAll();

@@ -205,6 +205,8 @@ namespace GarvaVan.Tests
             SeedTraysAndHoses();
             var (first, _) = MakeTrayOrHose("npMakeHose", "25", "0,0,0", "1000,0,0");
             var (second, _) = MakeTrayOrHose("npMakeHose", "25", "1500,500,0", "2500,500,0");
+            // a hose of unknown weight, as makeHose stores it
+            Obj(first).Attributes.SetUserString("NPWeightKgm", "Unknown");
 
             var (result, _) = Session.Run("npConnectHose", first + " " + second + "\n");
 

@@ -70,7 +70,13 @@ namespace GarvaVan.View.Commands {
 
                 CmdMakeHose.makeHose(new RhinoObject[] { objRef.Object() }, layerIdx, GarvaVan.View.Forms.FormSelectHose.extDia, doc, selSpecName, capVar, bendRadius, kgWeight);
             } else {
-                MergeBlendCrv(connRefs, blendCrv, layerIndex);
+                try {
+                    MergeBlendCrv(connRefs, blendCrv, layerIndex);
+                } catch (Exception ex) {
+                    doc.Views.Redraw();
+                    csLogger.msgBox("Hose connection failed: " + ex.Message);
+                    return Result.Failure;
+                }
             }
 
             doc.Views.Redraw();
@@ -116,7 +122,7 @@ namespace GarvaVan.View.Commands {
             RhinoDoc doc = RhinoDoc.ActiveDoc;
             List<Guid> hoseGuids = connRefs.Where(r => r.Object().Attributes.LayerIndex == hoseLayerIndex).Select(r => r.ObjectId).ToList();
             // Each selected object is swapped for the curve its HosePLK guid refers to; a missing
-            // or malformed string throws and is swallowed by the catch below.
+            // or malformed string throws, and the command reports the failure.
             hoseGuids = hoseGuids.Select(r => new Guid(new ObjRef(r).Object().Attributes.GetUserString("HosePLK"))).ToList();
             // Delete and replace handlers are detached so the replaces and deletes here do not
             // trigger hose cleanup mid-merge; finally always reattaches them.
@@ -153,6 +159,8 @@ namespace GarvaVan.View.Commands {
                 string od = masterRhObj.Attributes.GetUserString("NPOuterDiameter");
                 string bendRadius = masterRhObj.Attributes.GetUserString("NPBendRadius");
                 string kgWeight = masterRhObj.Attributes.GetUserString("NPWeightKgm");
+                // An "Unknown" weight, as makeHose stores -1, becomes -1 again so it parses.
+                kgWeight = kgWeight == "Unknown" ? "-1" : kgWeight;
                 // Stored numbers are parsed with the invariant culture so a decimal point reads
                 // the same under any system locale.
                 double odVal = double.Parse(od, CultureInfo.InvariantCulture);
@@ -160,8 +168,6 @@ namespace GarvaVan.View.Commands {
                 double kgM = double.Parse(kgWeight, CultureInfo.InvariantCulture);
 
                 CmdMakeHose.makeHose(new[] { masterRhObj }, masterRhObj.Attributes.LayerIndex, odVal, doc, layerVal, sizeVal, bendRad, kgM);
-            } catch (Exception) {
-
             } finally {
                 RhinoDoc.DeleteRhinoObject += csEventHandler.onDelete;
                 RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;

@@ -133,14 +133,16 @@ namespace GarvaVan.View.Commands {
                 FilePdf pdf = FilePdf.Create();
                 pdf.AddPage(captureSettings);
 
+                // The sheet text is used as file name, so same-named sheets overwrite each
+                // other.
+                string pdfPath = $"{savePath}\\{viewName}.pdf";
                 try {
-                    // The sheet text is used as file name, so same-named sheets overwrite each
-                    // other.
-                    string pdfPath = $"{savePath}\\{viewName}.pdf";
                     pdf.Write(pdfPath);
                     listPdf.Add(pdfPath);
                 } catch (Exception) {
                     csLogger.msgBox($"PLEASE CLOSE FILE '{viewName}.pdf'! AND AFTER THAT CLOSE THIS MESSAGE WINDOW");
+                    pdf.Write(pdfPath);
+                    listPdf.Add(pdfPath);
                 }
             }
 

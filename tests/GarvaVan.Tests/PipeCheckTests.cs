@@ -65,14 +65,18 @@ namespace GarvaVan.Tests
             Default.detectCollisionControlStructure = "No";
             Default.detectCollisionControlPPRElbows = "No";
             Catalogue.SeedPpr();
-            Pipe(PickPipe("DN20_PPR"), "0,0,0", "1000,0,0", "1000,1000,0");
-            Pipe(null, "1000,-30,-300", "1000,-30,300");
+            var ppr = Pipe(PickPipe("DN20_PPR"), "0,0,0", "1000,0,0", "1000,1000,0");
+            var steel = Pipe(null, "1000,-30,-300", "1000,-30,300");
 
             Session.Run("npDetectCollision", "\n");
             Assert.Single(Dots());
 
             Session.Run("npDetectCollision", "ControlPPRElbows\n\n");
             Assert.Equal(3, Dots().Length);
+
+            // the PPR pipe picked second: its elbow is checked against the first all the same
+            Session.Run("npDetectCollision", Segment(steel) + " " + Segment(ppr) + "\n");
+            Assert.Equal(5, Dots().Length);
         }
 
         /// <summary>

@@ -167,9 +167,8 @@ namespace GarvaVan.View.Commands
                     // elbows
                     if (Properties.Settings.Default.detectCollisionControlPPRElbows == "Yes")
                     {
-                        // Elbow solids are only added when the first line of the pair is a PPR
-                        // pipe; a PPR elbow on the second line alone is not tested against the
-                        // first line.
+                        // Elbow solids of either line of the pair are tested against the other
+                        // line, and the elbows of both lines against each other.
                         if (pprElbowBreps.ContainsKey(kvpBrep1.Key))
                         {
                             foreach (var pprBrep in pprElbowBreps[kvpBrep1.Key])
@@ -180,6 +179,11 @@ namespace GarvaVan.View.Commands
                                     foreach (var pprBrep2 in pprElbowBreps[kvpBrep2.Key])
                                         brepIntersection = brepIntersection.Union(BrepIntersectionWithTimeout(pprBrep1, pprBrep2, 3)).ToArray();
                             }
+                        }
+                        if (pprElbowBreps.ContainsKey(kvpBrep2.Key))
+                        {
+                            foreach (var pprBrep in pprElbowBreps[kvpBrep2.Key])
+                                brepIntersection = brepIntersection.Union(BrepIntersectionWithTimeout(pprBrep, kvpBrep1.Value, 3)).ToArray();
                         }
                     }
 
@@ -364,7 +368,7 @@ namespace GarvaVan.View.Commands
 
             string dims = sectionObj.Attributes.GetUserString("NPDimension");
 
-            if (!dims.Contains('x'))
+            if (dims == null || !dims.Contains('x'))
                 return;
 
             // NPDimension is read as "width x height" in invariant culture; e.g. "300x100" gives w
@@ -482,6 +486,8 @@ namespace GarvaVan.View.Commands
                     .ToList();
             else
                 pipeGuids = selObjRefs
+                    .Where(r => r.Object().Attributes.GetUserString("NPType") != "CHANNEL" &&
+                        r.Object().Attributes.GetUserString("NPType") != "CABLETRAY")
                     .Select(r => r.Object().Attributes.GetUserString("NPCurveGuid"))
                     .Where(r => !string.IsNullOrWhiteSpace(r))
                     .Distinct()

@@ -49,8 +49,9 @@ namespace GarvaVan.View.Commands
             //Closing Control
             if(connConduit.Enabled)
             {
-                // The enabled conduit is replaced with an unenabled one holding no data and is
-                // never switched off here.
+                // The enabled conduit is switched off and replaced with an unenabled one holding
+                // no data.
+                connConduit.Enabled = false;
                 connConduit = new csEntryDirectionConduit(null);
                 doc.Views.Redraw();
                 return Result.Success;

@@ -127,6 +127,10 @@ namespace GarvaVan.Tests
             var ends = new[] { route[0], route[route.Count - 1] };
             Assert.Contains(new Point3d(300, 300, 300), ends);
             Assert.Contains(new Point3d(1700, 1700, 300), ends);
+
+            // one end picked as a point, the other as an edge, in either order
+            Assert.Equal(Result.Success, Session.Run("npAutoRoute", "Mode=Point\n300,300,300\nMode=Edge\n" + Segment(second) + "@1730.15,1700,300\n\n", new Dialogs { OnForm = Catalogue.PickPipe() }).result);
+            Assert.Equal(Result.Success, Session.Run("npAutoRoute", "Mode=Edge\n" + Segment(first) + "@300,330.15,300\nMode=Point\n1700,1700,300\n\n", new Dialogs { OnForm = Catalogue.PickPipe() }).result);
         }
 
         [Fact]

@@ -95,21 +95,22 @@ public class npAutoRoute : Command
             if (!PickPoint(doc, "END", sb, out var e_, out var endLine))
                 return Result.Cancel;
             if (endLine.HasValue)
-                csEdgeLineConduitHandler.Update(new List<Curve> { startLine.Value.ToNurbsCurve(), endLine.Value.ToNurbsCurve() });
+                csEdgeLineConduitHandler.Update(new List<Curve> { startLine?.ToNurbsCurve(), endLine.Value.ToNurbsCurve() }.Where(c => c != null).ToList());
             Curve newStartLineCrv = null;
             Curve newEndLineCrv = null;
             Point3d s, e;
             if (s_ != null)
             {
                 s = s_.Value;
-                e = e_.Value;
+                e = e_ ?? endLine.Value.To;
+                newEndLineCrv = endLine?.ToNurbsCurve();
             }
             else if (startLine != null)
             {
                 s = startLine.Value.To;
-                e = endLine.Value.To;
+                e = e_ ?? endLine.Value.To;
                 newStartLineCrv = startLine.Value.ToNurbsCurve();
-                newEndLineCrv = endLine.Value.ToNurbsCurve();
+                newEndLineCrv = endLine?.ToNurbsCurve();
             }
             else
                 return Result.Cancel;
@@ -540,7 +541,7 @@ public class npAutoRoute : Command
                 if (brep != null && brep.IsPointInside(p, doc.ModelAbsoluteTolerance, false))
                     return true;
             }
-            return true;
+            return false;
         }
     }
 

@@ -46,8 +46,9 @@ namespace GarvaVan.Tests
 
         /// <summary>
         /// Defines "Pump P1" (Grundfos, 120 kg) in the open FormEquipmentManagement: a 600x400x500 box made the block
-        /// PUMP at the origin, its CoG point, a DN50 flanged outlet on the side x = 300 (a circle through three points,
-        /// facing +X) and an inlet on the top flipped to face -Z; returns the messages of Create Equipment.
+        /// PUMP at the origin, its CoG point with its height typed over to 250, a DN50 flanged outlet on the side
+        /// x = 300 (a circle through three points, facing +X) and an inlet on the top flipped to face -Z; returns the
+        /// messages of Create Equipment.
         /// </summary>
         static Dialogs DefinePump(Form form)
         {
@@ -60,6 +61,7 @@ namespace GarvaVan.Tests
             Dialogs.Field<TextBox>(form, "tbWeight").Text = "120";
             Click(form, "btnSelectEquipmentBlock", pump + "\n");
             Click(form, "btnSelectEqupmentCoG", cog + "\n");
+            Dialogs.Field<TextBox>(form, "tbCoGZ").Text = "250";
 
             Click(form, "btnSelectConnectionEntry", "3Point\n300,40,250\n300,0,290\n300,-40,250\n");
             Dialogs.Field<TextBox>(form, "tbEntryName").Text = "Outlet";
@@ -103,12 +105,13 @@ namespace GarvaVan.Tests
             SeedLan();
             var form = OpenEquipmentManagement();
             var refusal = new Dialogs();
-            Assert.ThrowsAny<Exception>(() => refusal.Run(() => Dialogs.Field<Button>(form, "btnCreateEquipment").PerformClick()));
+            refusal.Run(() => Dialogs.Field<Button>(form, "btnCreateEquipment").PerformClick());
 
             var created = DefinePump(form);
 
             Assert.Equal(new[] { "PLEASE ENTER EQUIPMENT NAME!" }, refusal.Messages);
             Assert.Equal(new[] { "Equipment created successfully!" }, created.Messages);
+            Assert.Single(Doc.Objects.OfType<PointObject>());
             using (var db = new GarvaVanLANDb())
             {
                 var equipment = db.Equipments.Single();
@@ -116,7 +119,7 @@ namespace GarvaVan.Tests
                 var geometry = (csMethods.DeserializeFromBytes(equipment.Geometry) as (GeometryBase[], ObjectAttributes)?).Value.Item1;
                 var box = geometry.Single().GetBoundingBox(true);
                 Assert.Equal((new Point3d(-300, -200, 0), new Point3d(300, 200, 500)), (box.Min, box.Max));
-                Assert.Equal(new Point3d(10, 0, 200), Location(equipment.CoGPoint));
+                Assert.Equal(new Point3d(10, 0, 250), Location(equipment.CoGPoint));
             }
             var connections = repoEquipmentConnection.GetConnectionRecs(new List<int> { 1 }).OrderBy(r => r.No)
                 .Select(r => (r.No, r.Name, r.Type, r.Dimension, r.isIn, Location(r.connPt), new Vector3d(Location(r.dirVecPoint))));

@@ -147,6 +147,7 @@ namespace GarvaVan.View.Forms
         private void disableConduit()
         {
             // Used on close and before a new entry pick so no stale direction arrow stays drawn.
+            entryConduit.Enabled = false;
             entryConduit = new csEntryDirectionConduit(null);
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
@@ -267,6 +268,7 @@ namespace GarvaVan.View.Forms
                 var doc = RhinoDoc.ActiveDoc;
 
                 // The old preview is cleared before picking, so a cancelled pick leaves no arrow.
+                entryConduit.Enabled = false;
                 entryConduit = new csEntryDirectionConduit(null);
                 doc.Views.Redraw();
 
@@ -330,6 +332,7 @@ namespace GarvaVan.View.Forms
         {
             switchInOut();
             connEntryDir.Reverse();
+            entryConduit.Enabled = false;
 
             csEquipmentConnectionConduitData instanceData = new csEquipmentConnectionConduitData()
             {
@@ -362,8 +365,10 @@ namespace GarvaVan.View.Forms
 
         private void btnAddConnection_Click(object sender, EventArgs e)
         {
-            controlConnectionFields();
+            try { controlConnectionFields(); }
+            catch (Exception) { return; }
 
+            entryConduit.Enabled = false;
             entryConduit = new csEntryDirectionConduit(null);
             RhinoDoc doc = RhinoDoc.ActiveDoc;
             doc.Views.Redraw();
@@ -441,7 +446,8 @@ namespace GarvaVan.View.Forms
         {
             // A thrown exception here stops creation before any point is added or any record is
             // written.
-            controlEquipmentFields();
+            try { controlEquipmentFields(); }
+            catch (Exception) { return; }
 
             // The CoG is added as a point object so it can be serialized like the other geometry.
             var cogId = RhinoDoc.ActiveDoc.Objects.AddPoint(equipmentCogPt);
@@ -455,6 +461,8 @@ namespace GarvaVan.View.Forms
                 Geometry = csMethods.Serialize(equipmentObj),
                 CoGPoint = csMethods.Serialize(new ObjRef(cogId).Object())
             }, equipmentConnections);
+
+            RhinoDoc.ActiveDoc.Objects.Delete(cogId, true);
 
             // The list is reloaded whether or not Create succeeded. The inputs are cleared only on
             // success.
@@ -540,6 +548,7 @@ namespace GarvaVan.View.Forms
             // Field edits only rebuild the preview while one is shown. Before an entry is picked
             // there is no point or direction to draw.
             if (!entryConduit.Enabled) return;
+            entryConduit.Enabled = false;
 
 
             csEquipmentConnectionConduitData instanceData = new csEquipmentConnectionConduitData()
@@ -560,6 +569,14 @@ namespace GarvaVan.View.Forms
 
         private void tbCoG_TextChanged(object sender, EventArgs e)
         {
+            double x, y, z;
+            var ci = System.Globalization.CultureInfo.InvariantCulture;
+            var ns = System.Globalization.NumberStyles.Float;
+            if (double.TryParse(tbCoGX.Text, ns, ci, out x) && double.TryParse(tbCoGY.Text, ns, ci, out y) && double.TryParse(tbCoGZ.Text, ns, ci, out z))
+                equipmentCogPt = new Point3d(x, y, z);
+            else
+                equipmentCogPt = Point3d.Unset;
+
             csCoGConduitHandler.UpdateConduit(tbCoGX.Text, tbCoGY.Text, tbCoGZ.Text);
         }
     }

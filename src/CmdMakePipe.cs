@@ -1804,7 +1804,7 @@ namespace GarvaVan
         {
             var size = dimension.Replace("DN", "").Replace("D", "").Replace("Ø", "").Replace("\"", "");
             if (!size.Contains("/"))
-                return Convert.ToInt32(size.Replace("-", ""));
+                return Convert.ToDouble(size.Replace("-", ""), CultureInfo.InvariantCulture);
             var parts = size.Split('-');
             var fraction = parts.Last().Split('/');
             double whole = parts.Length > 1 ? Convert.ToInt32(parts[0]) : 0;

@@ -101,9 +101,9 @@ namespace GarvaVan.Logic.Handlers
             string dimension = firstPipeRef.Object().Attributes.GetUserString("NPDimension").Replace("DN", "").Replace("Ø", "");
 
             if (dimension.Contains("x"))
-                return Convert.ToInt32(dimension.Split('x')[0]) * 3;
+                return Convert.ToDouble(dimension.Split('x')[0], System.Globalization.CultureInfo.InvariantCulture) * 3;
             else
-                return Convert.ToInt32(dimension) * 3;
+                return Convert.ToDouble(dimension, System.Globalization.CultureInfo.InvariantCulture) * 3;
         }
 
         /// <summary>

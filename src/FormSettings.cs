@@ -274,10 +274,9 @@ namespace GarvaVan
             bool foundColor = false;
 
             // Each entry has the form "<SystemNameWithoutSpaces>_<ColorName>", for example "Hot
-            // Water" set to Red is stored as "HotWater_Red". The match uses Contains, so the first
-            // entry that merely includes the name wins, and the search stops there.
+            // Water" set to Red is stored as "HotWater_Red". The first entry with that key wins.
             foreach (string s in Settings.Default.PipeSystemColors)
-                if (s.Contains(sysName))
+                if (s.StartsWith(sysName + "_"))
                 {
                     // Index 1 is the colour after the first underscore. Colour names come from
                     // System.Drawing.Color properties, so they contain no underscore.
@@ -564,7 +563,7 @@ namespace GarvaVan
             bool foundColor = false;
 
             foreach (string s in Settings.Default.PipeSystemColors)
-                if (s.Contains(sysName))
+                if (s.StartsWith(sysName + "_"))
                 {
                     var color = s.Split("_".ToArray())[1];                   
                     for (int i = 0; i < cbColor.Items.Count; i++)

@@ -98,7 +98,7 @@ namespace GarvaVan.Logic.Handlers
             {
                 // Spaces are removed from the system name before matching, and the part after the
                 // first underscore is taken as the colour name.
-                if (color.Contains(text.Replace(" ", "")))
+                if (color.StartsWith(text.Replace(" ", "") + "_"))
                 {
                     string colorStr = color.Split("_".ToArray())[1];
                     return Color.FromName(colorStr);

@@ -190,6 +190,8 @@ namespace GarvaVan
                                 // frame number floors the exact ratio; for X=1234.6 and spacing
                                 // 600 this gives FR2+35.
                                 rmd = Convert.ToInt32(pt.X) % Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
+                                if (rmd < 0)
+                                    rmd += Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
 
                                 X = "FR" + fr.ToString() + "+" + Convert.ToInt32(rmd).ToString();
                             }
@@ -230,6 +232,8 @@ namespace GarvaVan
                                 // cannot fail on zero here.
                                 int fr = Convert.ToInt32(Math.Floor(pt.X / Properties.Settings.Default.showDimFrameSpace));
                                 rmd = Convert.ToInt32(pt.X) % Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
+                                if (rmd < 0)
+                                    rmd += Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
                                 X = "FR" + fr.ToString() + "+" + Convert.ToInt32(rmd).ToString();
                             }
                             else

@@ -397,6 +397,8 @@ namespace GarvaVan.Logic.Handlers
                     // A 10-unit margin keeps edge geometry from being clipped by the zoom.
                     boundingBox2.Inflate(10.0);
                     bool flag3 = detailViewObject.Viewport.ZoomBoundingBox(boundingBox2);
+                    // The zoom changes the scale, so it is set again for the legend's scale to hold.
+                    detailViewObject.DetailGeometry.SetScale((double)num11, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
                     flag = detailViewObject.CommitViewportChanges();
                     flag2 = ((RhinoObject)detailViewObject).CommitChanges();
 

@@ -317,6 +317,10 @@ namespace GarvaVan
             RhinoDoc doc = RhinoDoc.ActiveDoc;
             double dist = 0.1; //MM tolerance
 
+            // A point at an end leaves nothing to split off.
+            if (splitPt.DistanceTo(pipeCurve.PointAtStart) < dist || splitPt.DistanceTo(pipeCurve.PointAtEnd) < dist)
+                return (guid, guid);
+
             //STEP 2 - find all instances on pipe (use pipe PLK info)...and remove them 
             RhinoObject[] onPipeObjs = doc.Objects.FindByUserString("onPipe", guid.ToString(), true);
 

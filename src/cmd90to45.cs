@@ -228,27 +228,37 @@ namespace GarvaVan
                 // attached again afterwards.
                 RhinoDoc.ReplaceRhinoObject -= csEventHandler.onReplaceObjects;
                 RhinoDoc.AddRhinoObject -= csEventHandler.onAddObjects;
-                RhinoDoc.ActiveDoc.Objects.Replace(guid, curNew);
+                try
+                {
+                    RhinoDoc.ActiveDoc.Objects.Replace(guid, curNew);
 
-                var objRef = new ObjRef(guid);
-                var pipeGeom = objRef.Object();
-                CmdMakeCableTray.makeTray(objRef, pipeGeom.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[pipeGeom.Attributes.LayerIndex].Name, pipeGeom.Attributes.GetUserString("NPMaterial"), false, Convert.ToInt32(pipeGeom.Attributes.GetUserString("NPChannelIsolation")),false);
-
-                RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
-                RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                    var objRef = new ObjRef(guid);
+                    var pipeGeom = objRef.Object();
+                    CmdMakeCableTray.makeTray(objRef, pipeGeom.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[pipeGeom.Attributes.LayerIndex].Name, pipeGeom.Attributes.GetUserString("NPMaterial"), false, Convert.ToInt32(pipeGeom.Attributes.GetUserString("NPChannelIsolation")),false);
+                }
+                finally
+                {
+                    RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
+                    RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                }
             }
             else if (layerWithDims.Contains("CHANNEL"))
             {
                 RhinoDoc.ReplaceRhinoObject -= csEventHandler.onReplaceObjects;
                 RhinoDoc.AddRhinoObject -= csEventHandler.onAddObjects;
-                RhinoDoc.ActiveDoc.Objects.Replace(guid, curNew);
+                try
+                {
+                    RhinoDoc.ActiveDoc.Objects.Replace(guid, curNew);
 
-                var objRef = new ObjRef(guid);
-                var pipeGeom = objRef.Object();
-                CmdMakeCableTray.makeTray(objRef, pipeGeom.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[pipeGeom.Attributes.LayerIndex].Name, pipeGeom.Attributes.GetUserString("NPMaterial"), true, Convert.ToInt32(pipeGeom.Attributes.GetUserString("NPChannelIsolation")),false);
-
-                RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
-                RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                    var objRef = new ObjRef(guid);
+                    var pipeGeom = objRef.Object();
+                    CmdMakeCableTray.makeTray(objRef, pipeGeom.Attributes.LayerIndex, RhinoDoc.ActiveDoc.Layers[pipeGeom.Attributes.LayerIndex].Name, pipeGeom.Attributes.GetUserString("NPMaterial"), true, Convert.ToInt32(pipeGeom.Attributes.GetUserString("NPChannelIsolation")),false);
+                }
+                finally
+                {
+                    RhinoDoc.ReplaceRhinoObject += csEventHandler.onReplaceObjects;
+                    RhinoDoc.AddRhinoObject += csEventHandler.onAddObjects;
+                }
             }
             else
                 RhinoDoc.ActiveDoc.Objects.Replace(guid, curNew);

@@ -49,14 +49,16 @@ namespace GarvaVan
                 go.AcceptString(true);
                 go.GeometryFilter = ObjectType.InstanceReference;
                 go.AddOption("ElbowDistance", Properties.Settings.Default.cmd90to45Dist.ToString());
-                // Typed text is stored as the new spacing and the prompt repeats; only a pick or a
-                // cancel leaves the loop.
+                // A typed number is stored as the new spacing and the prompt repeats; only a pick
+                // or a cancel leaves the loop.
                 var gr = go.GetMultiple(1, 0);
                 if (gr == GetResult.String)
                 {
-                    // Text that does not parse as a number throws here.
-                    Properties.Settings.Default.cmd90to45Dist = Convert.ToDouble(go.StringResult());
-                    Properties.Settings.Default.Save();
+                    if (double.TryParse(go.StringResult(), out double dist))
+                    {
+                        Properties.Settings.Default.cmd90to45Dist = dist;
+                        Properties.Settings.Default.Save();
+                    }
                 }
                 else if (gr == GetResult.Object)
                 {

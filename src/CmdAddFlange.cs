@@ -81,6 +81,7 @@ namespace GarvaVan
                 doc.Objects.UnselectAll();
                 pipeObj = doc.Objects.FindId(new Guid(pipeGuidStr));
             }
+            if (pipeObj == null) { csLogger.log("PLEASE SELECT PIPE PART!"); return Result.Failure; }
             // Read once here, but it can be forced true inside the loop by the "DIN 85387"
             // standard and then stays true for later placements.
             bool addInnerFlange = pipeObj.Attributes.GetUserString("NPConnType") == "Pressed";

@@ -83,7 +83,8 @@ namespace GarvaVan
         private double M(string name) => double.Parse(measureText(name), CultureInfo.InvariantCulture);
 
         /// <summary>
-        /// The first empty required field, in the order of the form; Z and L of a normal flange may stay empty.
+        /// The first empty required field or measure that is not a number, in the order of the form; Z and L of a
+        /// normal flange may stay empty.
         /// </summary>
         private (bool Status, string FieldName) ControlFields()
         {
@@ -93,7 +94,8 @@ namespace GarvaVan
             else if (cbPN.Text == "") return (false, "Pressure Nominale");
             else if (cbConnType.Text == "") return (false, "Connection Type");
             foreach (string name in measures[cbType.Text])
-                if (measureText(name) == "" && !(cbType.Text == "Normal" && (name == "Z" || name == "L")))
+                if (measureText(name) == "" ? !(cbType.Text == "Normal" && (name == "Z" || name == "L"))
+                    : (name == "BoltNumber" || name == "boltN") ? !int.TryParse(measureText(name), out _) : !double.TryParse(measureText(name), NumberStyles.Float, CultureInfo.InvariantCulture, out _))
                     return (false, name);
             return (true, "");
         }

@@ -1,6 +1,0 @@
-namespace GarvaVan.Logic.Handlers
-{
-    internal partial class csSpoolHandler
-    {
-    }
-}

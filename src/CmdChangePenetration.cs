@@ -206,7 +206,7 @@ namespace GarvaVan
                         // is used as the pipe body for the intersection.
                         if (curPipeRef.Object() is InstanceObject)
                         {
-                            curPipeBrep = ((Rhino.DocObjects.RhinoObject)((InstanceObject)curPipeRef.Object()))
+                            curPipeBrep = ((InstanceObject)curPipeRef.Object())
                                 .GetSubObjects()
                                 .Where(r => r.ObjectType == ObjectType.PolysrfFilter)
                                 .Select(r => r.Geometry as Brep)

@@ -119,11 +119,11 @@ namespace GarvaVan
                 RhinoObject tempLine = doc.Objects.FindId(centerPoint);
                 // The curve stores its own id as NPCurveGuid, which marks it as a pipe centreline
                 // for other commands.
-                tempLine.Attributes.SetUserString("NPCurveGuid", Convert.ToString(((ModelComponent)centerPointObject).Id));
+                tempLine.Attributes.SetUserString("NPCurveGuid", Convert.ToString(centerPointObject.Id));
 
                 // PipeArray array
                 int layerIndex = tempLine.Attributes.LayerIndex;
-                string[] layerSplitArr = doc.Layers[(int)layerIndex].FullPath.Split(new[] { "::" }, StringSplitOptions.None);
+                string[] layerSplitArr = doc.Layers[layerIndex].FullPath.Split(new[] { "::" }, StringSplitOptions.None);
                 // The last part of the layer's full path (for example "A::B::C" gives "C") is used
                 // to look up dimension and material.
                 string _lyr1 = layerSplitArr.Last();

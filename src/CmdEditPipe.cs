@@ -156,7 +156,7 @@ namespace GarvaVan
                 foundPipes = foundPipes.Union(doc.Objects.FindByUserString("NPCurveGuid", _sg, true)).ToArray();
                 foreach (var otherChannel in foundPipes)
                 {
-                    if (((ModelComponent)otherChannel).Id == new Guid(_sg))
+                    if (otherChannel.Id == new Guid(_sg))
                         continue;
 
                     doc.Objects.Delete(otherChannel, true, true);

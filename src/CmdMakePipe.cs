@@ -523,8 +523,8 @@ namespace GarvaVan
             var cr_start = new Circle(pln_start, radius);
             var cr_end = new Circle(pln_end, radius);
 
-            var openBrep_start = Brep.CreatePlanarBreps((Curve)cr_start.ToNurbsCurve(), tolerance);
-            var openBrep_end = Brep.CreatePlanarBreps((Curve)cr_end.ToNurbsCurve(), tolerance);
+            var openBrep_start = Brep.CreatePlanarBreps(cr_start.ToNurbsCurve(), tolerance);
+            var openBrep_end = Brep.CreatePlanarBreps(cr_end.ToNurbsCurve(), tolerance);
 
             foreach (Brep srf in openBrep_start)
                 guids.Add(AddSegmentBrep(doc, srf, 0));
@@ -1413,8 +1413,8 @@ namespace GarvaVan
             // Each end segment is stretched 100000 units along its start tangent in both
             // directions. This lets the two end lines meet even when their real extents do not
             // overlap.
-            var seg1 = new Line(new Point3d((Point3d)(segments[0].PointAtStart) + (Point3d)(segments[0].TangentAtStart * 100000)), new Point3d((Point3d)(segments[0].PointAtEnd) - (Point3d)(segments[0].TangentAtStart * 100000))).ToNurbsCurve();
-            var seg2 = new Line(new Point3d((Point3d)(segments[2].PointAtStart) + (Point3d)(segments[2].TangentAtStart * 100000)), new Point3d((Point3d)(segments[2].PointAtEnd) - (Point3d)(segments[2].TangentAtStart * 100000))).ToNurbsCurve();
+            var seg1 = new Line(new Point3d(segments[0].PointAtStart + (Point3d)(segments[0].TangentAtStart * 100000)), new Point3d(segments[0].PointAtEnd - (Point3d)(segments[0].TangentAtStart * 100000))).ToNurbsCurve();
+            var seg2 = new Line(new Point3d(segments[2].PointAtStart + (Point3d)(segments[2].TangentAtStart * 100000)), new Point3d(segments[2].PointAtEnd - (Point3d)(segments[2].TangentAtStart * 100000))).ToNurbsCurve();
 
             var eip = Intersection.CurveCurve(seg1, seg2, 0.1, 0.1);
             if (eip == null)
@@ -1869,9 +1869,9 @@ namespace GarvaVan
                     // and the other curve's local direction, sampled ±0.05 around the closest
                     // parameter.
                     if (pt == pline[0])
-                        endpt = pline[1] - (Point3d)pt;
+                        endpt = pline[1] - pt;
                     else if (pt == pline[pline.SegmentCount])
-                        endpt = pline[pline.SegmentCount-1] - (Point3d)pt;
+                        endpt = pline[pline.SegmentCount-1] - pt;
 
                     var lineDir = curve.PointAt(cpToPtParam + 0.05) - curve.PointAt(cpToPtParam - 0.05);
                     var plane = new Plane(pt_brn, endpt, lineDir);
@@ -1887,7 +1887,7 @@ namespace GarvaVan
                     if (88 <= ang && ang <= 92)
                         addTEEBlock(teeBlockName, teWithDims, xform, doc, id, rhinoObj, dimStr, layerIndex);
                     else if ((43 <= ang && ang <= 47) || (133 <= ang && ang <= 137))
-                        addYEEBlock(teeBlockName, doc, (Point3d)pt, endpt, curve, id, rhinoObj, layerIndex, dimStr);
+                        addYEEBlock(teeBlockName, doc, pt, endpt, curve, id, rhinoObj, layerIndex, dimStr);
                 }
             }
         }

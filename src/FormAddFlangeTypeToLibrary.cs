@@ -117,7 +117,7 @@ namespace GarvaVan
                 {
                     case "Normal":
                         db.Flange.Add(new Flange() { D = M("D"), k = M("k"), d5 = M("d5"), d2 = M("d2"), b = M("b"), BoltNumber = int.Parse(measureText("BoltNumber")),
-                            Z = measureText("Z") == "" ? (double?)null : M("Z"), L = measureText("L") == "" ? (double?)null : M("L"),
+                            Z = measureText("Z") == "" ? null : M("Z"), L = measureText("L") == "" ? null : M("L"),
                             DimensionID = dim, MaterialID = mat, StandardID = std, pnID = pn, ConnTypeID = conn, AddedBy = company, ShowTo = company });
                         break;
                     case "Thru-hull":

@@ -421,7 +421,7 @@ namespace GarvaVan
             this.btnAdd.UseVisualStyleBackColor = true;
             this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
             this.pictureBox1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.pictureBox1.Image = (Image)GarvaVan.Properties.Resources.logo;
+            this.pictureBox1.Image = GarvaVan.Properties.Resources.logo;
             this.pictureBox1.Location = new System.Drawing.Point(0x27a, 0x10);
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.Size = new System.Drawing.Size(0xa4, 0x32);

@@ -199,7 +199,7 @@ namespace GarvaVan
 
             // Only the public static properties declared on Color are listed, which are the named
             // colours. Each name maps back to its colour through Color.FromName when drawn.
-            System.Reflection.PropertyInfo[] arrInfo = type.GetProperties((System.Reflection.BindingFlags)(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public));
+            System.Reflection.PropertyInfo[] arrInfo = type.GetProperties(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
             foreach (System.Reflection.PropertyInfo info in arrInfo)
             {
                 cbColor.Items.Add(info.Name);

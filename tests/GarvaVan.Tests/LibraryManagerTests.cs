@@ -214,7 +214,7 @@ namespace GarvaVan.Tests
             });
 
             Assert.Equal(new[] { "Not Defined", "CU", "ST" }, listed);
-            Assert.Equal(("SS316", "-1", (double?)7990.5), updated);
+            Assert.Equal(("SS316", "-1", 7990.5), updated);
             Assert.Equal(new[] { "Material 'AISI316' added to database!", "Material 'AISI316' updated!", "Material 'AISI316' deleted!" }, dialogs.Messages);
             using (var ctx = new pipingEntities())
                 Assert.False(ctx.HousingMaterial.Any(r => r.Name == "AISI316"));

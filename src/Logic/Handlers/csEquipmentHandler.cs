@@ -17,7 +17,7 @@ namespace GarvaVan.Logic.Handlers
         /// </summary>
         internal static (Point3d center, Vector3d direction) getEntryCenterAndDirection(RhinoObject connEntryObj)
         {
-            var bBox = ((connEntryObj.Geometry as Curve) as GeometryBase).GetBoundingBox(true);
+            var bBox = (connEntryObj.Geometry as Curve).GetBoundingBox(true);
             // Inflating by 1 keeps a flat curve's box from having zero thickness, so it still
             // turns into a closed box with faces.
             bBox.Inflate(1);

@@ -45,7 +45,7 @@ namespace GarvaVan.Logic.Handlers
                 // add label text
                 Guid text = doc.Objects.AddText("<" + startKey + ">", pipeCenterPlane, 2, "Arial", false, true, Rhino.Geometry.TextJustification.Center | Rhino.Geometry.TextJustification.Top, new ObjectAttributes() { ColorSource = ObjectColorSource.ColorFromObject, ObjectColor = Color.Black, PlotColorSource = ObjectPlotColorSource.PlotColorFromObject, PlotColor = Color.Black });
                 RhinoObject textRs = new Rhino.DocObjects.ObjRef(text).Object();
-                ((TextObject)(textRs as TextObject)).TextGeometry.DimensionScale = 20;
+                (textRs as TextObject).TextGeometry.DimensionScale = 20;
                 textRs.CommitChanges();
 
                 // calculate cut lengths
@@ -69,7 +69,7 @@ namespace GarvaVan.Logic.Handlers
                         var mpl = mainCurve as PolyCurve;
                         // Every curve passes this cast, so any other curve type is reduced to the
                         // straight line between its ends.
-                        var ln = mainCurve as Curve;
+                        var ln = mainCurve;
                         if (pl != null) { plLn = pl.ToPolyline().Duplicate(); }
                         else if (mpl != null) { List<Point3d> pts = new List<Point3d>(); for (int j = 0; j < mpl.SegmentCount; j++) { var c = mpl.SegmentCurve(j); pts.Add(c.PointAtStart); pts.Add(c.PointAtEnd); } plLn = new Polyline(pts); }
                         else if (ln != null) { plLn = new Polyline(new Point3d[] { ln.PointAtStart, ln.PointAtEnd }); }
@@ -116,7 +116,7 @@ namespace GarvaVan.Logic.Handlers
                         Polyline plLn = null;
                         var pl = mainCurve as PolylineCurve;
                         var mpl = mainCurve as PolyCurve;
-                        var ln = mainCurve as Curve;
+                        var ln = mainCurve;
                         if (pl != null) { plLn = pl.ToPolyline().Duplicate(); }
                         else if (mpl != null) { List<Point3d> pts = new List<Point3d>(); for (int j = 0; j < mpl.SegmentCount; j++) { var c = mpl.SegmentCurve(j); pts.Add(c.PointAtStart); pts.Add(c.PointAtEnd); } plLn = new Polyline(pts); }
                         else if (ln != null) { plLn = new Polyline(new Point3d[] { ln.PointAtStart, ln.PointAtEnd }); }

@@ -350,13 +350,13 @@ namespace GarvaVan.Logic.Handlers
                 DetailViewObject detailViewObject = rhinoPageView.AddDetailView("ModelView", point2d, point2d2, DefinedViewportProjection.Perspective);
                 detailViewObject.Viewport.DisplayMode = DisplayModeDescription.FindByName("Shaded");
                 bool flag = detailViewObject.CommitViewportChanges();
-                bool flag2 = ((RhinoObject)detailViewObject).CommitChanges();
+                bool flag2 = detailViewObject.CommitChanges();
                 List<RhinoObject> list4 = null;
                 List<RhinoObject> list5 = null;
                 if (detailViewObject != null)
                 {
                     rhinoPageView.SetPageAsActive();
-                    rhinoPageView.SetActiveDetail(((ModelComponent)detailViewObject).Id);
+                    rhinoPageView.SetActiveDetail(detailViewObject.Id);
                     doc.Objects.UnselectAll();
                     var layoutItems = CreateSpoolDiagram(ref spool, doc, destiationPt);
                     List<RhinoObject> list = layoutItems.Item1;
@@ -367,7 +367,7 @@ namespace GarvaVan.Logic.Handlers
                     // It is set only after the diagram objects exist.
                     detailViewObject.Viewport.SetCameraDirection(new Vector3d(1.0, 1.0, -1.0), updateTargetLocation: true);
                     flag = detailViewObject.CommitViewportChanges();
-                    flag2 = ((RhinoObject)detailViewObject).CommitChanges();
+                    flag2 = detailViewObject.CommitChanges();
                     BoundingBox boundingBox2 = BoundingBox.Empty;
                     foreach (RhinoObject item6 in list.Where(r => r.Geometry is Curve))
                     {
@@ -391,16 +391,16 @@ namespace GarvaVan.Logic.Handlers
                     // model-to-page ratio.
                     double num10 = Math.Max(boundingBox2.Max.Y - boundingBox2.Min.Y, boundingBox2.Max.X - boundingBox2.Min.X);
                     int num11 = Convert.ToInt32(num10 * (6.0 / getDivideFactor(point2d, point2d2)));
-                    detailViewObject.DetailGeometry.SetScale((double)num11, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
+                    detailViewObject.DetailGeometry.SetScale(num11, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
                     detailViewObject.CommitViewportChanges();
-                    ((RhinoObject)detailViewObject).CommitChanges();
+                    detailViewObject.CommitChanges();
                     // A 10-unit margin keeps edge geometry from being clipped by the zoom.
                     boundingBox2.Inflate(10.0);
                     bool flag3 = detailViewObject.Viewport.ZoomBoundingBox(boundingBox2);
                     // The zoom changes the scale, so it is set again for the legend's scale to hold.
                     detailViewObject.DetailGeometry.SetScale((double)num11, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
                     flag = detailViewObject.CommitViewportChanges();
-                    flag2 = ((RhinoObject)detailViewObject).CommitChanges();
+                    flag2 = detailViewObject.CommitChanges();
 
                     // The BOM returns a value that the cut-length table uses to position itself
                     // next to it.
@@ -414,11 +414,11 @@ namespace GarvaVan.Logic.Handlers
                     // changes cannot shift the drawing.
                     detailViewObject.DetailGeometry.IsProjectionLocked = true;
                     flag = detailViewObject.CommitViewportChanges();
-                    flag2 = ((RhinoObject)detailViewObject).CommitChanges();
+                    flag2 = detailViewObject.CommitChanges();
                 }
                 rhinoPageView.SetPageAsActive();
-                ((RhinoView)rhinoPageView).Redraw();
-                doc.Views.ActiveView = (RhinoView)rhinoPageView;
+                rhinoPageView.Redraw();
+                doc.Views.ActiveView = rhinoPageView;
                 // The extra details are added after this page becomes the active view.
                 AddAdditionalDetail(doc, rhinoPageView, list4, false, true);
                 AddAdditionalDetail(doc, rhinoPageView, list5, false, false);

@@ -65,8 +65,8 @@ namespace GarvaVan.Logic.Handlers
             CultureInfo invariantCulture = CultureInfo.InvariantCulture;
             // Rounding goes through invariant "F5" text so that a culture comma decimal cannot
             // break the parse. For example, 1.234567 becomes 1.23457.
-            string str = v.ToString("F5", (IFormatProvider)invariantCulture);
-            return double.Parse(str, (IFormatProvider)invariantCulture);
+            string str = v.ToString("F5", invariantCulture);
+            return double.Parse(str, invariantCulture);
         }
 
         internal static List<Guid> PlaceLocationLeaders(
@@ -152,7 +152,7 @@ namespace GarvaVan.Logic.Handlers
                 if (info.StartsWith("FR") && infoList.Contains(info)) continue;
 
                 Guid id = doc.Objects.AddLeader(info, new Plane(pt, xAx, yAx),
-                    (IEnumerable<Point2d>)new Point2d[2]
+                    new Point2d[2]
                     {
                     new Point2d(0.0, 0.0),
                     new Point2d(vector3d.X * leaderLen, vector3d.Y * leaderLen)
@@ -230,7 +230,7 @@ namespace GarvaVan.Logic.Handlers
         {
             RhinoDoc doc = RhinoDoc.ActiveDoc;
             Guid leadId = doc.Objects.AddLeader(info, new Plane(pt, xAx, yAx),
-                    (IEnumerable<Point2d>)new Point2d[2]
+                    new Point2d[2]
                     {
                     new Point2d(0.0, 0.0),
                     new Point2d(dirVec.X * leaderLen, dirVec.Y * leaderLen)

@@ -356,7 +356,7 @@ public class npAutoRoute : Command
         {
             newPl = FilterShortSegmentsAndShiftByPerpPlane(doc, newPl, 100, 0.1, breps);
 
-            var shortCrv = ((Curve)newPl.ToNurbsCurve()).DuplicateSegments().FirstOrDefault(r => r.GetLength() < 100);
+            var shortCrv = newPl.ToNurbsCurve().DuplicateSegments().FirstOrDefault(r => r.GetLength() < 100);
             if (shortCrv == null)
                 break;
         }

@@ -548,7 +548,7 @@ namespace Rhino.Geometry
                 if (l - cut0[i] - cut1[i] > 1e-9) res.Add(g.Sub(cut0[i], l - cut1[i]));
                 if (arcs[i].HasValue) res.Add(arcs[i].Value);
             }
-            return res.Count == 1 ? (Curve)new NurbsCurve(res) : new PolyCurve(res);
+            return res.Count == 1 ? new NurbsCurve(res) : new PolyCurve(res);
         }
 
         public static Curve CreateBlendCurve(Curve curveA, double t0, bool reverse0, BlendContinuity continuity0,
@@ -604,7 +604,7 @@ namespace Rhino.Geometry
         /// <summary>Polyline through the points.</summary>
         public PolylineCurve(IEnumerable<Point3d> points) : base(Chain(points)) { }
 
-        internal override Curve Make(List<Seg> s) => s.All(g => !g.IsArc) ? new PolylineCurve(s) : (Curve)new NurbsCurve(s);
+        internal override Curve Make(List<Seg> s) => s.All(g => !g.IsArc) ? new PolylineCurve(s) : new NurbsCurve(s);
 
         public int PointCount => S.Count == 0 ? 0 : S.Count + 1;
 

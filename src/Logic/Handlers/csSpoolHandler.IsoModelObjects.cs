@@ -337,49 +337,49 @@ namespace GarvaVan.Logic.Handlers
             RhinoPageView[] pageViews = doc.Views.GetPageViews();
             // The page number is one more than the existing page count, so each new page gets a
             // different suffix.
-            int num = ((pageViews == null) ? 1 : (pageViews.Length + 1));
+            int pageNumber = ((pageViews == null) ? 1 : (pageViews.Length + 1));
             var pageSize = getPageSize(Settings.Default.spoolLayout);
-            int num2 = pageSize.Item1;
-            int num3 = pageSize.Item2;
-            RhinoPageView rhinoPageView = doc.Views.AddPageView(string.Format("{0}_{1}", Settings.Default.spoolLayout, num), num2, num3);
+            int width = pageSize.Item1;
+            int height = pageSize.Item2;
+            RhinoPageView rhinoPageView = doc.Views.AddPageView(string.Format("{0}_{1}", Settings.Default.spoolLayout, pageNumber), width, height);
             if (rhinoPageView != null)
             {
                 var cornerPts = getCornerPts(Settings.Default.spoolLayout);
-                Point2d point2d = cornerPts.Item1;
-                Point2d point2d2 = cornerPts.Item2;
-                DetailViewObject detailViewObject = rhinoPageView.AddDetailView("ModelView", point2d, point2d2, DefinedViewportProjection.Perspective);
+                Point2d corner1 = cornerPts.Item1;
+                Point2d corner2 = cornerPts.Item2;
+                DetailViewObject detailViewObject = rhinoPageView.AddDetailView("ModelView", corner1, corner2, DefinedViewportProjection.Perspective);
                 detailViewObject.Viewport.DisplayMode = DisplayModeDescription.FindByName("Shaded");
                 bool flag = detailViewObject.CommitViewportChanges();
                 bool flag2 = detailViewObject.CommitChanges();
-                List<RhinoObject> list4 = null;
-                List<RhinoObject> list5 = null;
+                List<RhinoObject> axisLines = null;
+                List<RhinoObject> spool3DObjs = null;
                 if (detailViewObject != null)
                 {
                     rhinoPageView.SetPageAsActive();
                     rhinoPageView.SetActiveDetail(detailViewObject.Id);
                     doc.Objects.UnselectAll();
                     var layoutItems = CreateSpoolDiagram(ref spool, doc, destiationPt);
-                    List<RhinoObject> list = layoutItems.Item1;
-                    list4 = layoutItems.Item2;
-                    list5 = layoutItems.Item3;
+                    List<RhinoObject> spoolLines = layoutItems.Item1;
+                    axisLines = layoutItems.Item2;
+                    spool3DObjs = layoutItems.Item3;
                     Dictionary<int, double> cutLengths = layoutItems.Item4;
                     // The direction (1, 1, -1) looks down diagonally, giving the isometric view.
                     // It is set only after the diagram objects exist.
                     detailViewObject.Viewport.SetCameraDirection(new Vector3d(1.0, 1.0, -1.0), updateTargetLocation: true);
                     flag = detailViewObject.CommitViewportChanges();
                     flag2 = detailViewObject.CommitChanges();
-                    BoundingBox boundingBox2 = BoundingBox.Empty;
-                    foreach (RhinoObject item6 in list.Where(r => r.Geometry is Curve))
+                    BoundingBox box = BoundingBox.Empty;
+                    foreach (RhinoObject spoolObj in spoolLines.Where(r => r.Geometry is Curve))
                     {
-                        boundingBox2.Union(item6.Geometry.GetBoundingBox(accurate: true));
+                        box.Union(spoolObj.Geometry.GetBoundingBox(accurate: true));
                     }
-                    foreach (RhinoObject item6 in list.Where(r => r.Geometry as Curve == null))
+                    foreach (RhinoObject spoolObj in spoolLines.Where(r => r.Geometry as Curve == null))
                     {
                         try
                         {
-                            BoundingBox bndBox = item6.Geometry.GetBoundingBox(accurate: true);
-                            boundingBox2.Union(bndBox.Min);
-                            boundingBox2.Union(bndBox.Max);
+                            BoundingBox bndBox = spoolObj.Geometry.GetBoundingBox(accurate: true);
+                            box.Union(bndBox.Min);
+                            box.Union(bndBox.Max);
                         }
                         catch (Exception)
                         {
@@ -389,27 +389,27 @@ namespace GarvaVan.Logic.Handlers
                     // The scale comes from the larger of the X and Y extents. For example, an 1800
                     // extent with a divide factor of 3 gives 1800 × 6/3 = 3600 as the
                     // model-to-page ratio.
-                    double num10 = Math.Max(boundingBox2.Max.Y - boundingBox2.Min.Y, boundingBox2.Max.X - boundingBox2.Min.X);
-                    int num11 = Convert.ToInt32(num10 * (6.0 / getDivideFactor(point2d, point2d2)));
-                    detailViewObject.DetailGeometry.SetScale(num11, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
+                    double extent = Math.Max(box.Max.Y - box.Min.Y, box.Max.X - box.Min.X);
+                    int drawScale = Convert.ToInt32(extent * (6.0 / getDivideFactor(corner1, corner2)));
+                    detailViewObject.DetailGeometry.SetScale(drawScale, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
                     detailViewObject.CommitViewportChanges();
                     detailViewObject.CommitChanges();
                     // A 10-unit margin keeps edge geometry from being clipped by the zoom.
-                    boundingBox2.Inflate(10.0);
-                    bool flag3 = detailViewObject.Viewport.ZoomBoundingBox(boundingBox2);
+                    box.Inflate(10.0);
+                    bool flag3 = detailViewObject.Viewport.ZoomBoundingBox(box);
                     // The zoom changes the scale, so it is set again for the legend's scale to hold.
-                    detailViewObject.DetailGeometry.SetScale((double)num11, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
+                    detailViewObject.DetailGeometry.SetScale((double)drawScale, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
                     flag = detailViewObject.CommitViewportChanges();
                     flag2 = detailViewObject.CommitChanges();
 
                     // The BOM returns a value that the cut-length table uses to position itself
                     // next to it.
-                    int num12 = createBOMTable(doc, rhinoPageView, spool, Settings.Default.spoolLayout);
-                    createCutLengthTable(doc, rhinoPageView, cutLengths, Settings.Default.spoolLayout, num12);
-                    List<Guid> list7 = AddLegendToLayout(doc, rhinoPageView, Settings.Default.spoolLayout);
-                    ScaleAndAddSeparatorLineToLayout(doc, rhinoPageView, Settings.Default.spoolLayout, list7, false);
+                    int yOffset = createBOMTable(doc, rhinoPageView, spool, Settings.Default.spoolLayout);
+                    createCutLengthTable(doc, rhinoPageView, cutLengths, Settings.Default.spoolLayout, yOffset);
+                    List<Guid> legendGuids = AddLegendToLayout(doc, rhinoPageView, Settings.Default.spoolLayout);
+                    ScaleAndAddSeparatorLineToLayout(doc, rhinoPageView, Settings.Default.spoolLayout, legendGuids, false);
                     // The legend receives the same scale number used on the detail.
-                    SetTextsOfLegend(list7, "SPOOL NR_" + spool.Code, num11, Settings.Default.spoolLayout);
+                    SetTextsOfLegend(legendGuids, "SPOOL NR_" + spool.Code, drawScale, Settings.Default.spoolLayout);
                     // The projection is locked only after scaling and zooming, so later view
                     // changes cannot shift the drawing.
                     detailViewObject.DetailGeometry.IsProjectionLocked = true;
@@ -420,8 +420,8 @@ namespace GarvaVan.Logic.Handlers
                 rhinoPageView.Redraw();
                 doc.Views.ActiveView = rhinoPageView;
                 // The extra details are added after this page becomes the active view.
-                AddAdditionalDetail(doc, rhinoPageView, list4, false, true);
-                AddAdditionalDetail(doc, rhinoPageView, list5, false, false);
+                AddAdditionalDetail(doc, rhinoPageView, axisLines, false, true);
+                AddAdditionalDetail(doc, rhinoPageView, spool3DObjs, false, false);
             }
             // Each following spool is placed 40000 units further along negative Y, so the drawing
             // areas do not overlap.

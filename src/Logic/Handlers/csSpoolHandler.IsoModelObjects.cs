@@ -349,8 +349,8 @@ namespace GarvaVan.Logic.Handlers
                 Point2d corner2 = cornerPts.Item2;
                 DetailViewObject detailViewObject = rhinoPageView.AddDetailView("ModelView", corner1, corner2, DefinedViewportProjection.Perspective);
                 detailViewObject.Viewport.DisplayMode = DisplayModeDescription.FindByName("Shaded");
-                bool flag = detailViewObject.CommitViewportChanges();
-                bool flag2 = detailViewObject.CommitChanges();
+                detailViewObject.CommitViewportChanges();
+                detailViewObject.CommitChanges();
                 List<RhinoObject> axisLines = null;
                 List<RhinoObject> spool3DObjs = null;
                 if (detailViewObject != null)
@@ -366,8 +366,8 @@ namespace GarvaVan.Logic.Handlers
                     // The direction (1, 1, -1) looks down diagonally, giving the isometric view.
                     // It is set only after the diagram objects exist.
                     detailViewObject.Viewport.SetCameraDirection(new Vector3d(1.0, 1.0, -1.0), updateTargetLocation: true);
-                    flag = detailViewObject.CommitViewportChanges();
-                    flag2 = detailViewObject.CommitChanges();
+                    detailViewObject.CommitViewportChanges();
+                    detailViewObject.CommitChanges();
                     BoundingBox box = BoundingBox.Empty;
                     foreach (RhinoObject spoolObj in spoolLines.Where(r => r.Geometry is Curve))
                     {
@@ -396,11 +396,11 @@ namespace GarvaVan.Logic.Handlers
                     detailViewObject.CommitChanges();
                     // A 10-unit margin keeps edge geometry from being clipped by the zoom.
                     box.Inflate(10.0);
-                    bool flag3 = detailViewObject.Viewport.ZoomBoundingBox(box);
+                    detailViewObject.Viewport.ZoomBoundingBox(box);
                     // The zoom changes the scale, so it is set again for the legend's scale to hold.
                     detailViewObject.DetailGeometry.SetScale((double)drawScale, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
-                    flag = detailViewObject.CommitViewportChanges();
-                    flag2 = detailViewObject.CommitChanges();
+                    detailViewObject.CommitViewportChanges();
+                    detailViewObject.CommitChanges();
 
                     // The BOM returns a value that the cut-length table uses to position itself
                     // next to it.
@@ -413,8 +413,8 @@ namespace GarvaVan.Logic.Handlers
                     // The projection is locked only after scaling and zooming, so later view
                     // changes cannot shift the drawing.
                     detailViewObject.DetailGeometry.IsProjectionLocked = true;
-                    flag = detailViewObject.CommitViewportChanges();
-                    flag2 = detailViewObject.CommitChanges();
+                    detailViewObject.CommitViewportChanges();
+                    detailViewObject.CommitChanges();
                 }
                 rhinoPageView.SetPageAsActive();
                 rhinoPageView.Redraw();

@@ -63,7 +63,7 @@ namespace Rhino
         public ViewTable Views { get; }
 
         public double ModelAbsoluteTolerance { get; internal set; } = 0.001;
-        public double ModelAngleToleranceRadians { get; internal set; } = Math.PI / 180.0;
+        public double ModelAngleToleranceRadians { get; internal set; } = RhinoMath.DefaultAngleTolerance;
         public double ModelAngleToleranceDegrees => ModelAngleToleranceRadians * 180.0 / Math.PI;
         public UnitSystem ModelUnitSystem { get; internal set; } = UnitSystem.Millimeters;
         public UnitSystem PageUnitSystem { get; set; } = UnitSystem.Millimeters;

@@ -97,7 +97,7 @@ namespace Rhino.Display
             {
                 double d = Dot(c, dir);
                 var u = Unit(new[] { c[0] - d * dir[0], c[1] - d * dir[1], c[2] - d * dir[2] });
-                if (u != null && Math.Abs(d) < 1 - 1e-9) return u;
+                if (u != null && Math.Abs(d) < 1 - K.Eps) return u;
             }
             return new double[] { 0, 1, 0 };
         }

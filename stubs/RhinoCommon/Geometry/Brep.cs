@@ -289,7 +289,7 @@ namespace Rhino.Geometry
         {
             if (r.P.Count == 0) return false;
             r.RH(r.P[0].A, out var r0, out _); r.RH(r.P[r.P.Count - 1].B, out var r1, out _);
-            return r0 < 1e-9 && r1 < 1e-9;
+            return r0 < K.Eps && r1 < K.Eps;
         }
 
         internal List<BrepEdge> EdgeList
@@ -324,7 +324,7 @@ namespace Rhino.Geometry
             }
             if (cur.Count > 0) r.Add(cur);
             // A closed smooth loop cut at a kink: merge the last piece into the first.
-            if (r.Count > 1 && V3.Dist(loop[0].A, loop[loop.Count - 1].B) < 1e-9)
+            if (r.Count > 1 && V3.Dist(loop[0].A, loop[loop.Count - 1].B) < K.Eps)
             {
                 var last = loop[loop.Count - 1]; var first = loop[0];
                 if (V3.Dot(last.Tan(last.Len), first.Tan(0)) >= 1 - 1e-6) { r[r.Count - 1].AddRange(r[0]); r.RemoveAt(0); }
@@ -337,7 +337,7 @@ namespace Rhino.Geometry
             var la = K.Length(a); var lb = K.Length(b);
             if (Math.Abs(la - lb) > 1e-6 * Math.Max(1, la)) return false;
             V3 a0 = a[0].A, a1 = a[a.Count - 1].B, b0 = b[0].A, b1 = b[b.Count - 1].B;
-            bool closed = V3.Dist(a0, a1) < 1e-9 && V3.Dist(b0, b1) < 1e-9;
+            bool closed = V3.Dist(a0, a1) < K.Eps && V3.Dist(b0, b1) < K.Eps;
             if (!closed && !(V3.Dist(a0, b0) < 1e-6 && V3.Dist(a1, b1) < 1e-6) && !(V3.Dist(a0, b1) < 1e-6 && V3.Dist(a1, b0) < 1e-6)) return false;
             foreach (var f in new[] { 0.0, 0.3, 0.5, 0.8 })
             {
@@ -360,7 +360,7 @@ namespace Rhino.Geometry
         public static Brep[] CreatePlanarBreps(IEnumerable<Curve> inputLoops, double tolerance)
         {
             if (inputLoops == null) return null;
-            var tol = Math.Max(tolerance, 1e-9);
+            var tol = Math.Max(tolerance, K.Eps);
             var loops = new List<(List<Seg> s, V3 o, V3 n, double area)>();
             foreach (var c in Curve.JoinCurves(inputLoops, tol))
             {
@@ -434,7 +434,7 @@ namespace Rhino.Geometry
             var rs = radii?.ToList();
             if (rs == null || rs.Count == 0) return new Brep[0];
             // A constant radius is modelled exactly; a varying one is not (empty, as on failure).
-            if (rs.Any(r => Math.Abs(r - rs[0]) > 1e-9)) return new Brep[0];
+            if (rs.Any(r => Math.Abs(r - rs[0]) > K.Eps)) return new Brep[0];
             return MakePipe(rail, rs[0], 0, cap);
         }
 
@@ -444,10 +444,10 @@ namespace Rhino.Geometry
 
         static Brep[] MakePipe(Curve rail, double r, double ri, PipeCapMode cap)
         {
-            if (rail == null || rail.S.Count == 0 || r <= 0 || rail.Len <= 1e-9) return new Brep[0];
+            if (rail == null || rail.S.Count == 0 || r <= 0 || rail.Len <= K.Eps) return new Brep[0];
             var s = rail.S.Where(g => g.Len > 1e-12).ToList();
             // A bend tighter than the radius would fold the pipe onto itself.
-            if (s.Any(g => g.IsArc && g.R < r - 1e-9)) return new Brep[0];
+            if (s.Any(g => g.IsArc && g.R < r - K.Eps)) return new Brep[0];
             var b = new Brep { Type = Kind.Pipe, Rail = s, R = r, Ri = ri > 0 ? ri : 0, Capped = cap == PipeCapMode.Flat };
             b.BuildFaces();
             return new[] { b };
@@ -706,7 +706,7 @@ namespace Rhino.Geometry
                 if (straight)
                 {
                     var d = rail.S[0].B - rail.S[0].A; var g1 = g; g1.A += d; g1.B += d; g1.C += d;
-                    if (!g.IsArc && Math.Abs(V3.Dot((g.B - g.A).Unit, d.Unit)) < 1e-9) b.AddFace(new BrepFace(new PlaneSrf(g.A, g.B - g.A, d, 0, g.Len, 0, d.Len), false, null));
+                    if (!g.IsArc && Math.Abs(V3.Dot((g.B - g.A).Unit, d.Unit)) < K.Eps) b.AddFace(new BrepFace(new PlaneSrf(g.A, g.B - g.A, d, 0, g.Len, 0, d.Len), false, null));
                     else b.AddFace(new BrepFace(new RuledSrf(new List<Seg> { g }, new List<Seg> { g1 }), false, null));
                 }
                 else b.AddFace(new BrepFace(new SweepSrf(K.Copy(rail.S), new List<Seg> { g }), false, null));

@@ -157,9 +157,9 @@ namespace Rhino.Geometry
         {
             if (S.Count == 0 || t == null) return new Curve[0];
             var L = Len;
-            var ts = t.Where(x => x > 1e-9 && x < L - 1e-9).OrderBy(x => x).ToList();
+            var ts = t.Where(x => x > K.Eps && x < L - K.Eps).OrderBy(x => x).ToList();
             var cuts = new List<double>();
-            foreach (var x in ts) if (cuts.Count == 0 || x - cuts[cuts.Count - 1] > 1e-9) cuts.Add(x);
+            foreach (var x in ts) if (cuts.Count == 0 || x - cuts[cuts.Count - 1] > K.Eps) cuts.Add(x);
             if (cuts.Count == 0) return null;
             var res = new List<Curve>();
             if (IsClosed && cuts.Count > 1)
@@ -178,7 +178,7 @@ namespace Rhino.Geometry
         {
             if (!IsClosed) return false;
             var L = Len; t = ((t % L) + L) % L;
-            if (t < 1e-9 || t > L - 1e-9) return true;
+            if (t < K.Eps || t > L - K.Eps) return true;
             var s = K.Sub(S, t, L); s.AddRange(K.Sub(S, 0, t));
             S = s; return true;
         }
@@ -203,14 +203,14 @@ namespace Rhino.Geometry
 
         public bool IsArc(double tolerance)
         {
-            var s = K.Simplify(S, Math.Max(tolerance, 1e-9), IsClosed);
+            var s = K.Simplify(S, Math.Max(tolerance, K.Eps), IsClosed);
             return s.Count == 1 && s[0].IsArc;
         }
 
         public bool TryGetArc(out Arc arc)
         {
             arc = Arc.Unset;
-            var s = K.Simplify(S, 1e-9, false);
+            var s = K.Simplify(S, K.Eps, false);
             if (s.Count != 1 || !s[0].IsArc || s[0].IsCircle) return false;
             arc = new Arc(s[0].A.P, s[0].Mid.P, s[0].B.P);
             return true;
@@ -219,7 +219,7 @@ namespace Rhino.Geometry
         public bool TryGetCircle(out Circle circle)
         {
             circle = default(Circle);
-            var s = K.Simplify(S, 1e-9, true);
+            var s = K.Simplify(S, K.Eps, true);
             if (s.Count != 1 || !s[0].IsCircle) return false;
             circle = new Circle(K.ToPlane(s[0].C, s[0].X, s[0].Y), s[0].C.P, s[0].R);
             return true;
@@ -231,7 +231,7 @@ namespace Rhino.Geometry
         {
             plane = Plane.Unset;
             if (S.Count == 0) return false;
-            if (!K.PlaneOf(S, Math.Max(tolerance, 1e-9), out var o, out var n))
+            if (!K.PlaneOf(S, Math.Max(tolerance, K.Eps), out var o, out var n))
             {
                 // A straight curve lies in many planes: take one containing it.
                 var d = (S[S.Count - 1].B - S[0].A);
@@ -240,10 +240,10 @@ namespace Rhino.Geometry
                 n = d.Perp; o = S[0].A;
             }
             // An arc (or circle) answers its own plane: origin at its centre, x towards its start.
-            var arc = K.Simplify(S, 1e-9, IsClosed);
+            var arc = K.Simplify(S, K.Eps, IsClosed);
             if (arc.Count == 1 && arc[0].IsArc) { plane = K.ToPlane(arc[0].C, arc[0].X, arc[0].Y); return true; }
             K.Frame(n, out var x, out var y);
-            if (S[0].Len > 0 && Math.Abs(V3.Dot(S[0].Tan(0), n)) < 1e-9) { x = S[0].Tan(0); y = V3.Cross(n, x); }
+            if (S[0].Len > 0 && Math.Abs(V3.Dot(S[0].Tan(0), n)) < K.Eps) { x = S[0].Tan(0); y = V3.Cross(n, x); }
             plane = K.ToPlane(S[0].A, x, y);
             return true;
         }
@@ -281,9 +281,9 @@ namespace Rhino.Geometry
                 {
                     var step = maxAng > 0 ? maxAng : Math.PI / 36;
                     if (tol > 0 && tol < g.R) step = Math.Min(step, 2 * Math.Acos(1 - tol / g.R));
-                    n = Math.Max(n, (int)Math.Ceiling(g.Ang / step - 1e-9));
+                    n = Math.Max(n, (int)Math.Ceiling(g.Ang / step - K.Eps));
                 }
-                if (maxLen > 0) n = Math.Max(n, (int)Math.Ceiling(g.Len / maxLen - 1e-9));
+                if (maxLen > 0) n = Math.Max(n, (int)Math.Ceiling(g.Len / maxLen - K.Eps));
                 for (int k = 1; k < n; k++) pts.Add(g.At(g.Len * k / n));
                 pts.Add(g.B);
             }
@@ -311,7 +311,7 @@ namespace Rhino.Geometry
                 {
                     var sgn = V3.Dot(g.N, n) > 0 ? 1 : -1;
                     var r = g.R + sgn * distance;
-                    if (r <= 1e-9) continue;
+                    if (r <= K.Eps) continue;
                     off.Add(Seg.Arc(g.C, g.X, g.Y, r, g.Ang));
                 }
             }
@@ -324,7 +324,7 @@ namespace Rhino.Geometry
                 int j = (i + 1) % cnt;
                 if (i == j) break;
                 var p = off[i]; var q = off[j];
-                if (V3.Dist(p.B, q.A) <= 1e-9) continue;
+                if (V3.Dist(p.B, q.A) <= K.Eps) continue;
                 if (!p.IsArc && !q.IsArc && K.LineLine(p.A, p.B, q.A, q.B, out var ta, out var tb) && ta > 0 && tb < 1)
                 {
                     var x = V3.Lerp(p.A, p.B, ta);
@@ -344,7 +344,7 @@ namespace Rhino.Geometry
             foreach (var g in s)
             {
                 if (!g.IsArc) { r.Add(Seg.Line(Pr(g.A), Pr(g.B))); continue; }
-                if (V3.Cross(g.N, n).Len < 1e-9)
+                if (V3.Cross(g.N, n).Len < K.Eps)
                 {
                     var a = Seg.Arc(Pr(g.C), g.X, g.Y, g.R, g.Ang); a.A = Pr(g.A); if (!g.IsCircle) a.B = Pr(g.B);
                     r.Add(a); continue;
@@ -371,7 +371,7 @@ namespace Rhino.Geometry
             var pool = inputCurves.Where(c => c != null && c.S.Count > 0).ToList();
             var used = new bool[pool.Count];
             var res = new List<Curve>();
-            var tol = Math.Max(joinTolerance, 1e-9);
+            var tol = Math.Max(joinTolerance, K.Eps);
             for (int i = 0; i < pool.Count; i++)
             {
                 if (used[i]) continue;
@@ -442,7 +442,7 @@ namespace Rhino.Geometry
         {
             var d = (l.B - l.A).Unit;
             var s = V3.Dot(p - x, d);
-            if (Math.Abs(s) < 1e-9) s = Math.Abs(V3.Dot(l.A - x, d)) > Math.Abs(V3.Dot(l.B - x, d)) ? V3.Dot(l.A - x, d) : V3.Dot(l.B - x, d);
+            if (Math.Abs(s) < K.Eps) s = Math.Abs(V3.Dot(l.A - x, d)) > Math.Abs(V3.Dot(l.B - x, d)) ? V3.Dot(l.A - x, d) : V3.Dot(l.B - x, d);
             return s >= 0 ? d : -d;
         }
 
@@ -451,7 +451,7 @@ namespace Rhino.Geometry
         {
             t0 = t1 = x; arc = default(Seg);
             var phi = Math.Acos(Math.Max(-1, Math.Min(1, V3.Dot(u0, u1))));
-            if (r <= 0 || phi < 1e-9 || phi > Math.PI - 1e-9) return false;
+            if (r <= 0 || phi < K.Eps || phi > Math.PI - K.Eps) return false;
             var d = r / Math.Tan(phi / 2);
             t0 = x + u0 * d; t1 = x + u1 * d;
             var b = (u0 + u1).Unit;
@@ -471,17 +471,17 @@ namespace Rhino.Geometry
             var g = c.S[idx];
             var forward = V3.Dot(g.B - g.A, u) > 0; // the picked side lies towards the segment end
             // The fillet would eat the whole picked side: no fillet.
-            if (V3.Dot((forward ? g.B : g.A) - q, u) < -1e-9) return null;
+            if (V3.Dot((forward ? g.B : g.A) - q, u) < -K.Eps) return null;
             var r = new List<Seg>();
             if (forward)
             {
-                if (V3.Dist(q, g.B) > 1e-9) r.Add(Seg.Line(q, g.B));
+                if (V3.Dist(q, g.B) > K.Eps) r.Add(Seg.Line(q, g.B));
                 for (int i = idx + 1; i < c.S.Count; i++) r.Add(c.S[i]);
             }
             else
             {
                 for (int i = 0; i < idx; i++) r.Add(c.S[i]);
-                if (V3.Dist(g.A, q) > 1e-9) r.Add(Seg.Line(g.A, q));
+                if (V3.Dist(g.A, q) > K.Eps) r.Add(Seg.Line(g.A, q));
             }
             return r;
         }
@@ -500,8 +500,8 @@ namespace Rhino.Geometry
             if (join)
             {
                 // piece 0 runs into t0, then the arc, then piece 1 away from t1
-                var a = k0.Count > 0 && V3.Dist(k0[k0.Count - 1].B, t0) < 1e-9 ? k0 : K.Reverse(k0);
-                var b = k1.Count > 0 && V3.Dist(k1[0].A, t1) < 1e-9 ? k1 : K.Reverse(k1);
+                var a = k0.Count > 0 && V3.Dist(k0[k0.Count - 1].B, t0) < K.Eps ? k0 : K.Reverse(k0);
+                var b = k1.Count > 0 && V3.Dist(k1[0].A, t1) < K.Eps ? k1 : K.Reverse(k1);
                 var all = new List<Seg>(a); all.Add(arc); all.AddRange(b);
                 return new[] { Wrap(all) };
             }
@@ -525,7 +525,7 @@ namespace Rhino.Geometry
         public static Curve CreateFilletCornersCurve(Curve curve, double radius, double tolerance, double angleTolerance)
         {
             if (curve == null || curve.S.Count == 0 || curve.S.Any(g => g.IsArc) || radius <= 0) return null;
-            var segs = K.Simplify(curve.S, 1e-9, false).Where(g => g.Len > 1e-12).ToList();
+            var segs = K.Simplify(curve.S, K.Eps, false).Where(g => g.Len > 1e-12).ToList();
             var closed = curve.IsClosed && segs.Count > 2;
             int n = segs.Count;
             int corners = closed ? n : n - 1;
@@ -535,7 +535,7 @@ namespace Rhino.Geometry
             {
                 var a = segs[c]; var b = segs[(c + 1) % n];
                 var x = a.B; var u0 = (a.A - a.B).Unit; var u1 = (b.B - b.A).Unit;
-                if (V3.Cross(u0, u1).Len < 1e-9) continue;
+                if (V3.Cross(u0, u1).Len < K.Eps) continue;
                 if (!FilletArc(x, u0, u1, radius, out var t0, out var t1, out var arc)) continue;
                 cut1[c] = V3.Dist(x, t0); cut0[(c + 1) % n] = V3.Dist(x, t1);
                 arcs[c] = arc;
@@ -545,7 +545,7 @@ namespace Rhino.Geometry
             for (int i = 0; i < n; i++)
             {
                 var g = segs[i]; var l = g.Len;
-                if (l - cut0[i] - cut1[i] > 1e-9) res.Add(g.Sub(cut0[i], l - cut1[i]));
+                if (l - cut0[i] - cut1[i] > K.Eps) res.Add(g.Sub(cut0[i], l - cut1[i]));
                 if (arcs[i].HasValue) res.Add(arcs[i].Value);
             }
             return res.Count == 1 ? new NurbsCurve(res) : new PolyCurve(res);
@@ -561,7 +561,7 @@ namespace Rhino.Geometry
             if (reverse1) d1 = -d1;
             // d0, d1: directions in which the blend leaves A and B. A circular arc fits when the two
             // tangent rays meet at equal distance from both ends; otherwise a straight bridge.
-            if (K.LineLine(p0, p0 + d0, p1, p1 + d1, out var ta, out var tb) && ta > 1e-9 && tb > 1e-9 && Math.Abs(ta - tb) < 1e-6 * Math.Max(1, ta))
+            if (K.LineLine(p0, p0 + d0, p1, p1 + d1, out var ta, out var tb) && ta > K.Eps && tb > K.Eps && Math.Abs(ta - tb) < 1e-6 * Math.Max(1, ta))
             {
                 var x = p0 + d0 * ta;
                 if (V3.Dist(x, p1 + d1 * tb) < 1e-6)

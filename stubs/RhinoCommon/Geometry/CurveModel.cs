@@ -376,8 +376,8 @@ namespace Rhino.Geometry
                 if (V3.Cross(a.B - a.A, u).Len > tol || V3.Dot(a.B - a.A, u) < 0 || V3.Dot(b.B - b.A, u) < 0) return false;
                 m = Seg.Line(a.A, b.B); return true;
             }
-            if (a.IsArc && b.IsArc && V3.Dist(a.C, b.C) <= tol && Math.Abs(a.R - b.R) <= tol && V3.Dot(a.N, b.N) > 1 - 1e-9
-                && a.Ang + b.Ang < 2 * Math.PI - 1e-9)
+            if (a.IsArc && b.IsArc && V3.Dist(a.C, b.C) <= tol && Math.Abs(a.R - b.R) <= tol && V3.Dot(a.N, b.N) > 1 - Eps
+                && a.Ang + b.Ang < 2 * Math.PI - Eps)
             {
                 m = Seg.Arc(a.C, a.X, a.Y, a.R, a.Ang + b.Ang); m.A = a.A; m.B = b.B; return true;
             }

@@ -39,7 +39,7 @@ namespace Rhino.Geometry.Intersect
         public static CurveIntersections CurveCurve(Curve curveA, Curve curveB, double tolerance, double overlapTolerance)
         {
             if (curveA == null || curveB == null) return new CurveIntersections(new List<IntersectionEvent>());
-            return new CurveIntersections(SegsSegs(curveA.S, curveB.S, Math.Max(tolerance, 1e-9)));
+            return new CurveIntersections(SegsSegs(curveA.S, curveB.S, Math.Max(tolerance, K.Eps)));
         }
 
         /// <summary>Curve against the infinite line through the given line.</summary>
@@ -50,13 +50,13 @@ namespace Rhino.Geometry.Intersect
             var bb = K.Box(curve.S);
             var big = (bb.Max - bb.Min).Len + (V3.Dist(a, bb.Min) + V3.Dist(a, bb.Max)) + 1;
             var l = new List<Seg> { Seg.Line(a - d * big, a + d * big) };
-            return new CurveIntersections(SegsSegs(curve.S, l, Math.Max(tolerance, 1e-9)));
+            return new CurveIntersections(SegsSegs(curve.S, l, Math.Max(tolerance, K.Eps)));
         }
 
         public static CurveIntersections CurvePlane(Curve curve, Plane plane, double tolerance)
         {
             if (curve == null) return null;
-            var o = K.O(plane); var n = K.Za(plane).Unit; var tol = Math.Max(tolerance, 1e-9);
+            var o = K.O(plane); var n = K.Za(plane).Unit; var tol = Math.Max(tolerance, K.Eps);
             var ev = new List<IntersectionEvent>(); double acc = 0;
             foreach (var g in curve.S)
             {
@@ -72,7 +72,7 @@ namespace Rhino.Geometry.Intersect
                 }
                 else
                 {
-                    if (V3.Cross(g.N, n).Len < 1e-9 && Math.Abs(V3.Dot(g.C - o, n)) <= tol) { ev.Add(new IntersectionEvent { Overlap = true, T0 = acc, T1 = acc + g.Len, P0 = g.A, P1 = g.B }); }
+                    if (V3.Cross(g.N, n).Len < K.Eps && Math.Abs(V3.Dot(g.C - o, n)) <= tol) { ev.Add(new IntersectionEvent { Overlap = true, T0 = acc, T1 = acc + g.Len, P0 = g.A, P1 = g.B }); }
                     else
                     {
                         // d(th) = a + b cos th + c sin th = 0
@@ -137,7 +137,7 @@ namespace Rhino.Geometry.Intersect
                 double la = a.Len, lb = b.Len;
                 if (la < 1e-12 || lb < 1e-12) return r;
                 var da = (a.B - a.A) / la;
-                if (V3.Cross(da, (b.B - b.A) / lb).Len < 1e-9)
+                if (V3.Cross(da, (b.B - b.A) / lb).Len < K.Eps)
                 {
                     if (V3.Cross(b.A - a.A, da).Len > tol) return r;
                     double p = V3.Dot(b.A - a.A, da), q = V3.Dot(b.B - a.A, da);
@@ -152,7 +152,7 @@ namespace Rhino.Geometry.Intersect
                 if (V3.Dist(V3.Lerp(a.A, a.B, ta), V3.Lerp(b.A, b.B, tb)) <= tol) r.Add((ta * la, ta * la));
                 return r;
             }
-            if (a.IsArc && b.IsArc && V3.Dist(a.C, b.C) <= tol && Math.Abs(a.R - b.R) <= tol && V3.Cross(a.N, b.N).Len < 1e-9)
+            if (a.IsArc && b.IsArc && V3.Dist(a.C, b.C) <= tol && Math.Abs(a.R - b.R) <= tol && V3.Cross(a.N, b.N).Len < K.Eps)
             {
                 // Co-circular: overlap of the angle ranges of b's points on a.
                 var sa = a.Closest(b.A); var sb = a.Closest(b.B); var sm = a.Closest(b.Mid);
@@ -348,7 +348,7 @@ namespace Rhino.Geometry.Intersect
             if (ra != null && rb != null)
             {
                 var n1 = ra.N; var n2 = rb.N; var dir = V3.Cross(n1, n2);
-                if (dir.Len < 1e-9) return new List<List<Seg>>();
+                if (dir.Len < K.Eps) return new List<List<Seg>>();
                 // A point on both planes.
                 double d1 = V3.Dot(n1, ra.O), d2 = V3.Dot(n2, rb.O), dd = V3.Dot(dir, dir);
                 var p = (V3.Cross(n2, dir) * d1 + V3.Cross(dir, n1) * d2) / dd;
@@ -370,7 +370,7 @@ namespace Rhino.Geometry.Intersect
             if (reg != null)
             {
                 var dir = V3.Cross(reg.N, n);
-                if (dir.Len < 1e-9) return r;
+                if (dir.Len < K.Eps) return r;
                 double d1 = V3.Dot(reg.N, reg.O), d2 = V3.Dot(n, o), dd = V3.Dot(dir, dir);
                 var p = (V3.Cross(n, dir) * d1 + V3.Cross(dir, reg.N) * d2) / dd;
                 var u = dir.Unit; var bb = reg.Box(); var big = (bb.Max - bb.Min).Len + V3.Dist(p, bb.Min) + 1;
@@ -422,19 +422,19 @@ namespace Rhino.Geometry.Intersect
             // Split at every crossing with the region boundary, then keep pieces whose middle is inside.
             var cuts = new List<double>();
             foreach (var loop in reg.Loops)
-                foreach (var e in SegsSegs(chain, loop, Math.Max(tol * 1e-3, 1e-9))) { cuts.Add(e.T0); if (e.Overlap) cuts.Add(e.T1); }
+                foreach (var e in SegsSegs(chain, loop, Math.Max(tol * 1e-3, K.Eps))) { cuts.Add(e.T0); if (e.Overlap) cuts.Add(e.T1); }
             var L = K.Length(chain);
-            var b = new List<double> { 0 }; b.AddRange(cuts.Where(x => x > 1e-9 && x < L - 1e-9).OrderBy(x => x)); b.Add(L);
+            var b = new List<double> { 0 }; b.AddRange(cuts.Where(x => x > K.Eps && x < L - K.Eps).OrderBy(x => x)); b.Add(L);
             var r = new List<List<Seg>>();
             for (int i = 0; i + 1 < b.Count; i++)
             {
-                if (b[i + 1] - b[i] < 1e-9) continue;
+                if (b[i + 1] - b[i] < K.Eps) continue;
                 var mid = K.At(chain, (b[i] + b[i + 1]) / 2);
                 if (Math.Abs(V3.Dot(mid - reg.O, reg.N)) > tol) continue;
                 if (reg.Contains(mid) || reg.EdgeDist(mid) <= tol * 1e-3)
                 {
                     var piece = K.Sub(chain, b[i], b[i + 1]);
-                    if (r.Count > 0 && V3.Dist(r[r.Count - 1][r[r.Count - 1].Count - 1].B, piece[0].A) < 1e-9) r[r.Count - 1].AddRange(piece);
+                    if (r.Count > 0 && V3.Dist(r[r.Count - 1][r[r.Count - 1].Count - 1].B, piece[0].A) < K.Eps) r[r.Count - 1].AddRange(piece);
                     else r.Add(piece);
                 }
             }

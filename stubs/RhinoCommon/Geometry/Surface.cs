@@ -86,13 +86,13 @@ namespace Rhino.Geometry
         {
             var r = new List<List<Seg>>();
             foreach (var iso in new[] { IsoV(V0), IsoU(U1), IsoV(V1), IsoU(U0) })
-                if (K.Length(iso) > 1e-9) r.Add(iso);
+                if (K.Length(iso) > K.Eps) r.Add(iso);
             return r;
         }
 
         protected List<Seg> IsoU(double u, int n = 64) { var s = new List<Seg>(); for (int j = 0; j < n; j++) s.Add(Seg.Line(Pt(u, VAt(j, n)), Pt(u, VAt(j + 1, n)))); return Clean(s); }
         protected List<Seg> IsoV(double v, int n = 64) { var s = new List<Seg>(); for (int i = 0; i < n; i++) s.Add(Seg.Line(Pt(UAt(i, n), v), Pt(UAt(i + 1, n), v))); return Clean(s); }
-        static List<Seg> Clean(List<Seg> s) => K.Simplify(s.Where(g => g.Len > 1e-12).ToList(), 1e-9, false);
+        static List<Seg> Clean(List<Seg> s) => K.Simplify(s.Where(g => g.Len > 1e-12).ToList(), K.Eps, false);
 
         protected static V3 Dir(V3 p, V3 d, Transform t) => (p + d).Xf(t) - p.Xf(t);
     }
@@ -146,7 +146,7 @@ namespace Rhino.Geometry
         public List<Seg> End(bool atEnd)
         {
             var m = atEnd ? M1 : M0;
-            if (V3.Cross(m, D).Len < 1e-9) return new List<Seg> { Seg.Arc(atEnd ? A + D * Lz : A, X, Y, R, 2 * Math.PI) };
+            if (V3.Cross(m, D).Len < K.Eps) return new List<Seg> { Seg.Arc(atEnd ? A + D * Lz : A, X, Y, R, 2 * Math.PI) };
             var s = new List<Seg>(); int n = 128;
             for (int i = 0; i < n; i++) s.Add(Seg.Line(Pt(UAt(i, n), atEnd ? 1 : 0), Pt(UAt(i + 1, n), atEnd ? 1 : 0)));
             return s;
@@ -242,7 +242,7 @@ namespace Rhino.Geometry
             RH(p, out var r, out var h);
             var ref0 = K.At(P, 0) - O; ref0 = ref0 - Z * V3.Dot(ref0, Z);
             var x = ref0.Len > 1e-12 ? ref0.Unit : Z.Perp;
-            foreach (var g in P) { var w = g.Mid - O; w = w - Z * V3.Dot(w, Z); if (w.Len > 1e-9) { x = w.Unit; break; } }
+            foreach (var g in P) { var w = g.Mid - O; w = w - Z * V3.Dot(w, Z); if (w.Len > K.Eps) { x = w.Unit; break; } }
             var y = V3.Cross(Z, x); var q = p - O;
             u = Math.Atan2(V3.Dot(q, y), V3.Dot(q, x)); if (u < 0) u += 2 * Math.PI;
             v = K.Closest(P, RotBack(p, x), out _, out _);
@@ -266,7 +266,7 @@ namespace Rhino.Geometry
             foreach (var e in new[] { P[0].A, P[P.Count - 1].B })
             {
                 RH(e, out var rr, out var h);
-                if (rr > 1e-9) { var x = (e - (O + Z * h)).Unit; r.Add(new List<Seg> { Seg.Arc(O + Z * h, x, V3.Cross(Z, x), rr, 2 * Math.PI) }); }
+                if (rr > K.Eps) { var x = (e - (O + Z * h)).Unit; r.Add(new List<Seg> { Seg.Arc(O + Z * h, x, V3.Cross(Z, x), rr, 2 * Math.PI) }); }
             }
             return r;
         }
@@ -289,7 +289,7 @@ namespace Rhino.Geometry
             foreach (var u in new[] { 0.0, 1.0 })
             {
                 var a = Pt(u, 0); var b = Pt(u, 1);
-                if (V3.Dist(a, b) > 1e-9 && !(u == 1 && V3.Dist(Pt(0, 0), a) < 1e-9 && V3.Dist(Pt(0, 1), b) < 1e-9)) r.Add(new List<Seg> { Seg.Line(a, b) });
+                if (V3.Dist(a, b) > K.Eps && !(u == 1 && V3.Dist(Pt(0, 0), a) < K.Eps && V3.Dist(Pt(0, 1), b) < K.Eps)) r.Add(new List<Seg> { Seg.Line(a, b) });
             }
             return r;
         }

@@ -119,32 +119,32 @@ namespace GarvaVan.Logic.Handlers
                 boundary.ClosestPoint(pt, out double t);
                 // The projection onto Z=0 matches the flat boundary, so each leader first points
                 // outward toward the nearest edge of the group.
-                Vector3d vector3d = boundary.PointAt(t) - new Point3d(pt.X, pt.Y, 0.0);
-                vector3d.Unitize();
-                List<Brep> currentBreps = GetBBoxBreps(info, pt, xAx, yAx, vector3d, leaderLen, isSpoolLeader, isSpoolSplitLeader);
-                int num = 0;
-                Vector3d rad = new Vector3d(vector3d);
+                Vector3d direction = boundary.PointAt(t) - new Point3d(pt.X, pt.Y, 0.0);
+                direction.Unitize();
+                List<Brep> currentBreps = GetBBoxBreps(info, pt, xAx, yAx, direction, leaderLen, isSpoolLeader, isSpoolSplitLeader);
+                int tryCount = 0;
+                Vector3d firstDirection = new Vector3d(direction);
                 double leaderLenStore = leaderLen;
                 // The direction turns 15 degrees (pi/12 radians) per try, so 21 tries nearly cover
                 // a full turn. At 21 and 42 the length grows by 1/1.7 of itself, for example 240
                 // to about 381 and then to about 605. The loop gives up after 63 tries.
-                while (LeaderLocNotValid(placedBreps, currentBreps) && num < 63)
+                while (LeaderLocNotValid(placedBreps, currentBreps) && tryCount < 63)
                 {
-                    if (num == 21 || num == 42) leaderLen += leaderLen / 1.7;
-                    vector3d.Rotate(0.2617993877991494, Vector3d.ZAxis);
-                    currentBreps = GetBBoxBreps(info, pt, xAx, yAx, vector3d, leaderLen, isSpoolLeader, isSpoolSplitLeader);
-                    ++num;
+                    if (tryCount == 21 || tryCount == 42) leaderLen += leaderLen / 1.7;
+                    direction.Rotate(0.2617993877991494, Vector3d.ZAxis);
+                    currentBreps = GetBBoxBreps(info, pt, xAx, yAx, direction, leaderLen, isSpoolLeader, isSpoolSplitLeader);
+                    ++tryCount;
                 }
                 // When every try clashes, the first outward direction and the first length are put
                 // back, so the leader may overlap.
-                if (num == 63)
+                if (tryCount == 63)
                 {
-                    vector3d = rad;
+                    direction = firstDirection;
                     leaderLen = leaderLenStore;
                 }
                 // This check runs once, so after the extra 15 degree turn the leader is not tested
                 // again against pipes or placed labels.
-                if (IsOverlappingWithPipeLines(pt, vector3d, mainPipeGuids, leaderLen)) vector3d.Rotate(0.2617993877991494, Vector3d.ZAxis);
+                if (IsOverlappingWithPipeLines(pt, direction, mainPipeGuids, leaderLen)) direction.Rotate(0.2617993877991494, Vector3d.ZAxis);
                 
 
                 // Repeat labels starting with "FR" are skipped. Other repeated texts still get
@@ -155,7 +155,7 @@ namespace GarvaVan.Logic.Handlers
                     new Point2d[2]
                     {
                     new Point2d(0.0, 0.0),
-                    new Point2d(vector3d.X * leaderLen, vector3d.Y * leaderLen)
+                    new Point2d(direction.X * leaderLen, direction.Y * leaderLen)
                     });
                 result.Add(id);
                 RhinoObject rObj = new ObjRef(id).Object();
@@ -172,7 +172,7 @@ namespace GarvaVan.Logic.Handlers
 
                 // The footprint is rebuilt from the final direction and length, so later leaders
                 // avoid this one as it is actually drawn.
-                List<Brep> brepList = GetBBoxBreps(info, pt, xAx, yAx, vector3d, leaderLen, isSpoolLeader, isSpoolSplitLeader);
+                List<Brep> brepList = GetBBoxBreps(info, pt, xAx, yAx, direction, leaderLen, isSpoolLeader, isSpoolSplitLeader);
                 placedBreps.AddRange(brepList);
 
             }

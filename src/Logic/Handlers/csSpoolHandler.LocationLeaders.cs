@@ -74,7 +74,7 @@ namespace GarvaVan.Logic.Handlers
         {
             BoundingBox bbox = BoundingBox.Empty;
             List<Point3d> orgPts =
-                (from r in (IEnumerable<RhinoObject>)leaderPtObjs
+                (from r in leaderPtObjs
                  select (r as PointObject).PointGeometry.Location).ToList();
             foreach (Point3d pt in orgPts)
                 bbox.Union(pt);

@@ -303,7 +303,7 @@ namespace GarvaVan.Logic.Handlers
                 hek = Convert.ToInt32(pt.X) % Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
                 if (hek < 0)
                     hek += Convert.ToInt32(Properties.Settings.Default.showDimFrameSpace);
-                lk = "FR" + frameno.ToString() + "+" + Convert.ToInt32(hek).ToString();
+                lk = "FR" + frameno.ToString() + "+" + hek.ToString();
             }
             else
             {
@@ -398,7 +398,7 @@ namespace GarvaVan.Logic.Handlers
                     box.Inflate(10.0);
                     detailViewObject.Viewport.ZoomBoundingBox(box);
                     // The zoom changes the scale, so it is set again for the legend's scale to hold.
-                    detailViewObject.DetailGeometry.SetScale((double)drawScale, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
+                    detailViewObject.DetailGeometry.SetScale(drawScale, doc.ModelUnitSystem, 1.0, doc.PageUnitSystem);
                     detailViewObject.CommitViewportChanges();
                     detailViewObject.CommitChanges();
 

@@ -11,6 +11,7 @@ using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
 using GarvaVan.DataAccessLayer;
+using GarvaVan.Logic.Extensions;
 using GarvaVan.Logic.Handlers;
 using GarvaVan.Logic.Objects;
 
@@ -314,27 +315,14 @@ namespace GarvaVan
             if (pipe1Cap.Contains("Ø")) pipe1CapNo = Convert.ToInt32(double.Parse(pipe1Cap.Replace("Ø", ""), CultureInfo.InvariantCulture));
             else if (pipe1Cap.Contains("DN")) pipe1CapNo = Convert.ToInt32(pipe1Cap.Replace("DN", ""));
             else if (pipe1Cap.Contains("D")) pipe1CapNo = Convert.ToInt32(pipe1Cap.Replace("D", ""));
-            else if (pipe1Cap.Contains("\"")) pipe1CapNo = getInchCapMm(pipe1Cap);
+            else if (pipe1Cap.Contains("\"")) pipe1CapNo = Convert.ToInt32(pipe1Cap.ParseImperialInchString() * 25.4);
 
             if (pipe2Cap.Contains("Ø")) pipe2CapNo = Convert.ToInt32(double.Parse(pipe2Cap.Replace("Ø", ""), CultureInfo.InvariantCulture));
             else if (pipe2Cap.Contains("DN")) pipe2CapNo = Convert.ToInt32(pipe2Cap.Replace("DN", ""));
             else if (pipe2Cap.Contains("D")) pipe2CapNo = Convert.ToInt32(pipe2Cap.Replace("D", ""));
-            else if (pipe2Cap.Contains("\"")) pipe2CapNo = getInchCapMm(pipe2Cap);
+            else if (pipe2Cap.Contains("\"")) pipe2CapNo = Convert.ToInt32(pipe2Cap.ParseImperialInchString() * 25.4);
 
             return (pipe1CapNo, pipe2CapNo);
-        }
-
-        private static int getInchCapMm(string cap)
-        {
-            double inches = 0;
-            foreach (string part in cap.Replace("\"", "").Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] frac = part.Split('/');
-                inches += frac.Length == 2
-                    ? double.Parse(frac[0], CultureInfo.InvariantCulture) / double.Parse(frac[1], CultureInfo.InvariantCulture)
-                    : double.Parse(part, CultureInfo.InvariantCulture);
-            }
-            return Convert.ToInt32(inches * 25.4);
         }
 
         internal static bool pipesAreGood(ObjRef pipe1Ref, ObjRef pipe2Ref, RhinoDoc doc)

@@ -1803,12 +1803,7 @@ namespace GarvaVan
         private static double parseNominalSize(string dimension)
         {
             var size = dimension.Replace("DN", "").Replace("D", "").Replace("Ø", "").Replace("\"", "");
-            if (!size.Contains("/"))
-                return Convert.ToDouble(size.Replace("-", ""), CultureInfo.InvariantCulture);
-            var parts = size.Split('-');
-            var fraction = parts.Last().Split('/');
-            double whole = parts.Length > 1 ? Convert.ToInt32(parts[0]) : 0;
-            return whole + Convert.ToDouble(fraction[0], CultureInfo.InvariantCulture) / Convert.ToDouble(fraction[1], CultureInfo.InvariantCulture);
+            return size.Contains("/") ? size.ParseImperialInchString() : Convert.ToDouble(size.Replace("-", ""), CultureInfo.InvariantCulture);
         }
 
         ///<param name="pts">Startpoint and Endpoint of fillets</param>

@@ -399,7 +399,7 @@ namespace GarvaVan
         internal static InstanceDefinition BuildShoreConnFlangeGeometry(csShoreConnectionFlange fl, string outerDiameter)
         {
             RhinoDoc actDoc = RhinoDoc.ActiveDoc;
-            string flInsDefName = "ISCFL_" + fl.Dimension + "_" + fl.PressureNominale + "_" + fl.Standard + "_" + fl.Material;
+            string flInsDefName = "ISCFL_" + fl.Dimension + "_" + fl.PressureNominale + "_" + fl.Standard + "_" + fl.Material + "_" + fl.ConnectionType;
             InstanceDefinition idef = actDoc.InstanceDefinitions.Find(flInsDefName);
             if (idef != null)
             {

@@ -15,12 +15,11 @@ namespace GarvaVan.DataAccessLayer
         {
             using (pipingEntities db = new pipingEntities())
             {
-                // The connType argument is not used in the filter, so flanges that differ only in
-                // connection type are not told apart.
                 ShoreConnectionFlange rec = db.ShoreConnectionFlange.Where(r =>
                             r.Dimension.Name == dim &
                             r.HousingMaterial.Name == material &
                             r.Standard.Name == standard &
+                            r.ConnectionType.Name == connType &
                             r.PressureNominale.Name == pressureNominale &
                             new[] { 1,  csDbConfig.companyCodeID }.Contains(r.ShowTo)).FirstOrDefault();
 
@@ -43,7 +42,8 @@ namespace GarvaVan.DataAccessLayer
                     Standard = rec.Standard.Name,
                     PressureNominale = rec.PressureNominale.Name,
                     Material = rec.HousingMaterial.Name,
-                    Dimension = rec.Dimension.Name
+                    Dimension = rec.Dimension.Name,
+                    ConnectionType = rec.ConnectionType.Name
                 };
             }
         }

@@ -69,13 +69,35 @@ namespace GarvaVan.Tests
             Assert.Equal(Result.Cancel, result);
             var flanges = Flanges().OrderByDescending(r => r.InsertionPoint.X).ToArray();
             Assert.Equal(new[] { "FL_DN50_PN16_EN 1092-1_ST_Welded", "DFL_DN50_PN16_EN 1092-1_ST_Welded", "THRFL_DN50_PN16_EN 1092-1_ST",
-                "ISCFL_DN50_PN16_EN 1092-1_ST", "SQRFL_DN50_PN16_EN 1092-1_ST_Welded" }, flanges.Select(r => r.InstanceDefinition.Name));
+                "ISCFL_DN50_PN16_EN 1092-1_ST_Welded", "SQRFL_DN50_PN16_EN 1092-1_ST_Welded" }, flanges.Select(r => r.InstanceDefinition.Name));
             Assert.Equal(new[] { new Vector3d(165, 165, 18), new Vector3d(165, 165, 30), new Vector3d(110, 110, 120), new Vector3d(150, 150, 20), new Vector3d(100, 100, 16) },
                 flanges.Select(Size));
             Assert.Equal(new[] { "Flange, PN16, EN 1092-1, Welded", "Doubler Flange, PN16, EN 1092-1, Welded", "Thru-hull Flange, PN16, EN 1092-1, Welded",
                 "ShoreConnection Flange, PN16, EN 1092-1, Welded", "Square Flange, PN16, EN 1092-1, Welded" }, flanges.Select(r => r.Attributes.GetUserString("NPType")));
             Assert.Equal(new[] { "1000", "800", "600", "400", "200" }, flanges.Select(r => r.Attributes.GetUserString("SegPointParam")));
             Assert.All(flanges, r => Assert.Equal(new[] { "true", curve.ToString(), "DN50", "ST" }, new[] { "isNPBlock", "onPipe", "NPDimension", "NPMaterial" }.Select(r.Attributes.GetUserString)));
+        }
+
+        [Fact]
+        public void AddFlange_ShoreConnectionTakesTheRowOfTheChosenConnectionType()
+        {
+            Session.Start();
+            SeedFlanges();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.ConnectionType.Add(new ConnectionType { ID = 4, Name = "Pressed", AddedBy = 1, ShowTo = 1 });
+                ctx.ShoreConnectionFlange.Add(new ShoreConnectionFlange { D = 63, D1 = 200, K = 160, A = 25, boltD = 18, boltN = 4, DimensionID = 2, MaterialID = 2, StandardID = 2, pnID = 1, ConnTypeID = 4, AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+            Properties.Settings.Default.flangeType = "ShoreConnection";
+            var (curve, _) = MakePipe("0,0,0", "1000,0,0");
+            Doc.Objects.UnselectAll();
+
+            Session.Run("npAddFlange", curve + "\n300,0,0\n\nConnType\n600,0,0\n\nEsc\n");
+
+            var flanges = Flanges().OrderBy(r => r.InsertionPoint.X).ToArray();
+            Assert.Equal(new[] { "ISCFL_DN50_PN16_EN 1092-1_ST_Welded", "ISCFL_DN50_PN16_EN 1092-1_ST_Pressed" }, flanges.Select(r => r.InstanceDefinition.Name));
+            Assert.Equal(new[] { new Vector3d(150, 150, 20), new Vector3d(200, 200, 25) }, flanges.Select(Size));
         }
 
         [Fact]

@@ -12,5 +12,6 @@ namespace GarvaVan.Logic.Objects
         internal string PressureNominale { get; set; }
         internal string Material { get; set; }
         internal string Dimension { get; set; }
+        internal string ConnectionType { get; set; }
     }
 }

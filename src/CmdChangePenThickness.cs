@@ -174,14 +174,14 @@ namespace GarvaVan
                 double penL;
                 double penSL = 1;
 
-                // For PCR names, the third part holds the length before 'R', then digits up to '-'
-                // that go into penSL.
+                // For PCR names, the third part holds the length before 'R', then the corner radius
+                // up to '-' that goes into penSL.
                 if (penType.StartsWith("PCR"))
                 {
                     penW = Convert.ToDouble(Regex.Match(penData[0], @"\d+\.*\d*").Value);
                     penH = Convert.ToDouble(Regex.Match(penData[1], @"\d+\.*\d*").Value);
                     penL = Convert.ToDouble(penData[2].Split(new char[] { 'R' })[0]);
-                    penSL = Convert.ToDouble(Regex.Match(penData[2].Split(new char[] { 'R' })[1].Split(new char[] { '-' })[0], @"\d+").Value);
+                    penSL = Convert.ToDouble(Regex.Match(penData[2].Split(new char[] { 'R' })[1].Split(new char[] { '-' })[0], @"\d+\.*\d*").Value);
                 }
                 else if (penData[0].Contains("D"))
                 {
@@ -196,9 +196,9 @@ namespace GarvaVan
                     penL = Convert.ToDouble(Regex.Match(penData[2].Split(new char[] { '_' })[0], @"\d+\.*\d*").Value);
                 }
 
-                // The corner radius is recomputed as half the smaller side, not read from the
-                // name.
-                double penCRadius = Math.Min(penW, penH) / 2;
+                // A PCR block keeps the corner radius read from its name; the other shapes take half
+                // the smaller side.
+                double penCRadius = penType.StartsWith("PCR") ? penSL : Math.Min(penW, penH) / 2;
 
                 // The block is deleted before its replacement is added. If parsing above throws,
                 // the original block stays in place.

@@ -200,6 +200,14 @@ namespace GarvaVan.Tests
 
             var changed = Penetrations().Single();
             Assert.Equal(("PD80x300ST-T15", "350,-40,-40 650,40,40"), (changed.InstanceDefinition.Name, Box(changed)));
+
+            // A corner-radius penetration keeps its library radius.
+            using (var ctx = new pipingEntities()) { ctx.Penetration.Single(r => r.PenType == "CORNER_RADIUS").Radius = 12.5; ctx.SaveChanges(); }
+            Run("npChangePenetration", changed.Id + "\n\n", new Dialogs { OnForm = f => { Dialogs.Field<ListView>(f, "lvPen").Items.Cast<ListViewItem>().Single(i => i.SubItems[6].Text == "CORNER_RADIUS").Selected = true; Dialogs.Click(f, "btnChange"); } });
+            Run("npChangePenThickness", "20\n" + Penetrations().Single().Id + "\n");
+
+            changed = Penetrations().Single();
+            Assert.Equal(("PCR250x100x500R12.5ST-T20", "250,-50,-125 750,50,125"), (changed.InstanceDefinition.Name, Box(changed)));
         }
 
         [Fact]

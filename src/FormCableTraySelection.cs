@@ -228,12 +228,12 @@ namespace GarvaVan
             cb_SelectedIndexChanged(null, null);
 
             // When both the curve's stored channel and the layer's system were recognised, the
-            // dialog confirms itself by selecting the first row and clicking Select, then closes
+            // dialog confirms itself by selecting selChannel's row and clicking Select, then closes
             // without user input. The filters then match selChannel's width, height, material,
-            // type and ShowTo, so the list holds at least that row.
+            // type and ShowTo, so the list holds that row.
             if (succ & succ2)
             {
-                this.lvChannel.Items[0].Selected = true;
+                this.lvChannel.Items.Cast<ListViewItem>().First(r => r.SubItems[5].Text == selChannel.ID.ToString()).Selected = true;
                 this.lvChannel.Select();
                 this.btnSelect.PerformClick();
             }
@@ -333,7 +333,7 @@ namespace GarvaVan
 
             FormChannelSelection.width = cbWidth.Text;
             FormChannelSelection.height = cbHeight.Text;
-            FormChannelSelection._isolation = "0";
+            FormChannelSelection._isolation = Convert.ToInt32(Convert.ToDouble(lvChannel.SelectedItems[0].SubItems[4].Text)).ToString();
             
             // get material
             material = lvChannel.SelectedItems[0].SubItems[3].Text;
@@ -412,7 +412,7 @@ namespace GarvaVan
                 crv.Attributes.SetUserString("NPChannelHeight", item.SubItems[2].Text);
                 crv.Attributes.SetUserString("NPChannelMatID", matId.ToString());
                 crv.Attributes.SetUserString("NPChannelType", "CableTray");
-                crv.Attributes.SetUserString("NPChannelIsolation", "0");
+                crv.Attributes.SetUserString("NPChannelIsolation", FormChannelSelection._isolation);
                 crv.Attributes.SetUserString("NPSubsystem", "");
 
                 crv.Attributes.LayerIndex = FormCableTraySelection.layerIndex;

@@ -59,6 +59,23 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
+        public void MakeCableTray_IsolatedRowRecordsItsIsolation_AlsoWhenTheFormConfirmsItselfAgain()
+        {
+            Session.Start();
+            SeedTraysAndHoses();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.Channel.Add(new Channel { Width = 300, Height = 100, MaterialID = 4, Type = "CableTray", Isolation = 10, Radius = 40, AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+
+            var (curve, _) = MakeTrayOrHose("npMakeCableTray", "CABLETRAY_300x100_ISOLATED_ALU", "0,0,0", "2000,0,0");
+            Assert.Equal(("PIPING MODEL::Ballast::CABLETRAY_300x100_ISOLATED_ALU", "10"), (LayerOf(Obj(curve)), Obj(curve).Attributes.GetUserString("NPChannelIsolation")));
+            Assert.Equal(Result.Success, Session.Run("npMakeCableTray", curve + "\n").result);
+            Assert.Equal("10", Obj(curve).Attributes.GetUserString("NPChannelIsolation"));
+        }
+
+        [Fact]
         public void MakeChannel_IsolationWidensBodyAndNamesLayerAndElbow()
         {
             Session.Start();

@@ -183,8 +183,8 @@ namespace GarvaVan
                     try
                     {
                         // An object belongs to a group when its layer name matches exactly and the
-                        // system name appears anywhere in its full layer path.
-                        trayObjectsByLayer = trayObjs.Where(r => { return (doc.Layers[r.Attributes.LayerIndex].Name == layerName) && (doc.Layers[r.Attributes.LayerIndex].FullPath.Contains(system)); }).ToList();
+                        // system is the second segment of its full layer path.
+                        trayObjectsByLayer = trayObjs.Where(r => { return (doc.Layers[r.Attributes.LayerIndex].Name == layerName) && (doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(1) == system); }).ToList();
 
                         if (trayObjectsByLayer.Count == 0) continue;
 
@@ -303,7 +303,7 @@ namespace GarvaVan
 
                         try
                         {
-                            pipeObjectsByLayer = pipeLineObjs.Where(r => (doc.Layers[r.Attributes.LayerIndex].Name == layerName) && (doc.Layers[r.Attributes.LayerIndex].FullPath.Contains(system))).ToList();
+                            pipeObjectsByLayer = pipeLineObjs.Where(r => (doc.Layers[r.Attributes.LayerIndex].Name == layerName) && (doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(1) == system)).ToList();
                             if (pipeObjectsByLayer.Count == 0) continue;
 
                             List<Curve> pipeCrvsOnLayer = pipeObjectsByLayer.Select(r => r.Geometry as Curve).ToList();
@@ -454,7 +454,7 @@ namespace GarvaVan
 
                     try
                     {
-                        pipeObjectsByLayer = pipeLineObjs.Where(r => { return (doc.Layers[r.Attributes.LayerIndex].Name == layerName) && (doc.Layers[r.Attributes.LayerIndex].FullPath.Contains(system)); }).ToList();
+                        pipeObjectsByLayer = pipeLineObjs.Where(r => { return (doc.Layers[r.Attributes.LayerIndex].Name == layerName) && (doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(1) == system); }).ToList();
 
                         if (pipeObjectsByLayer.Count == 0) continue;
 
@@ -560,9 +560,8 @@ namespace GarvaVan
         private void appendHoseWeightForSystem(string system, List<RhinoObject> hoseCrvObjs, ref Dictionary<string, (double, double, double, double, double)> weightsByLayers, ref double totalWeightKg, ref double totalLengthM, ref double totalLcgM, ref double totalTcgM, ref double totalVcgM)
         {
             var doc = RhinoDoc.ActiveDoc;
-            // Hoses are matched to a system only by the system name appearing in their full layer
-            // path.
-            List<RhinoObject> hoseObjectsBySystem = hoseCrvObjs.Where(r => doc.Layers[r.Attributes.LayerIndex].FullPath.Contains(system)).ToList();//available hoses under the system;
+            // Hoses are matched to a system only by the second segment of their full layer path.
+            List<RhinoObject> hoseObjectsBySystem = hoseCrvObjs.Where(r => doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(1) == system).ToList();//available hoses under the system;
             if (hoseObjectsBySystem.Count == 0) return;
             double totalLengthM_bySys = 0, totalWeightKg_bySys = 0, totalLcgM_bySys = 0, totalTcgM_bySys = 0, totalVcgM_bySys = 0;
             foreach (var ho in hoseObjectsBySystem)

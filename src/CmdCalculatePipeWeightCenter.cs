@@ -280,7 +280,7 @@ namespace GarvaVan
             var fluids = getFluidDensities();
             var doc = RhinoDoc.ActiveDoc;
             List<string> layerNames = pipeLineObjs.Select(r => doc.Layers[r.Attributes.LayerIndex].Name).Distinct().ToList();
-            List<string> systems = pipeLineObjs.Select(r => doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries)[1]).Distinct().ToList();
+            List<string> systems = pipeLineObjs.Select(r => doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries)).Where(r => r.Count() >= 2).Select(r => r[1]).Distinct().ToList();
 
             var pairs = new Dictionary<string, (double, double, double, double, double)>(); //Weight,Length,LCG,TCG,VCG
 

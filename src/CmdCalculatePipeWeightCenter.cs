@@ -417,9 +417,8 @@ namespace GarvaVan
             var doc = RhinoDoc.ActiveDoc;
             List<string> systems = pipeLineObjs.Select(r => doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries)).Where(r => r.Count() >= 2)
                                                             .Select(r => r[1]).Distinct().ToList();
-            // Hose systems are read without a depth guard, so a hose on a layer with a one-segment
-            // path throws here.
-            systems.AddRange(hoseCrvObjs.Select(r => doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries)[1]));
+            // Hose systems take the same depth guard, so a hose on a top-level layer gives no system.
+            systems.AddRange(hoseCrvObjs.Select(r => doc.Layers[r.Attributes.LayerIndex].FullPath.Split("::".ToArray(), StringSplitOptions.RemoveEmptyEntries)).Where(r => r.Count() >= 2).Select(r => r[1]));
             systems = systems.Distinct().ToList();
             // Only layers of objects tagged NPType PIPE are weighed, while all pipe-line objects
             // still count toward the system list.

@@ -368,9 +368,10 @@ namespace GarvaVan
             using (var db = new pipingEntities())
             {
                 // Systems with ShowTo 1, or with ShowTo equal to the configured company code, are
-                // loaded. A null FluidDensity or a repeated system name makes this throw.
+                // loaded. A system without FluidDensity is left out, so it is reported as not
+                // defined; a repeated system name makes this throw.
                 var systems = db.PipeSystem.Where(r => new int[] { 1, csDbConfig.companyCodeID }.Contains(r.ShowTo)).ToList();
-                foreach (var sys in systems) fluidDensities.Add(sys.Name, sys.FluidDensity.Value);
+                foreach (var sys in systems.Where(r => r.FluidDensity != null)) fluidDensities.Add(sys.Name, sys.FluidDensity.Value);
             }
 
             return fluidDensities;

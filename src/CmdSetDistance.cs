@@ -113,9 +113,8 @@ namespace GarvaVan
 					}
 				}
 				if (item.Value.Z < 0) add *= -1;
-				// The axis component moves the pipe to its slot; the other two components also
-				// carry the full offset along.
-				var moveVec = new Vector3d(new Point3d(item.Value.X, item.Value.Y, z - item.Value.Z + add));
+				// The axis component moves the pipe to its slot; the pipe moves along Z only.
+				var moveVec = new Vector3d(new Point3d(0, 0, z - item.Value.Z + add));
 				RhinoDoc.ActiveDoc.Objects.Transform(item.Key.ObjectId, Transform.Translation(moveVec), true);
 				z = z + distance;
 				if (z == 0) z += distance;

@@ -140,7 +140,7 @@ namespace GarvaVan
 					}
 				}
 				if (item.Value.Y < 0) a *= -1;
-				var moveVec = new Vector3d(new Point3d(item.Value.X, y - item.Value.Y + a, item.Value.Z));
+				var moveVec = new Vector3d(new Point3d(0, y - item.Value.Y + a, 0));
 				RhinoDoc.ActiveDoc.Objects.Transform(item.Key.ObjectId, Transform.Translation(moveVec), true);
 				y = y + distance;
 				if (y == 0) y += distance;

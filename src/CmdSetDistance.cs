@@ -166,7 +166,7 @@ namespace GarvaVan
 					}
 				}
 				if (item.Value.X < 0) a *= -1;
-				var moveVec = new Vector3d(new Point3d(x - item.Value.X + a, item.Value.Y, item.Value.Z));
+				var moveVec = new Vector3d(new Point3d(x - item.Value.X + a, 0, 0));
 				// Only the largest component of the move is kept, so the pipe slides along one
 				// world axis.
 				if (moveVec.MaximumCoordinate == System.Math.Abs(moveVec.X)) moveVec = new Vector3d(moveVec.X, 0, 0);

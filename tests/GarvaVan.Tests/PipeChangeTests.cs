@@ -199,6 +199,18 @@ namespace GarvaVan.Tests
             var y = pieces.Select(id => Doc.Objects.FindId(id).Geometry.GetBoundingBox(true).Center.Y).ToArray();
             Assert.Equal(new[] { -160.3, 160.3, 320.6 }, y.Select(v => Math.Round(v, 6)));
             Assert.Equal(100, Default.cmdSetDistanceValue);
+
+            // a piece also off along the reference moves across only, to its slot: along Y, along Z, and along X beside
+            // a reference along Y
+            foreach (var (end, from, to, centre) in new[] { ("1000,0,0", "1200,600,0", "2200,600,0", P(1700, 160.3)),
+                ("1000,0,0", "1200,0,600", "2200,0,600", P(1700, 0, 160.3)), ("0,1000,0", "330,1200,0", "330,2200,0", P(160.3, 1700)) })
+            {
+                Start();
+                reference = Pipe("0,0,0", end);
+                var aside = Segment(Pipe(from, to));
+                Session.Run("npSetDistance", Segment(reference) + "\n100\n" + aside + "\n");
+                AssertVertices(new[] { centre }, new[] { Doc.Objects.FindId(aside).Geometry.GetBoundingBox(true).Center });
+            }
         }
 
         /// <summary>

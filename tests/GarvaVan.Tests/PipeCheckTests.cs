@@ -188,6 +188,48 @@ namespace GarvaVan.Tests
         }
 
         /// <summary>
+        /// A pipe counts for the system its layer is under only, not also for a system whose name is part of that one
+        /// ("Ballast" in "Ballast Water"); a system without fluid density has no fluid; a pipe curve and a hose curve
+        /// moved to a top-level layer are under no system and left out, in pipe and in fluid mode.
+        /// </summary>
+        [Fact]
+        public void CalculatePipeWeightCenter_PipesCountForTheirOwnSystemOnly_CurvesOnATopLevelLayerAreLeftOut()
+        {
+            Session.Start();
+            SeedTraysAndHoses();
+            SetDensity("ST", 7850);
+            using (var ctx = new pipingEntities())
+            {
+                ctx.PipeSystem.Single().FluidDensity = 1000;
+                ctx.PipeSystem.Add(new PipeSystem { ID = 2, Name = "Ballast Water", AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
+            Default.pipeWeightCalcType = "Pipe";
+            Default.pipeWeightAppendUnknownBlocks = "No";
+            var run = Pipe(null, "0,0,0", "1000,0,0");
+            var water = Pipe(PickPipe(Steel, "", "Ballast Water"), "0,1000,0", "1000,1000,0");
+            var (hose, _) = MakeTrayOrHose("npMakeHose", "25", "0,2000,0", "1000,2000,0");
+            var moved = Pipe(null, "0,3000,0", "1000,3000,0");
+            var topLevel = Doc.Layers.Add("Sketch", System.Drawing.Color.Black);
+            foreach (var curve in new[] { Doc.Objects.FindId(hose), Doc.Objects.FindId(moved) })
+            {
+                curve.Attributes.LayerIndex = topLevel;
+                curve.CommitChanges();
+            }
+            Doc.Objects.UnselectAll();
+            var picked = Segment(run) + " " + Segment(water) + " " + hose + " " + moved + "\n";
+
+            Assert.Equal(Result.Success, Session.Run("npCalculatePipeWeightCenter", picked).result);
+            var pipe = Math.PI / 4 * (60.3 * 60.3 - 54.5 * 54.5) / 1e6 * 7850;
+            Assert.Equal(new[] { Row(SystemName, pipe, 1, 0.5, 0, 0), Row("Ballast Water", pipe, 1, 0.5, 1, 0), Row("Total", 2 * pipe, 2, 0.5, 0.5, 0) }, WeightTable());
+
+            Default.pipeWeightCalcType = "Fluid";
+            Assert.Equal(Result.Success, Session.Run("npCalculatePipeWeightCenter", picked).result);
+            var fluid = Math.PI / 4 * 54.5 * 54.5 / 1e6 * 1000;
+            Assert.Equal(new[] { Row(SystemName, fluid, 1, 0.5, 0, 0), Row("Total", fluid, 1, 0.5, 0, 0) }, WeightTable());
+        }
+
+        /// <summary>
         /// Hoses picked by their centre lines: one of known weight (0.9 kg/m) adds its system's "-Hose" row, one of
         /// unknown weight (the library's -1) is left out of the sums and left selected with a message.
         /// </summary>

@@ -213,16 +213,16 @@ namespace GarvaVan
 
         /// <summary>
         /// Two picks of the same run compare equal here even when different solids or fittings were
-        /// clicked, because the stored curve guid is compared, not the object id. When both keys
-        /// are missing on both objects, null == null also returns true.
+        /// clicked, because the stored curve guid is compared, not the object id. An object with
+        /// neither key is the pipe curve itself, so its own id stands in, as when it was picked.
         /// </summary>
         bool pipesAreSameGuid(ObjRef firstPipeRef, ObjRef secondPipeRef)
         {
             var firstPipeGuid = firstPipeRef.Object().Attributes.GetUserString("NPCurveGuid");
-            if (firstPipeGuid == null) firstPipeGuid = firstPipeRef.Object().Attributes.GetUserString("PLK");
+            if (firstPipeGuid == null) firstPipeGuid = firstPipeRef.Object().Attributes.GetUserString("PLK") ?? firstPipeRef.ObjectId.ToString();
 
             var secondPipeGuid = secondPipeRef.Object().Attributes.GetUserString("NPCurveGuid");
-            if (secondPipeGuid == null) secondPipeGuid = secondPipeRef.Object().Attributes.GetUserString("PLK");
+            if (secondPipeGuid == null) secondPipeGuid = secondPipeRef.Object().Attributes.GetUserString("PLK") ?? secondPipeRef.ObjectId.ToString();
 
             if (firstPipeGuid == secondPipeGuid)
                 return true;

@@ -91,6 +91,14 @@ namespace GarvaVan.Tests
             // the handlers are on once each: a jump on the joined run (which replaces its curve) builds it once
             Session.Run("npJumpPipes", Segment(joined) + "\n200\n300,0,0\n1200,0,0\n");
             Assert.Equal(new[] { "45' Elbow", "45' Elbow", "45' Elbow", "45' Elbow", "90' Elbow" }, Elbows(joined));
+
+            // two pipe curves with a dimension but no curve-guid key are two pipes, and are joined
+            Start();
+            var plain = new[] { Pipe("0,0,0", "1000,0,0"), Pipe("1500,500,0", "1500,1500,0") };
+            foreach (var curve in plain)
+                Doc.Objects.FindId(curve).Attributes.SetUserString("NPCurveGuid", null);
+            Assert.Equal(Result.Success, Session.Run("npConnectPipes", "Type=Angle90\n" + plain[0] + "\n" + plain[1] + "\n").result);
+            AssertVertices(new[] { P(0, 0), P(1500, 0), P(1500, 1500) }, Vertices(OtherCurves().Single()));
         }
 
         /// <summary>

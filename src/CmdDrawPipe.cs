@@ -95,7 +95,7 @@ namespace GarvaVan
                     // Delete zero length line points from list itself
                     selectionPts.RemoveAt(selectionPts.Count() - 1);
                     selectionPts.RemoveAt(selectionPts.Count() - 1);
-                    lastpt = selectionPts.Last();
+                    lastpt = selectionPts.Count > 0 ? selectionPts.Last() : Point3d.Unset;
                 }
 
                 objRef = new ObjRef(centerPoint);

@@ -138,6 +138,13 @@ namespace GarvaVan.Tests
             Assert.All(parts, p => Assert.Equal("PIPING MODEL::Ballast::DN50_ST::DN50_ST_60.3x2.9", LayerOf(p)));
             using (var ctx = new pipingEntities())
                 Assert.Equal("DrawPipeCommand", ctx.EventCounter.Single().Event);
+
+            // a zero-length first line is dropped and the next line starts the run
+            Session.Start();
+            Catalogue.Seed();
+            (result, _) = Session.Run("npDrawPipe", "0,0,0\n0,0,0\n0,0,0\n1000,0,0\n\n", new Dialogs { OnForm = Catalogue.PickPipe() });
+            Assert.Equal(Result.Success, result);
+            Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(1000, 0, 0) }, ((PolylineCurve)RhinoDoc.ActiveDoc.Objects.Single(o => o.ObjectType == ObjectType.Curve).Geometry).ToPolyline());
         }
 
         [Fact]

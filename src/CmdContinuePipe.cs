@@ -73,6 +73,9 @@ protected override Result RunCommand(RhinoDoc doc, RunMode mode)
                 if (rs == GetResult.Option)
                 {
                     Apply2Elbow(ref segments, objRef, ref closestEndSeg, ref switchSeg, ref startPt, plkStr);
+                    // A cancelled elbow prompt leaves the start point unset and the curve as it was.
+                    if (startPt == Point3d.Unset)
+                        { csEventHandler.AddHandlers(); return Result.Cancel; }
                     // The elbow step replaced the curve, so it is read again before its end points
                     // are taken.
                     curveRef = new ObjRef(new System.Guid(plkStr)).Object();

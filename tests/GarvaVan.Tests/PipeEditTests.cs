@@ -105,6 +105,13 @@ namespace GarvaVan.Tests
             Assert.True(pline[pline.Count - 1].DistanceTo(new Point3d(2500, 1000, z)) < 1e-6);
             AssertPipe(curve, layer, "DN20", "PPR", "25", 13);
             Assert.Equal((3, 2), (Elbows(curve, "90' Elbow"), Elbows(curve, "45' Elbow")));
+
+            // Esc at the elbows' start point ends the command; the lines typed after it draw nothing
+            Doc.Objects.UnselectAll();
+            var before = Centreline(curve);
+            Assert.Equal(Result.Cancel, Session.Run("npContinuePipe", curve + "@2500,1000,500\nTwo45Elbow\nEsc\n3000,1000,500\n3000,2000,500\n\n").result);
+            Assert.Equal(before, Centreline(curve));
+            AssertPipe(curve, layer, "DN20", "PPR", "25", 13);
         }
 
         /// <summary>A piece split off a tray is one straight span, not a polyline (SplitChannel makes it with Line.ToNurbsCurve).</summary>

@@ -468,7 +468,12 @@ namespace GarvaVan
                 int recid = Convert.ToInt32(cbLayerName.SelectedValue);
                 if (Rhino.RhinoDoc.ActiveDoc.ModelUnitSystem == Rhino.UnitSystem.Inches)
                 {
-                    var imperialPipe = pipingDB.ImperialPipe.Where(r => r.ID == recid).FirstOrDefault();                  
+                    var imperialPipe = pipingDB.ImperialPipe.Where(r => (r.ShowTo == csDbConfig.companyCodeID) & (r.ID == recid)).FirstOrDefault();                  
+                    if (imperialPipe == null)
+                    {
+                        csLogger.msgBox("You don't have authorization to update pipe '" + cbLayerName.Text + "'");
+                        return;
+                    }
                     imperialPipe.ImperialDimensionID = Convert.ToInt32(cbEditDimension.SelectedValue);
                     imperialPipe.MaterialID = Convert.ToInt32(cbEditMaterial.SelectedValue);
                     imperialPipe.OuterDiameter = Double.Parse(tbEditOuterDiameter.Text.Replace(",", "."), CultureInfo.InvariantCulture);
@@ -489,7 +494,12 @@ namespace GarvaVan
                 }
                 else
                 {
-                    var pipe = pipingDB.Pipe.Where(r => r.ID == recid).FirstOrDefault();                   
+                    var pipe = pipingDB.Pipe.Where(r => (r.ShowTo == csDbConfig.companyCodeID) & (r.ID == recid)).FirstOrDefault();                   
+                    if (pipe == null)
+                    {
+                        csLogger.msgBox("You don't have authorization to update pipe '" + cbLayerName.Text + "'");
+                        return;
+                    }
                     pipe.DimensionID = Convert.ToInt32(cbEditDimension.SelectedValue);
                     pipe.MaterialID = Convert.ToInt32(cbEditMaterial.SelectedValue);
                     pipe.OuterDiameter = Double.Parse(tbEditOuterDiameter.Text.Replace(",", "."), CultureInfo.InvariantCulture);

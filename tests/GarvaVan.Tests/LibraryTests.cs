@@ -249,7 +249,7 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void EditPipeInLibrary_UpdatesCompanyPipe_RefusesToDeleteSharedOne_DeletesOwn()
+        public void EditPipeInLibrary_UpdatesCompanyPipe_RefusesToUpdateOrDeleteSharedOne_DeletesOwn()
         {
             Session.Start();
             Catalogue.Seed();
@@ -260,7 +260,7 @@ namespace GarvaVan.Tests
                         ElbowType = 1, Standard = "EN 10220", DimensionID = 2, MaterialID = 2, ConnTypeID = 2, AddedBy = -1, ShowTo = showTo });
                 ctx.SaveChanges();
             }
-            Pipe updated = null;
+            Pipe updated = null, shared = null;
             var dialogs = new Dialogs { Answer = DialogResult.Yes };
             dialogs.OnForm = form =>
             {
@@ -268,8 +268,11 @@ namespace GarvaVan.Tests
                 layer.SelectedIndex = layer.FindStringExact("DN50_ST_OWN");
                 Type(form, ("tbEditThickness", "3.6"), ("tbEditInnerDiameter", "53.1"));
                 Click(form, "btnUpdate");
+                layer.SelectedIndex = layer.FindStringExact("DN50_ST_SHARED");
+                Type(form, ("tbEditThickness", "3.6"));
+                Click(form, "btnUpdate");
                 using (var ctx = new pipingEntities())
-                    updated = ctx.Pipe.Single(r => r.LayerName == "DN50_ST_OWN");
+                    (updated, shared) = (ctx.Pipe.Single(r => r.LayerName == "DN50_ST_OWN"), ctx.Pipe.Single(r => r.LayerName == "DN50_ST_SHARED"));
                 foreach (var name in new[] { "DN50_ST_SHARED", "DN50_ST_OWN" })
                 {
                     layer.SelectedIndex = layer.FindStringExact(name);
@@ -281,9 +284,9 @@ namespace GarvaVan.Tests
             var (result, _) = Session.Run("npEditPipeInLibrary", "", dialogs);
 
             Assert.Equal(Result.Success, result);
-            Assert.Equal(new[] { "Pipe updated!", "You don't have authorization to delete pipe 'DN50_ST_SHARED'",
+            Assert.Equal(new[] { "Pipe updated!", "You don't have authorization to update pipe 'DN50_ST_SHARED'", "You don't have authorization to delete pipe 'DN50_ST_SHARED'",
                 "Are you sure to delete pipe 'DN50_ST_OWN' from database?", "Pipe 'DN50_ST_OWN' is deleted from the database!" }, dialogs.Messages);
-            Assert.Equal((3.6, 53.1), (updated.Thickness, updated.InnerDiameter));
+            Assert.Equal((3.6, 53.1, 2.9), (updated.Thickness, updated.InnerDiameter, shared.Thickness));
             using (var ctx = new pipingEntities())
                 Assert.Equal(new[] { "DN50_ST", "DN50_ST_SHARED", "DN65_CU" }, ctx.Pipe.Select(r => r.LayerName).OrderBy(r => r).ToArray());
         }

@@ -9,7 +9,8 @@ namespace GarvaVan.DataAccessLayer
 	{
 		/// <summary>
 		/// Maps entity records to pipe objects using navigation properties, which must be read
-		/// while the context is open; Bend90Rad, Bend45Rad and ElbowType must have values.
+		/// while the context is open; a null Bend90Rad or Bend45Rad maps to 0, a null ElbowType to
+		/// 1 (Straight) and a missing connection type to a null name.
 		/// </summary>
 		internal static List<Logic.Objects.csPipe> ConvertRecsToObjs(List<ImperialPipe> recs)
 		{
@@ -22,14 +23,14 @@ namespace GarvaVan.DataAccessLayer
 					LayerName = rec.LayerName,
 					dimension = rec.ImperialDimension.Name,
 					material = rec.HousingMaterial.Name,
-					connType = rec.ConnectionType.Name,
+					connType = rec.ConnectionType?.Name,
 					outerDiameter = rec.OuterDiameter,
 					insThckness = rec.InsulationThickness,
-					rad90 = rec.Bend90Rad.Value,
+					rad90 = rec.Bend90Rad ?? 0,
 
-					rad45 = rec.Bend45Rad.Value,
+					rad45 = rec.Bend45Rad ?? 0,
 
-					elbowType = rec.ElbowType.Value,
+					elbowType = rec.ElbowType ?? 1,
 					standard = rec.Standard,
 					PressureNominale = rec.PressureNominaleID == null ? "PressureNotDefined" : rec.PressureNominale.Name,
 					DiaThk = string.Format("{0}x{1}", rec.OuterDiameter, rec.Thickness),

@@ -15,8 +15,9 @@ namespace GarvaVan.DataAccessLayer
         ////////////////////////////////
         internal static List<csPipe> ConvertRecsToObjs(List<Pipe> recs)
         {
-            // Any failure while mapping, such as a null record or a null Bend90Rad, Bend45Rad or
-            // ElbowType, drops the whole batch rather than skipping one row.
+            // A null record makes the mapping fail, which drops the whole batch. A null Bend90Rad
+            // or Bend45Rad maps to 0, a null ElbowType to 1 (Straight) and a missing connection
+            // type to a null name.
             try
             {
                 // Navigation properties are read while the context that loaded the records is
@@ -27,12 +28,12 @@ namespace GarvaVan.DataAccessLayer
                     LayerName = r.LayerName,
                     dimension = r.Dimension.Name,
                     material = r.HousingMaterial.Name,
-                    connType = r.ConnectionType.Name,
+                    connType = r.ConnectionType?.Name,
                     outerDiameter = r.OuterDiameter,
                     insThckness = r.InsulationThickness,
-                    rad90 = r.Bend90Rad.Value,
-                    rad45 = r.Bend45Rad.Value,
-                    elbowType = r.ElbowType.Value,
+                    rad90 = r.Bend90Rad ?? 0,
+                    rad45 = r.Bend45Rad ?? 0,
+                    elbowType = r.ElbowType ?? 1,
                     standard = r.Standard,
                     PressureNominale = r.PressureNominaleID == null ? "PressureNotDefined" : r.PressureNominale.Name,
                     DiaThk = string.Format("{0}x{1}", r.OuterDiameter, r.Thickness),

@@ -67,6 +67,28 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
+        public void PipeLists_KeepEveryRow_WhenARowLacksBendRadiiElbowTypeOrConnectionType()
+        {
+            TestDb.Fresh();
+            using (var ctx = new pipingEntities())
+            {
+                SeedCatalogue(ctx);
+                ctx.ImperialDimension.Add(new ImperialDimension { ID = 1, Name = "2\"", AddedBy = 1, ShowTo = 1 });
+                foreach (var (layer, rad, conn) in new[] { ("DN50_ST", (double?)76, (int?)1), ("DN50_ST_PLAIN", null, null) })
+                {
+                    ctx.Pipe.Add(new Pipe { LayerName = layer, OuterDiameter = 60.3, Thickness = 2.9, DimensionID = 1, MaterialID = 1, ConnTypeID = conn, AddedBy = 1, ShowTo = 1, Bend90Rad = rad, Bend45Rad = rad, ElbowType = conn });
+                    ctx.ImperialPipe.Add(new ImperialPipe { LayerName = layer, OuterDiameter = 2.375, Thickness = 0.154, ImperialDimensionID = 1, MaterialID = 1, ConnTypeID = conn, AddedBy = 1, ShowTo = 1, Bend90Rad = rad, Bend45Rad = rad, ElbowType = conn });
+                }
+                ctx.SaveChanges();
+            }
+
+            var pipes = repoPipe.GetObjects(false).Concat(repoImperialPipe.GetObjects(false));
+
+            Assert.Equal(new[] { ("DN50_ST", 76.0, 1, "Welded"), ("DN50_ST_PLAIN", 0.0, 1, (string)null), ("DN50_ST", 76.0, 1, "Welded"), ("DN50_ST_PLAIN", 0.0, 1, null) },
+                pipes.Select(p => (p.LayerName, p.rad90, p.elbowType, p.connType)));
+        }
+
+        [Fact]
         public void LanDatabase_IsCreatedAndSeededOnce()
         {
             var folder = TestDb.Fresh();

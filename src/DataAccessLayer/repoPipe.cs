@@ -66,7 +66,7 @@ namespace GarvaVan.DataAccessLayer
                     // A missing standard or pressure rating gets placeholder text, so the key
                     // always has six fields.
                     string standard = p.Standard == null ? "StandardNotDefined" : p.Standard;
-                    string str = string.Format("PIPE_{0}_{1}_{2}_{3}_{4}_Thk{5}", p.Dimension.Name, p.ConnectionType.Name, p.HousingMaterial.Name, pressureNominale, standard, p.Thickness);
+                    string str = string.Format("PIPE_{0}_{1}_{2}_{3}_{4}_Thk{5}", p.Dimension.Name, p.ConnectionType?.Name, p.HousingMaterial.Name, pressureNominale, standard, p.Thickness);
                     objs.Add(str);
                 }
 

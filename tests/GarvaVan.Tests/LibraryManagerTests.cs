@@ -321,6 +321,11 @@ namespace GarvaVan.Tests
             Session.Start();
             Catalogue.Seed();
             Catalogue.MakePipe("0,0,0", "1000,0,0");
+            using (var ctx = new pipingEntities())
+            {
+                ctx.Pipe.Add(new Pipe { LayerName = "DN50_ST_PLAIN", OuterDiameter = 60.3, Thickness = 3.6, Standard = "EN 10220", DimensionID = 2, MaterialID = 2, AddedBy = 1, ShowTo = 1 });
+                ctx.SaveChanges();
+            }
             const string key = "PIPE_DN50_Welded_ST_PressureNotDefined_EN 10220_Thk2.9";
             string[] keys = null;
 
@@ -338,6 +343,7 @@ namespace GarvaVan.Tests
             bom.Close();
 
             Assert.Contains(key, keys);
+            Assert.Contains("PIPE_DN50__ST_PressureNotDefined_EN 10220_Thk3.6", keys);
             Assert.Contains("PC-1001", codes);
         }
 

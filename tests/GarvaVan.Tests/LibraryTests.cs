@@ -292,6 +292,32 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
+        public void EditPipeInLibrary_AddsPipeTypedWithDecimalCommas()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Session.Drive("npEditPipeInLibrary", "", form =>
+                {
+                    foreach (var (box, item) in new[] { ("cbDimension", "DN50"), ("cbMaterial", "ST") })
+                        Field<ComboBox>(form, box).SelectedIndex = Field<ComboBox>(form, box).FindStringExact(item);
+                    Type(form, ("tbOutDiameter", "60,3"), ("tbThickness", "2,9"), ("tbInsThickness", "0"), ("tbBend90Rad", "76,5"), ("tbBend45Rad", "76,5"));
+                    Click(form, "button1");
+                });
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+
+            using (var ctx = new pipingEntities())
+            {
+                var pipe = ctx.Pipe.Single(r => r.AddedBy == -1);
+                Assert.Equal((60.3, 2.9, 54.5, 76.5), (pipe.OuterDiameter, pipe.Thickness, pipe.InnerDiameter, pipe.Bend90Rad));
+            }
+        }
+
+        [Fact]
         public void EditPipeInLibrary_BringFromFillsTheFormWithThePipePickedInPipeLayer()
         {
             Session.Start();

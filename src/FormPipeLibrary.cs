@@ -277,7 +277,7 @@ namespace GarvaVan
                     }
                 }
                 string elbowtype = "";
-                // Only codes 1 to 3 are listed here. Every other code selects "Straight".
+                // Codes 1 to 4 are listed here. Every other code selects "Straight".
                 switch (pipeType.ElbowType)
                 {
                     case 1:
@@ -288,6 +288,9 @@ namespace GarvaVan
                         break;
                     case 3:
                         elbowtype = "PressFit";
+                        break;
+                    case 4:
+                        elbowtype = "Bended";
                         break;
                     default:
                         elbowtype = "Straight";

@@ -322,6 +322,11 @@ namespace GarvaVan.Tests
         {
             Session.Start();
             Catalogue.Seed();
+            using (var ctx = new pipingEntities())
+            {
+                ctx.Pipe.Single(r => r.LayerName == Catalogue.Copper).ElbowType = 4;
+                ctx.SaveChanges();
+            }
             string[] brought = null;
 
             Session.Drive("npEditPipeInLibrary", "", form =>
@@ -331,10 +336,10 @@ namespace GarvaVan.Tests
                     return;
                 try { Click(form, "btnBringFrom"); }
                 finally { form.Close(); }
-                brought = new[] { "cbDimension", "cbMaterial", "tbOutDiameter", "tbThickness", "tbBend90Rad", "cbConnType" }.Select(n => Field<Control>(form, n).Text).ToArray();
+                brought = new[] { "cbDimension", "cbMaterial", "tbOutDiameter", "tbThickness", "tbBend90Rad", "cbConnType", "cbElbowType" }.Select(n => Field<Control>(form, n).Text).ToArray();
             });
 
-            Assert.Equal(new[] { "DN65", "CU", "76.1", "2", "95", "Flanged" }, brought);
+            Assert.Equal(new[] { "DN65", "CU", "76.1", "2", "95", "Flanged", "Bended" }, brought);
         }
     }
 }

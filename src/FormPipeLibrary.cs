@@ -216,16 +216,17 @@ namespace GarvaVan
 
         /// <summary>
         /// Recomputes the read-only inner diameter each time the outer diameter or wall thickness
-        /// changes. An empty box counts as 0.
+        /// changes. An empty box, or text that is not a number yet (such as a lone minus sign),
+        /// counts as 0.
         /// </summary>
         private void tbDiameter_TextChanged(object sender, EventArgs e)
         {
             // Example: outer 60.3 and thickness 2.9 give 60.3 - 2*2.9 = 54.5. A comma is turned
             // into a dot first, so "60,3" is read the same as "60.3".
             double dia = 0;
-            if (tbOutDiameter.Text != "") dia = Double.Parse(tbOutDiameter.Text.Replace(",", "."), CultureInfo.InvariantCulture);
+            if (tbOutDiameter.Text != "") Double.TryParse(tbOutDiameter.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out dia);
             double thick = 0;
-            if (tbThickness.Text != "") thick = Double.Parse(tbThickness.Text.Replace(",", "."), CultureInfo.InvariantCulture);
+            if (tbThickness.Text != "") Double.TryParse(tbThickness.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out thick);
             tbInnerDiameter.Text = (dia - 2 * thick).ToString();
         }
 

@@ -292,7 +292,7 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void EditPipeInLibrary_AddsPipeTypedWithDecimalCommas()
+        public void EditPipeInLibrary_AddsPipeTypedWithDecimalCommas_PastStrayCharacters()
         {
             Session.Start();
             Catalogue.Seed();
@@ -304,8 +304,8 @@ namespace GarvaVan.Tests
                 {
                     foreach (var (box, item) in new[] { ("cbDimension", "DN50"), ("cbMaterial", "ST") })
                         Field<ComboBox>(form, box).SelectedIndex = Field<ComboBox>(form, box).FindStringExact(item);
-                    Type(form, ("tbOutDiameter", "60,3"), ("tbThickness", "2,9"), ("tbInsThickness", "0"), ("tbBend90Rad", "76,5"), ("tbBend45Rad", "76,5"));
-                    Click(form, "button1");
+                    try { Type(form, ("tbOutDiameter", "-"), ("tbThickness", "x"), ("tbOutDiameter", "60,3"), ("tbThickness", "2,9"), ("tbInsThickness", "0"), ("tbBend90Rad", "76,5"), ("tbBend45Rad", "76,5")); Click(form, "button1"); }
+                    finally { form.Close(); }
                 });
             }
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }

@@ -416,7 +416,7 @@ namespace GarvaVan
         private void btnDelete_Click(object sender, EventArgs e)
         {            
             string layername = cbLayerName.Text;
-            int pipeID = (int)cbLayerName.SelectedValue;
+            int pipeID = Convert.ToInt32(cbLayerName.SelectedValue);
             using (pipingEntities pipingDB = new pipingEntities())
             {
                 if (Rhino.RhinoDoc.ActiveDoc.ModelUnitSystem == Rhino.UnitSystem.Inches)

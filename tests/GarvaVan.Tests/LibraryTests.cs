@@ -292,24 +292,26 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
-        public void EditPipeInLibrary_AddsPipeTypedWithDecimalCommas_PastStrayCharacters()
+        public void EditPipeInLibrary_WithNoOwnPipe_RefusesDelete_AndAddsPipeTypedWithDecimalCommasPastStrayCharacters()
         {
             Session.Start();
             Catalogue.Seed();
             var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            List<string> messages;
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             try
             {
-                Session.Drive("npEditPipeInLibrary", "", form =>
+                (_, messages) = Session.Drive("npEditPipeInLibrary", "", form =>
                 {
                     foreach (var (box, item) in new[] { ("cbDimension", "DN50"), ("cbMaterial", "ST") })
                         Field<ComboBox>(form, box).SelectedIndex = Field<ComboBox>(form, box).FindStringExact(item);
-                    try { Type(form, ("tbOutDiameter", "-"), ("tbThickness", "x"), ("tbOutDiameter", "60,3"), ("tbThickness", "2,9"), ("tbInsThickness", "0"), ("tbBend90Rad", "76,5"), ("tbBend45Rad", "76,5")); Click(form, "button1"); }
+                    try { Click(form, "btnDeletePipe"); Type(form, ("tbOutDiameter", "-"), ("tbThickness", "x"), ("tbOutDiameter", "60,3"), ("tbThickness", "2,9"), ("tbInsThickness", "0"), ("tbBend90Rad", "76,5"), ("tbBend45Rad", "76,5")); Click(form, "button1"); }
                     finally { form.Close(); }
                 });
             }
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 
+            Assert.Equal("You don't have authorization to delete pipe ''", messages.First());
             using (var ctx = new pipingEntities())
             {
                 var pipe = ctx.Pipe.Single(r => r.AddedBy == -1);

@@ -149,6 +149,21 @@ namespace GarvaVan.Tests
         }
 
         [Fact]
+        public void Grid_LeavesOutThePointsInsideAStraightPipe()
+        {
+            Session.Start();
+            Catalogue.Seed();
+            var box = Doc.Objects.FindId(Box("0,0,0", "600,600,600")).Geometry as Brep;
+            Catalogue.MakePipe("-600,310,300", "1200,310,300");
+
+            csAutoRouteHandler.CreateGrid(new List<Brep> { box });
+
+            Assert.Equal(Result.Success, csPointCloudHandler.Load(Doc, out var grid));
+            // the skin's four lattice points 10 from the pipe's axis (x 0, 100, 500, 600) lie in the pipe (OD 60.3)
+            Assert.Equal(343 - 27 - 4, grid.Count);
+        }
+
+        [Fact]
         public void AutoRoute_OnAStoredPointCloud_TakesTheRouteWithFewestTurns()
         {
             Session.Start();

@@ -363,7 +363,7 @@ namespace GarvaVan.Logic.Handlers
 
         public static Curve PolylineToRoundedCurve(PolylineCurve plc, double radius)
         {
-            if (plc == null || !plc.IsValid || plc.PointCount < 3) return null;
+            if (plc == null || !plc.IsValid || plc.PointCount < 2) return null;
 
             // Collapsing near-coincident vertices first prevents zero-length segments that would
             // make the fillet fail.

@@ -215,9 +215,9 @@ namespace GarvaVan.Tests
 
         /// <summary>
         /// A pipe with one elbow, system Ballast with spool code BA and the drafting rows; through npSpoolManager its
-        /// isometry is added, all its objects made one spool, and its layouts created with these answers to the
-        /// penetration prompt. The layout-creation answers may set options (AddCutLengthsForWelded toggles and saves
-        /// its setting, which the end of the run sets back).
+        /// isometry is added, all its objects made one spool (an Edit Spool whose pick is cancelled leaves it so), and
+        /// its layouts created with these answers to the penetration prompt. The layout-creation answers may set
+        /// options (AddCutLengthsForWelded toggles and saves its setting, which the end of the run sets back).
         /// </summary>
         private static (Guid curve, Dialogs dialogs) MakeSpoolLayouts(string layoutAnswers = "\n")
         {
@@ -246,6 +246,7 @@ namespace GarvaVan.Tests
                     Click(form, "btnAddIsometry", curve + "\n");
                     doc.Objects.UnselectAll();
                     Click(form, "btnAddSpool", string.Join(" ", new[] { curve }.Concat(Parts(curve).Select(p => p.Id))) + "\n");
+                    Click(form, "btnEditSpool", "Esc\n");
                     Click(form, "btnCreateLayouts", layoutAnswers);
                 });
             }

@@ -535,16 +535,6 @@ namespace GarvaVan.View.Forms
             string spoolName = lvSpool.SelectedItems[0].SubItems[0].Text;
             RhinoDoc doc = RhinoDoc.ActiveDoc;
 
-            // Editing a spool first removes its name from every object that had it, and then tags
-            // only the newly picked objects. If the pick is cancelled or has no curve, the spool
-            // ends up with no objects, while its row stays in the list.
-            var exSpools = doc.Objects.FindByUserString("NPSpoolName", spoolName, true);
-            foreach (var obj in exSpools)
-            {
-                obj.Attributes.DeleteUserString("NPSpoolName");
-                obj.CommitChanges();
-            }
-
             doc.Objects.UnselectAll();
             doc.Views.Redraw();
 
@@ -561,6 +551,16 @@ namespace GarvaVan.View.Forms
                     {
                         csLogger.msgBox("Please select pipe curve(s) as well!");
                         return;
+                    }
+
+                    // Editing a spool removes its name from every object that had it, and then tags
+                    // only the newly picked objects. A cancelled pick or one without a curve leaves
+                    // the spool as it was.
+                    var exSpools = doc.Objects.FindByUserString("NPSpoolName", spoolName, true);
+                    foreach (var obj in exSpools)
+                    {
+                        obj.Attributes.DeleteUserString("NPSpoolName");
+                        obj.CommitChanges();
                     }
 
                     foreach (ObjRef r in refs)

@@ -536,7 +536,7 @@ namespace Rhino.Geometry
                 case Kind.Pipe:
                     {
                         var t = K.Closest(Rail, p, out var q, out var si); var d = V3.Dist(p, q);
-                        if (d > R + tol || d < Ri - tol) return false;
+                        if (d > R + tol || (Ri > 0 && d < Ri - tol)) return false;
                         if (!RailClosed)
                         {
                             var e = Rail[Rail.Count - 1];

@@ -264,6 +264,8 @@ protected override Result RunCommand(RhinoDoc doc, RunMode mode)
                     newLstSegments.Add(seg);
                 }
             }
+            // A single straight run has no joint, so its end farther from the elbows' start stands in.
+            if (intersectPoint == Point3d.Unset) intersectPoint = closestEndSeg.PointAtStart.DistanceTo(firstEndPt) > closestEndSeg.PointAtEnd.DistanceTo(firstEndPt) ? closestEndSeg.PointAtStart : closestEndSeg.PointAtEnd;
 
             // The circle whose centre is farther from the intersection point is kept, so the
             // elbows turn away from the remaining run instead of folding back over it.

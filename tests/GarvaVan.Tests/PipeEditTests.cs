@@ -112,6 +112,16 @@ namespace GarvaVan.Tests
             Assert.Equal(Result.Cancel, Session.Run("npContinuePipe", curve + "@2500,1000,500\nTwo45Elbow\nEsc\n3000,1000,500\n3000,2000,500\n\n").result);
             Assert.Equal(before, Centreline(curve));
             AssertPipe(curve, layer, "DN20", "PPR", "25", 13);
+
+            // a single straight run keeps its far end and turns the same way
+            var (straight, _) = Catalogue.MakePipe(Catalogue.PickPipe("DN20_PPR"), "0,3000,0", "1000,3000,0");
+            Doc.Objects.UnselectAll();
+            answers = straight + "@1000,3000,0\nTwo45Elbow\n800,3000,0\n900,3000,100\n1500,3000," + (z - 500).ToString("R", CultureInfo.InvariantCulture) + "\n\n";
+            Assert.Equal(Result.Success, Session.Run("npContinuePipe", answers).result);
+            pline = Centreline(straight);
+            Assert.Equal(new Point3d(0, 3000, 0), pline[0]);
+            Assert.True(pline[pline.Count - 1].DistanceTo(new Point3d(1500, 3000, z - 500)) < 1e-6);
+            Assert.Equal(2, Elbows(straight, "45' Elbow"));
         }
 
         /// <summary>A piece split off a tray is one straight span, not a polyline (SplitChannel makes it with Line.ToNurbsCurve).</summary>
